@@ -34,13 +34,13 @@ public class CMessageTranslator
             luaMsgDispatch.passToMain(strID, param);
     }
 
-    public void passToMainDirect(string strID, object param)
+    public void passToMainDirect(string strID, object param = null)
     {
         if (luaMsgDispatch != null)
             luaMsgDispatch.passToMainDirect(strID, param);
     }
 
-    public void passToNet(string strID, object param)
+    public void passToNet(string strID, object param = null)
     {
         if (luaMsgDispatch != null)
             luaMsgDispatch.passToNet(strID, param);

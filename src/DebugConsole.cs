@@ -655,9 +655,11 @@ public class DebugConsole : MonoBehaviour
 		}
 	}
 
+	public static class DEBUG_TYPE { public const int GAME = DebugTreeView.CHANNEL.CHANNEL_GAME; }
+
 	private static float m_start_mark_time = 0;
 
-	public static float Mark_Duration(string info)
+	public static float Mark_Duration(string info = "")
 	{
 		// The first call measures from a start time of 0, so it returns the full tick count rather
 		// than a real duration.

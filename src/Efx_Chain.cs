@@ -39,6 +39,11 @@ public class Efx_Chain : BaseEffect
     /// <param name="to">目标</param>
     /// <param name="headPoint"></param>
     /// <param name="dur"></param>
+    public void setChain(Vector3 from, Vector3 to, string headPoint)
+    {
+        setChain(from, to, headPoint, this.duration);
+    }
+
     public void setChain(Vector3 from, Vector3 to, string headPoint, float dur)
     { 
         // Sets duration and redraws immediately, so the line first spans the whole distance until

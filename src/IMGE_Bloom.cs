@@ -49,7 +49,7 @@ public class IMGE_Bloom : IMGE_Base
     /// Mode 1 goes out and back: the curve follows sin(pi * t), reaching fTo at the half and
     /// returning to fFrom at the end. Other modes go straight from fFrom to fTo.
     /// </summary>
-    public void tween(float fFrom, float fTo, float fDuration, int tMode, EVENT_ELEMENT cb)
+    public void tween(float fFrom, float fTo, float fDuration, int tMode, EVENT_ELEMENT cb = null)
     {
         setActive(true);
 

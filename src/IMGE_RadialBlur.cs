@@ -53,7 +53,7 @@ public class IMGE_RadialBlur : IMGE_Base
     /// <summary>
     /// Mode 1 rises to fTo at the midpoint and falls back to fFrom; other modes go straight.
     /// </summary>
-    public void tween(float fFrom, float fTo, float fDuration, int tMode, EVENT_ELEMENT cb)
+    public void tween(float fFrom, float fTo, float fDuration, int tMode, EVENT_ELEMENT cb = null)
     {
         setActive(true);
 

@@ -191,7 +191,7 @@ public class InputMotion{
     /// <summary>
     /// index is ignored; only touch state is read.
     /// </summary>
-    public static bool DeviceInput(int index, bool ingnoreFlag = false)
+    public static bool DeviceInput(int index = 0, bool ingnoreFlag = false)
     {
         if (!IsActive && !ingnoreFlag)
             return false;
@@ -211,7 +211,7 @@ public class InputMotion{
         return false;
     }
 
-    public static bool DeviceInputDown(int index, bool ingnoreFlag = false)
+    public static bool DeviceInputDown(int index = 0, bool ingnoreFlag = false)
     {
         return TouchInputDown(ingnoreFlag);
     }

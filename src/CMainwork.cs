@@ -1,0 +1,93 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+/// <summary>
+/// The game root of scene 1. It starts the game (UI, resources, network thread, main Lua state),
+/// drives the timers every frame, and carries messages to the two Lua states.
+/// </summary>
+public class CMainwork : MonoBehaviour, IMsgTranslator
+{
+    private static CMainwork g_instance;
+
+    //网络线程送往主线程的消息, 在下一帧由主线程派送
+    private Queue<LuaCall> m_queMainCall = new Queue<LuaCall>();
+
+    public static CMainwork getInstance()
+    {
+        return g_instance;
+    }
+
+    void Awake()
+    {
+        g_instance = this;
+        CMessageTranslator.getInstance().createLuaMsgDispatcher(this);
+    }
+
+    IEnumerator Start()
+    {
+        DebugConsole.Log(GlobalLanguage.LAN_MainWork_UI);
+        CMessageTranslator.getInstance().createUIEventDispatcher(CMonUIManager.getInstance());
+        yield return null;
+        DebugConsole.Log(GlobalLanguage.LAN_MainWork_Resource);
+        yield return null;
+        DebugConsole.Log(GlobalLanguage.LAN_MainWork_NetThread);
+        yield return null;
+        DebugConsole.Log(GlobalLanguage.LAN_MainWork_MainThread);
+        CLuaMain.getInstance().start(File.ReadAllText(GlobalPath.PATH_LUA + "main.lua"));
+        CLuaMain.getInstance().startLuaMainScript();
+        CLuaMain.getInstance().lua_init();
+        DebugConsole.Log(GlobalLanguage.LAN_MainWork_Finish);
+    }
+
+    void Update()
+    {
+        while (true)
+        {
+            LuaCall call;
+            lock (m_queMainCall)
+            {
+                if (m_queMainCall.Count == 0)
+                    break;
+                call = m_queMainCall.Dequeue();
+            }
+            passToMainDirect(call.strEventID, call.oParams);
+        }
+        CTimer.getInstance().onUpdate();
+    }
+
+    public void passToMain(string strID, object param)
+    {
+        LuaCall call = new LuaCall();
+        call.strEventID = strID;
+        call.oParams = param;
+        lock (m_queMainCall)
+        {
+            m_queMainCall.Enqueue(call);
+        }
+    }
+
+    public void passToMainDirect(string strID, object param)
+    {
+        CLuaMain.getInstance().callEvnetDispatch(strID, param);
+    }
+
+    public void passToNet(string strID, object param)
+    {
+        CNetworkMonitor.getInstance().callLuaFunc(strID, param);
+    }
+
+    /// <summary>
+    /// Releases both Lua states and the timers, then goes back to the start scene.
+    /// </summary>
+    public void backToStartView()
+    {
+        CTimer.getInstance().release();
+        CLuaMain.getInstance().release();
+        CMessageTranslator.getInstance().release();
+        g_instance = null;
+        SceneManager.LoadScene(0);
+    }
+}

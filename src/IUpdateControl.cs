@@ -1,0 +1,6 @@
+// A UI control that a refresh event (by name) updates.
+public interface IUpdateControl
+{
+    string refreshEvent { get; set; }
+    string className { get; set; }
+}

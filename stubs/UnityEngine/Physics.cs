@@ -1,0 +1,160 @@
+// Stand-in for Unity's colliders, Physics.Raycast (against the colliders' bounds), CharacterController and NavMeshAgent (moves straight to its destination) (engine not available here).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
+
+    public partial struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider { get; internal set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+    }
+
+
+    public partial class Collider : Component
+    {
+        public bool enabled = true, isTrigger;
+        internal virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.zero); } }
+        public Bounds bounds { get { var b = LocalBounds; return Physics.WorldBounds(transform, b.center, b.size); } }
+        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return Physics.Hit(this, ray, maxDistance, ref hit); }
+    }
+    public partial class BoxCollider : Collider
+    {
+        public Vector3 center, size = Vector3.one;
+        internal override Bounds LocalBounds { get { return new Bounds(center, size); } }
+    }
+    public partial class SphereCollider : Collider
+    {
+        public Vector3 center; public float radius = 0.5f;
+        internal override Bounds LocalBounds { get { return new Bounds(center, Vector3.one * radius * 2f); } }
+    }
+    public partial class CapsuleCollider : Collider
+    {
+        public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1;
+        internal override Bounds LocalBounds { get { var s = Vector3.one * radius * 2f; s[direction] = Math.Max(height, radius * 2f); return new Bounds(center, s); } }
+    }
+    public partial class MeshCollider : Collider
+    {
+        public Mesh sharedMesh; public bool convex;
+        internal override void OnAttach() { var mf = GetComponent<MeshFilter>(); if (mf != null) sharedMesh = mf.sharedMesh; }
+        internal override Bounds LocalBounds { get { return sharedMesh != null ? sharedMesh.bounds : base.LocalBounds; } }
+    }
+
+
+    // Moves by what it is told; stops at nothing.
+    public partial class CharacterController : Collider
+    {
+        public Vector3 center; public float radius = 0.5f, height = 2f, slopeLimit = 45f, stepOffset = 0.3f, skinWidth = 0.08f, minMoveDistance = 0.001f;
+        public bool detectCollisions = true;
+        public CollisionFlags collisionFlags { get; private set; }
+        public bool isGrounded { get { return (collisionFlags & CollisionFlags.Below) != 0; } }
+        public Vector3 velocity { get; private set; }
+        internal override Bounds LocalBounds { get { return new Bounds(center, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2)); } }
+        public CollisionFlags Move(Vector3 motion)
+        {
+            if (motion.sqrMagnitude >= minMoveDistance * minMoveDistance) transform.position += motion;
+            velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
+            collisionFlags = CollisionFlags.None;
+            return collisionFlags;
+        }
+        public bool SimpleMove(Vector3 speed) { Move(new Vector3(speed.x, 0, speed.z) * Time.deltaTime); return isGrounded; }
+    }
+
+    public static partial class Physics
+    {
+        public const int DefaultRaycastLayers = -5;
+        public static bool queriesHitTriggers { get; set; } = true;
+
+        internal static Bounds WorldBounds(Transform t, Vector3 center, Vector3 size)
+        {
+            var m = t.localToWorldMatrix; var e = size * 0.5f; var b = new Bounds(m.MultiplyPoint3x4(center), Vector3.zero);
+            for (int i = 0; i < 8; i++) b.Encapsulate(m.MultiplyPoint3x4(center + new Vector3((i & 1) != 0 ? e.x : -e.x, (i & 2) != 0 ? e.y : -e.y, (i & 4) != 0 ? e.z : -e.z)));
+            return b;
+        }
+        internal static bool Hit(Collider c, Ray ray, float maxDistance, ref RaycastHit hit)
+        {
+            var b = c.bounds; float d;
+            if (b.Contains(ray.origin) || !b.IntersectRay(ray, out d) || d > maxDistance) return false;
+            var p = ray.GetPoint(d); Vector3 n = Vector3.zero; float best = float.MaxValue; Vector3 mn = b.min, mx = b.max;
+            for (int i = 0; i < 3; i++)
+            {
+                float a = Math.Abs(p[i] - mn[i]), z = Math.Abs(p[i] - mx[i]);
+                if (a < best) { best = a; n = Vector3.zero; n[i] = -1; }
+                if (z < best) { best = z; n = Vector3.zero; n[i] = 1; }
+            }
+            hit = new RaycastHit { point = p, distance = d, normal = n, collider = c };
+            return true;
+        }
+        static List<RaycastHit> Cast(Ray ray, float maxDistance, int layerMask)
+        {
+            var l = new List<RaycastHit>();
+            foreach (var go in EngineLoop.s_objects.ToArray())
+            {
+                if (go.m_destroyed || !go.activeInHierarchy || ((1 << go.layer) & layerMask) == 0) continue;
+                foreach (var comp in go.m_comps)
+                {
+                    var c = comp as Collider;
+                    if (c == null || !c.enabled || c.m_destroyed) continue;
+                    if (c.isTrigger && !queriesHitTriggers) continue;
+                    var h = new RaycastHit(); if (Hit(c, ray, maxDistance, ref h)) l.Add(h);
+                }
+            }
+            l.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return l;
+        }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            var l = Cast(ray, maxDistance, layerMask); hitInfo = l.Count > 0 ? l[0] : new RaycastHit(); return l.Count > 0;
+        }
+        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { RaycastHit h; return Raycast(ray, out h, maxDistance, layerMask); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, maxDistance, layerMask); }
+    }
+
+
+    // Walks straight toward its destination at its speed each frame (no navigation mesh here).
+    public partial class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, baseOffset, height = 2f, radius = 0.5f;
+        public bool autoBraking = true, autoRepath = true, autoTraverseOffMeshLink = true, updatePosition = true, updateRotation = true;
+        [NonSerialized] Vector3 m_dest;
+        [NonSerialized] bool m_hasPath, m_destSet, m_stopped;
+        [NonSerialized] Vector3 m_velocity;
+        internal override bool NeedsTick { get { return true; } }
+        public Vector3 destination { get { return m_destSet ? m_dest : transform.position; } set { SetDestination(value); } }
+        public bool SetDestination(Vector3 target) { m_dest = target; m_hasPath = m_destSet = true; return true; }
+        public bool hasPath { get { return m_hasPath; } }
+        public bool pathPending { get { return false; } }
+        public bool isOnNavMesh { get { return isActiveAndEnabled; } }
+        public bool isStopped { get { return m_stopped; } set { m_stopped = value; } }
+        public float remainingDistance { get { return m_hasPath ? Vector3.Distance(transform.position, m_dest) : 0f; } }
+        public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; } }
+        public Vector3 desiredVelocity { get { return m_hasPath && !m_stopped ? (m_dest - transform.position).normalized * speed : Vector3.zero; } }
+        public void Stop() { m_stopped = true; m_velocity = Vector3.zero; }
+        public void Resume() { m_stopped = false; }
+        public void ResetPath() { m_hasPath = false; m_velocity = Vector3.zero; }
+        public bool Warp(Vector3 p) { transform.position = p; m_hasPath = false; m_velocity = Vector3.zero; return true; }
+        internal override void EngineTick()
+        {
+            if (!m_hasPath || m_stopped) { m_velocity = Vector3.zero; return; }
+            var pos = transform.position; var d = m_dest - pos; float dist = d.magnitude, step = speed * Time.deltaTime;
+            if (dist <= Math.Max(step, stoppingDistance))
+            {
+                if (updatePosition && dist <= step) transform.position = m_dest;
+                m_velocity = Vector3.zero; m_hasPath = false;
+                return;
+            }
+            var dir = d / dist;
+            m_velocity = dir * speed;
+            if (updatePosition) transform.position = pos + dir * step;
+            var flat = new Vector3(dir.x, 0, dir.z);
+            if (updateRotation && flat.sqrMagnitude > 1e-8f)
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * Time.deltaTime);
+        }
+    }
+}
