@@ -4,7 +4,7 @@ using Xunit;
 // Job 4: the player starts scene 1, CMainwork runs the main script, and events reach its dispatch.
 public class MainScriptTests
 {
-    const string Script = @"
+    public const string Script = @"
 function Execute_init(p) print('init ran') end
 function Execute_eventDispatch(id, p)
     if type(p) == 'string' then print('got ' .. id .. ' ' .. p)
