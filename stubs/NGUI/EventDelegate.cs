@@ -7,11 +7,8 @@ public class EventDelegate
 	public delegate void Callback();
 
 	Callback mCallback;
-	public bool oneShot = false;
 
 	public EventDelegate(Callback call) { mCallback = call; }
-
-	public bool isValid { get { return mCallback != null; } }
 
 	public bool Execute()
 	{
@@ -29,7 +26,7 @@ public class EventDelegate
 
 	public override int GetHashCode() { return mCallback != null ? mCallback.GetHashCode() : 0; }
 
-	// Runs every delegate once; one-shot ones are removed after running. A delegate may change the list.
+	// Runs every delegate once; a delegate may change the list.
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
@@ -39,9 +36,7 @@ public class EventDelegate
 			if (del == null) { list.RemoveAt(i); continue; }
 			del.Execute();
 			if (i >= list.Count) break;
-			if (list[i] != del) continue;
-			if (del.oneShot) { list.RemoveAt(i); continue; }
-			++i;
+			if (list[i] == del) ++i;
 		}
 	}
 
@@ -52,26 +47,15 @@ public class EventDelegate
 		if (callback != null) list.Add(new EventDelegate(callback));
 	}
 
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
-
 	// A callback already in the list is not added twice.
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
 	{
 		if (list == null || callback == null) return null;
 		for (int i = 0; i < list.Count; ++i)
 			if (list[i] != null && list[i].Equals(callback)) return list[i];
 		EventDelegate ed = new EventDelegate(callback);
-		ed.oneShot = oneShot;
 		list.Add(ed);
 		return ed;
-	}
-
-	public static void Add(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null || ev == null) return;
-		for (int i = 0; i < list.Count; ++i)
-			if (list[i] != null && list[i].Equals(ev)) return;
-		list.Add(ev);
 	}
 
 	public static bool Remove(List<EventDelegate> list, Callback callback)

@@ -76,7 +76,6 @@ public class UIButtonColor : UIWidgetContainer
 
 	protected virtual void OnEnable() { SetState(isEnabled ? State.Normal : State.Disabled, true); }
 
-	protected virtual void OnHover(bool isOver) { if (isEnabled) SetState(isOver ? State.Hover : State.Normal, false); }
 	protected virtual void OnPress(bool isPressed) { if (isEnabled) SetState(isPressed ? State.Pressed : State.Normal, false); }
 
 	public virtual void SetState(State state, bool instant)

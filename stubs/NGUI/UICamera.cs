@@ -24,7 +24,6 @@ public class UICamera : MonoBehaviour
 	public static GameObject hoveredObject;
 
 	public float mouseDragThreshold = 4f;
-	public float rangeDistance = -1f;
 
 	static MouseOrTouch mTouch = new MouseOrTouch();
 	static bool mWasDown;
@@ -33,7 +32,6 @@ public class UICamera : MonoBehaviour
 	public Camera cachedCamera { get { if (mCam == null) mCam = GetComponent<Camera>(); return mCam; } }
 	public static UICamera eventHandler { get { return list.Count > 0 ? list[0] : null; } }
 	public static Camera mainCamera { get { UICamera h = eventHandler; return h != null ? h.cachedCamera : null; } }
-	public static bool isDragging { get { return mWasDown && mTouch.dragStarted; } }
 
 	protected virtual void Awake() { if (currentCamera == null) currentCamera = cachedCamera; }
 	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
@@ -52,8 +50,7 @@ public class UICamera : MonoBehaviour
 		Camera cam = cachedCamera;
 		if (cam == null) return null;
 		RaycastHit hit;
-		float dist = rangeDistance > 0f ? rangeDistance : cam.farClipPlane - cam.nearClipPlane;
-		if (!Physics.Raycast(cam.ScreenPointToRay(new Vector3(screenPos.x, screenPos.y, 0f)), out hit, dist)) return null;
+		if (!Physics.Raycast(cam.ScreenPointToRay(new Vector3(screenPos.x, screenPos.y, 0f)), out hit, cam.farClipPlane)) return null;
 		lastHit = hit;
 		return hit.collider != null ? hit.collider.gameObject : null;
 	}

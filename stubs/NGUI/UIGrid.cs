@@ -1,6 +1,5 @@
 // Stand-in for NGUI's UIGrid and UITable (NGUI not available here).
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 // Lays out its (active) children in cells of cellWidth x cellHeight, maxPerLine per line (0: one line),
@@ -8,17 +7,13 @@ using UnityEngine;
 public class UIGrid : MonoBehaviour
 {
 	public enum Arrangement { Horizontal, Vertical }
-	public enum Sorting { None, Alphabetic, Horizontal, Vertical }
-	public delegate void OnReposition();
 
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public Sorting sorting = Sorting.None;
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public bool hideInactive = true;
 	public bool repositionNow = false;
-	public OnReposition onReposition;
 
 	protected virtual void Start() { Reposition(); }
 
@@ -29,19 +24,13 @@ public class UIGrid : MonoBehaviour
 		Reposition();
 	}
 
-	public List<Transform> GetChildList()
+	List<Transform> GetChildList()
 	{
 		List<Transform> list = new List<Transform>();
 		for (int i = 0; i < transform.childCount; ++i)
 		{
 			Transform t = transform.GetChild(i);
 			if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-		}
-		switch (sorting)
-		{
-			case Sorting.Alphabetic: return list.OrderBy(t => t.name, System.StringComparer.Ordinal).ToList();
-			case Sorting.Horizontal: return list.OrderBy(t => t.localPosition.x).ToList();
-			case Sorting.Vertical: return list.OrderByDescending(t => t.localPosition.y).ToList();
 		}
 		return list;
 	}
@@ -59,7 +48,6 @@ public class UIGrid : MonoBehaviour
 				: new Vector3(cellWidth * y, -cellHeight * x, z);
 			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
 		}
-		if (onReposition != null) onReposition();
 	}
 }
 
@@ -67,13 +55,10 @@ public class UIGrid : MonoBehaviour
 // and each row as tall as its largest child widget (size times scale), plus padding around each cell.
 public class UITable : MonoBehaviour
 {
-	public delegate void OnReposition();
-
 	public int columns = 0;
 	public Vector2 padding = Vector2.zero;
 	public bool hideInactive = true;
 	public bool repositionNow = false;
-	public OnReposition onReposition;
 
 	protected virtual void Start() { Reposition(); }
 
@@ -121,6 +106,5 @@ public class UITable : MonoBehaviour
 			}
 			top += rowH[r] + padding.y * 2f;
 		}
-		if (onReposition != null) onReposition();
 	}
 }

@@ -10,8 +10,6 @@ public class UIInput : UIWidgetContainer, IStaticLanguage
 	public static UIInput current;
 
 	public UILabel label;
-	public int characterLimit = 0;
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	public string m_strLabelKey = string.Empty;
 	public string m_strLangKey = string.Empty;
@@ -35,7 +33,6 @@ public class UIInput : UIWidgetContainer, IStaticLanguage
 		{
 			Init();
 			string v = value ?? string.Empty;
-			if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
 			if (mValue == v) return;
 			mValue = v;
 			UpdateLabel();
@@ -58,14 +55,6 @@ public class UIInput : UIWidgetContainer, IStaticLanguage
 	}
 
 	protected virtual void Awake() { Init(); }
-
-	public void Submit()
-	{
-		UIInput before = current;
-		current = this;
-		try { EventDelegate.Execute(onSubmit); }
-		finally { current = before; }
-	}
 
 	protected void UpdateLabel()
 	{

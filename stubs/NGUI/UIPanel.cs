@@ -7,11 +7,6 @@ using UnityEngine;
 public class UIPanel : UIRect
 {
 	public enum Clipping { None, TextureMask, SoftClip, ConstrainButDontClip }
-	public delegate void OnClippingMoved(UIPanel panel);
-
-	public static List<UIPanel> list = new List<UIPanel>();
-
-	public OnClippingMoved onClipMove;
 
 	[SerializeField] protected float mAlpha = 1f;
 	[SerializeField] protected int mDepth = 0;
@@ -24,7 +19,6 @@ public class UIPanel : UIRect
 	public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 	public Clipping clipping { get { return mClipping; } set { mClipping = value; } }
-	public bool hasClipping { get { return mClipping == Clipping.SoftClip || mClipping == Clipping.TextureMask; } }
 	public Vector4 baseClipRegion { get { return mClipRange; } set { mClipRange = value; } }
 	public Vector4 finalClipRegion { get { return new Vector4(mClipRange.x + mClipOffset.x, mClipRange.y + mClipOffset.y, mClipRange.z, mClipRange.w); } }
 
@@ -36,7 +30,6 @@ public class UIPanel : UIRect
 		{
 			if (mClipOffset.x == value.x && mClipOffset.y == value.y) return;
 			mClipOffset = value;
-			if (onClipMove != null) onClipMove(this);
 			// CMonGrid.updateShowList reads the scroll direction, so it runs only under a scroll view.
 			if (mGrids.Count > 0 && GetComponent<UIScrollView>() != null)
 			{
@@ -82,9 +75,6 @@ public class UIPanel : UIRect
 				t.TransformPoint(new Vector3(x1, y1, 0f)), t.TransformPoint(new Vector3(x1, y0, 0f)) };
 		}
 	}
-
-	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
-	protected virtual void OnDisable() { list.Remove(this); }
 }
 
 // Root of the UI: scales itself so that activeHeight UI units fill the screen height
@@ -92,8 +82,6 @@ public class UIPanel : UIRect
 public class UIRoot : MonoBehaviour
 {
 	public enum Scaling { Flexible, Constrained, ConstrainedOnMobiles }
-
-	public static List<UIRoot> list = new List<UIRoot>();
 
 	public Scaling scalingStyle = Scaling.Constrained;
 	public int manualHeight = 720;
@@ -110,8 +98,7 @@ public class UIRoot : MonoBehaviour
 	}
 
 	// UI units per screen pixel.
-	public float pixelSizeAdjustment { get { return GetPixelSizeAdjustment(Screen.height); } }
-	public float GetPixelSizeAdjustment(int height) { return height > 0 ? (float)activeHeight / height : 1f; }
+	public float pixelSizeAdjustment { get { return Screen.height > 0 ? (float)activeHeight / Screen.height : 1f; } }
 
 	// Project addition: publishes the screen size in UI units and the UI-units-per-pixel scale in NGUITools.
 	public void SaveWidgetScreenSize()
@@ -121,8 +108,6 @@ public class UIRoot : MonoBehaviour
 		NGUITools.WidgetScreenSize = new Vector2(Screen.width * scale, activeHeight);
 	}
 
-	protected virtual void Awake() { list.Add(this); }
-	protected virtual void OnDestroy() { list.Remove(this); }
 	protected virtual void Start() { SaveWidgetScreenSize(); UpdateScale(); }
 	protected virtual void Update() { UpdateScale(); }
 

@@ -9,7 +9,6 @@ public class UIScrollView : MonoBehaviour
 	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
 
 	public Movement movement = Movement.Horizontal;
-	public Vector2 customMovement = new Vector2(1f, 0f);
 	UIPanel mPanel;
 
 	public UIPanel panel { get { if (mPanel == null) mPanel = GetComponent<UIPanel>(); return mPanel; } }
@@ -34,18 +33,12 @@ public class UIScrollView : MonoBehaviour
 		}
 	}
 
-	public void MoveAbsolute(Vector3 absolute)
-	{
-		MoveRelative(transform.InverseTransformPoint(absolute) - transform.InverseTransformPoint(Vector3.zero));
-	}
-
 	// A drag (screen pixels) scrolls along the allowed axes; it stops a running spring.
 	public void Drag(Vector2 delta)
 	{
 		Vector3 d = (Vector3)delta * NGUITools.GetPixelSizeAdjustment(gameObject);
 		if (movement == Movement.Horizontal) d.y = 0f;
 		else if (movement == Movement.Vertical) d.x = 0f;
-		else if (movement == Movement.Custom) { d.x *= customMovement.x; d.y *= customMovement.y; }
 		d.z = 0f;
 		SpringPanel sp = GetComponent<SpringPanel>();
 		if (sp != null) sp.enabled = false;
@@ -60,8 +53,6 @@ public class UIScrollView : MonoBehaviour
 public class SpringPanel : MonoBehaviour
 {
 	public delegate void OnFinished();
-
-	public static SpringPanel current;
 
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
@@ -83,12 +74,7 @@ public class SpringPanel : MonoBehaviour
 			co.y -= after.y - before.y;
 			panel.clipOffset = co;
 		}
-		if (done && onFinished != null)
-		{
-			current = this;
-			try { onFinished(); }
-			finally { current = null; }
-		}
+		if (done && onFinished != null) onFinished();
 	}
 
 	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)

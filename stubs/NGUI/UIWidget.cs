@@ -47,10 +47,8 @@ public class UIWidget : UIRect, IUpdateControl
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 	// Visible part of the widget in 0..1 of its rectangle (x0, y0, x1, y1).
 	public Vector4 drawRegion { get { return mDrawRegion; } set { mDrawRegion = value; } }
-	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 	public UIPanel panel { get { return NGUITools.FindInParents<UIPanel>(cachedGameObject); } }
 	public override float finalAlpha { get { UIPanel p = panel; return alpha * (p != null ? p.finalAlpha : 1f); } }
-	public bool isVisible { get { return enabled && cachedGameObject.activeInHierarchy && finalAlpha > 0.001f; } }
 
 	// Bottom-left, top-left, top-right, bottom-right in the widget's local space.
 	public Vector3[] localCorners
@@ -61,31 +59,17 @@ public class UIWidget : UIRect, IUpdateControl
 			return new Vector3[] { new Vector3(-x, -y, 0f), new Vector3(-x, y, 0f), new Vector3(x, y, 0f), new Vector3(x, -y, 0f) };
 		}
 	}
-
-	public Vector3[] worldCorners
-	{
-		get
-		{
-			Vector3[] c = localCorners;
-			for (int i = 0; i < 4; ++i) c[i] = cachedTransform.TransformPoint(c[i]);
-			return c;
-		}
-	}
-
-	public void SetDimensions(int w, int h) { width = w; height = h; }
 }
 
 public class UISprite : UIWidget
 {
 	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
 
-	[SerializeField] protected UIAtlas mAtlas;
 	[SerializeField] protected string mSpriteName = string.Empty;
 	[SerializeField] protected Type mType = Type.Simple;
 	[SerializeField] protected float mFillAmount = 1f;
 	[SerializeField] protected bool mInvert = false;
 
-	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 	public Type type { get { return mType; } set { mType = value; } }
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
