@@ -44,24 +44,52 @@ public static class Player
         Directory.CreateDirectory(Application.temporaryCachePath);
         EngineLoop.SceneNames = new string[] { "start", "game" };
         EngineLoop.SceneBuilder = BuildScene;
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene(0);
     }
 
     static void BuildScene(int index)
     {
-        if (index == 1)
+        GameObject uiRoot = new GameObject("UI Root");
+        uiRoot.AddComponent<UIRoot>();
+        uiRoot.AddComponent<UIPanel>();
+        GameObject uiCamera = new GameObject("Camera");
+        uiCamera.transform.parent = uiRoot.transform;
+        uiCamera.AddComponent<Camera>().orthographic = true;
+        uiCamera.AddComponent<UICamera>();
+        if (index == 0)
+        {
+            // the boot; the start view, kept into the game, holds the version and file update parts
+            GameObject startView = new GameObject("StartView");
+            startView.AddComponent<UIPanel>();
+            startView.AddComponent<CGameVersion>();
+            startView.AddComponent<CGameFileUpdate>();
+            GameObject boot = new GameObject("Boot");
+            boot.SetActive(false);
+            CGameUpdateView view = boot.AddComponent<CGameUpdateView>();
+            view.StartView = startView;
+            view.slider_progress = Child<UISlider>(startView, "slider_progress");
+            view.slider_progress_whole = Child<UISlider>(startView, "slider_progress_whole");
+            view.label_version = Child<UILabel>(startView, "label_version");
+            view.label_info = Child<UILabel>(startView, "label_info");
+            boot.AddComponent<CMessageBox>();
+            CVersionManager versions = boot.AddComponent<CVersionManager>();
+            versions.label = view.label_version;
+            versions.label_info = view.label_info;
+            boot.SetActive(true);
+        }
+        else if (index == 1)
         {
             GameObject camera = new GameObject("Main Camera");
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
-            GameObject uiRoot = new GameObject("UI Root");
-            uiRoot.AddComponent<UIRoot>();
-            uiRoot.AddComponent<UIPanel>();
-            GameObject uiCamera = new GameObject("Camera");
-            uiCamera.transform.parent = uiRoot.transform;
-            uiCamera.AddComponent<Camera>().orthographic = true;
-            uiCamera.AddComponent<UICamera>();
             new GameObject("CMainwork").AddComponent<CMainwork>();
         }
+    }
+
+    static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
     }
 }

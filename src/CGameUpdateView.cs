@@ -152,6 +152,7 @@ public class CGameUpdateView : MonoBehaviour
 	// 更新回调
 	private void update_call_back(object e)
 	{
+		CGameVersion.getInstance().resfresh();
 		if ((bool)e)
 		{
             if (label_info != null)

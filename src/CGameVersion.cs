@@ -127,7 +127,12 @@ public class CGameVersion : MonoBehaviour {
 		{
 			DebugConsole.Log("Invoke Update File For :"+keyToPackage[checkUpdateIdx], 1);
 			EVENT_ELEMENT part_update_callback = new EVENT_ELEMENT(delegate(object e) {
-
+				if(!(bool)e)
+				{
+					if(callback != null)
+						callback.Invoke(false);
+					return;
+				}
 				checkUpdateIdx ++ ;
 				invoke_update_file(keyToPackage, callback);
 			});
@@ -354,9 +359,9 @@ public class CGameVersion : MonoBehaviour {
 		if (local_assets_version_file.Exists)
 		{
 			StreamReader sw = local_assets_version_file.OpenText();
-			base_version_current = sw.ReadToEnd().Trim();
+			string version = sw.ReadToEnd().Trim();
 			sw.Close();
-			return base_version_current;
+			return version;
 		}
 		else
 		{
@@ -537,11 +542,11 @@ public class CGameVersion : MonoBehaviour {
 			return null;
 		}
 		
-		// A pack missing from the server list counts as up to date, not as an error.
+		// A pack missing from the server list is bad input too.
 		if(!mdic.ContainsKey(baseName))
 		{
 			DebugConsole.LogError("Update Map Did not contain Key:" + baseName);
-			return new List<string>();
+			return null;
 		}
 		
 		List<Update_File_Info> list = mdic[baseName];

@@ -84,6 +84,7 @@ public class CVersionManager : MonoBehaviour {
 	/// </summary>
 	void Update()
 	{
+		CTimer.getInstance().onUpdate();
 		if(!isStart && InputMotion.DeviceInputDoubleDown(0))
 		{
 			isStart = true;

@@ -1,19 +1,25 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the game as the player does (data folder, scene table, scene 1) with a main script of the
-/// test's own, runs frames, and keeps every log line.
+/// Starts the game as the player does (data folder, scene table, scene 0, the boot) against a
+/// static file server on loopback, runs frames, and keeps every log line.
 /// </summary>
 static class Run
 {
     static readonly List<string> s_log = new List<string>();
     static string s_data;
+    static Process s_server;
+    static int s_port;
 
     public static string Root
     {
@@ -40,12 +46,57 @@ static class Run
         }
     }
 
-    public static void Start(string mainLua, int frames = 5)
+    public static string Persistent { get { return Data + "-persistent"; } }
+
+    /// <summary>The update server's folder (python's static file server on loopback).</summary>
+    public static string Server { get { return Data + "-server"; } }
+
+    /// <summary>Fresh persistent and server folders, with the update URL pointed at the server.</summary>
+    public static void Clean()
+    {
+        Stop();
+        foreach (string dir in new[] { Persistent, Server })
+        {
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            Directory.CreateDirectory(dir);
+        }
+        if (s_server == null)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            s_port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            s_server = Process.Start(new ProcessStartInfo("python3", "-m http.server --bind 127.0.0.1 " + s_port + " --directory " + Server) { RedirectStandardOutput = true, RedirectStandardError = true });
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => s_server.Kill();
+            string ini = Data + "/StreamingAssets/Settings.ini";
+            File.WriteAllText(ini, File.ReadAllText(ini).Replace("http://127.0.0.1:8765/", "http://127.0.0.1:" + s_port + "/"));
+            for (int i = 0; i < 100 && !Listening(); i++) Thread.Sleep(50);
+        }
+    }
+
+    static bool Listening()
+    {
+        try { using (new TcpClient("127.0.0.1", s_port)) return true; }
+        catch (SocketException) { return false; }
+    }
+
+    /// <summary>Boots from scene 0 against a server whose versions match the local ones, with this main script.</summary>
+    public static void Start(string mainLua)
+    {
+        Clean();
+        File.WriteAllText(Server + "/local.apk.rev", "1.0.0");
+        File.WriteAllText(Server + "/version.txt", "base=\n0-1:1,10,x\n");
+        File.WriteAllText(Persistent + "/version", "1");
+        Boot(mainLua);
+        Until(() => CLuaMain.getInstance().luaBase != null);
+    }
+
+    /// <summary>Starts the player at scene 0 with this main script.</summary>
+    public static void Boot(string mainLua)
     {
         Stop();
         File.WriteAllText(Data + "/StreamingAssets/lua/main.lua", mainLua);
-        Player.Start(Data, Data + "-persistent");
-        Frames(frames);
+        Player.Start(Data, Persistent);
     }
 
     /// <summary>What CMainwork.backToStartView releases, then every object goes.</summary>
@@ -54,6 +105,7 @@ static class Run
         CLuaMain.getInstance().release();
         CTimer.getInstance().release();
         CMessageTranslator.getInstance().release();
+        CMessageBox.clearAndclose();
         EngineLoop.Reset();
         lock (s_log) s_log.Clear();
         Application.logMessageReceivedThreaded += (text, stack, type) => { lock (s_log) s_log.Add(text); };
@@ -63,6 +115,18 @@ static class Run
     {
         for (int i = 0; i < n; i++)
             EngineLoop.Step();
+    }
+
+    /// <summary>Runs frames until the condition holds (downloads and threads run in real time).</summary>
+    public static void Until(Func<bool> done, int seconds = 20)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out; log:\n" + string.Join("\n", Log));
+            EngineLoop.Step();
+            Thread.Sleep(2);
+        }
     }
 
     /// <summary>Runs a chunk in the main Lua state.</summary>
