@@ -41,6 +41,7 @@ class CDataRead
 			oValue = castFloat(objValue);
 			break;
 		case "double":
+		case "Double":
 			oValue = castDouble(objValue);
 			break;
 		case "Vector2":

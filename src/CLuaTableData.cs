@@ -56,7 +56,7 @@ public class CLuaTableData
 	}
 
 
-	//* local count = TableData:GetCount(table)
+	//* local count = TableData.GetCount(table)
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int GetCount(IntPtr L)
 	{
@@ -86,7 +86,7 @@ public class CLuaTableData
 	}
 
 	
-	//* local value = TableData:GetListValue(ref table,1)
+	//* local value = TableData.GetListValue(ref table,1)
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int GetListValue(IntPtr L)
 	{
@@ -96,7 +96,7 @@ public class CLuaTableData
 		try
 		{
 			ObjectTranslator objtranslator = ObjectTranslator.FromState(L);
-			int pos = (int)LuaDLL.lua_tonumber(L, 1);
+			int pos = (int)LuaDLL.lua_tonumber(L, 2);
 			IList dict = (IList)CLuaCLRCommon.get_net_object(L, 1);
 			
 
@@ -125,7 +125,7 @@ public class CLuaTableData
 	}
 
 
-	//* local value = TableData:GetKeyValue(ref table,key)
+	//* local value = TableData.GetKeyValue(ref table,key)
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int GetKeyValue(IntPtr L)
 	{
@@ -133,7 +133,7 @@ public class CLuaTableData
 		{
 			ObjectTranslator objtranslator = ObjectTranslator.FromState(L);
 			  
-			object key = objtranslator.getObject(L, 1);
+			object key = objtranslator.getObject(L, 2);
 			IDictionary dict = (IDictionary)CLuaCLRCommon.get_net_object(L, 1);
 			
 
@@ -141,7 +141,7 @@ public class CLuaTableData
 			// pushed when none does.
 			foreach (DictionaryEntry item in dict)
 			{
-				if (item.Key == key)
+				if (item.Key.Equals(key))
 				{
 					objtranslator.push(L, item.Value);
 
@@ -160,15 +160,15 @@ public class CLuaTableData
 		return 1;
 	}
 
-	//* TableData:AddKeyValue(ref table,key,value)
+	//* TableData.AddKeyValue(ref table,key,value)
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int AddKeyValue(IntPtr L)
 	{
 		try
 		{
 			ObjectTranslator objtranslator = ObjectTranslator.FromState(L);
-			object key = objtranslator.getObject(L, 1);
-			object value = objtranslator.getObject(L, 2);
+			object key = objtranslator.getObject(L, 2);
+			object value = objtranslator.getObject(L, 3);
 			IDictionary dict = (IDictionary)CLuaCLRCommon.get_net_object(L, 1);
 
 			
@@ -193,14 +193,14 @@ public class CLuaTableData
 	}
 
 
-	//* function TableData:AddListValue(ref table,value)=> 
+	//* function TableData.AddListValue(ref table,value)=> 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int AddListValue(IntPtr L)
 	{
 		try
 		{
 			ObjectTranslator objtranslator = ObjectTranslator.FromState(L);
-			object value = objtranslator.getObject(L, 1);
+			object value = objtranslator.getObject(L, 2);
 			IList dict = (IList)CLuaCLRCommon.get_net_object(L, 1);
 
 			
@@ -220,14 +220,14 @@ public class CLuaTableData
 	}
 
 
-	//* TableData:RemoveKeyValue(ref table,key)
+	//* TableData.RemoveKeyValue(ref table,key)
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int RemoveKeyValue(IntPtr L)
 	{
 		try
 		{
 			ObjectTranslator objtranslator = ObjectTranslator.FromState(L);
-			object key = objtranslator.getObject(L, 1);
+			object key = objtranslator.getObject(L, 2);
 			
 
 			IDictionary dict = (IDictionary)CLuaCLRCommon.get_net_object(L, 1);
@@ -248,14 +248,14 @@ public class CLuaTableData
 		return 0;
 	}
 
-	//* TableData:RemoveListValue(ref table,int16)
+	//* TableData.RemoveListValue(ref table,int16)
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int RemoveListValue(IntPtr L)
 	{
 		try
 		{
 			ObjectTranslator objtranslator = ObjectTranslator.FromState(L);
-			int value = (int)LuaDLL.lua_tonumber(L, 1);
+			int value = (int)LuaDLL.lua_tonumber(L, 2);
 
 			
 
@@ -275,7 +275,7 @@ public class CLuaTableData
 		return 0;
 	}
 
-	//* TableData:ClearList(ref table)
+	//* TableData.ClearList(ref table)
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int ClearList(IntPtr L)
 	{
@@ -301,7 +301,7 @@ public class CLuaTableData
 	}
 
 
-	//* TableData:ClearDict(ref table)
+	//* TableData.ClearDict(ref table)
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int ClearDict(IntPtr L)
 	{
@@ -329,7 +329,7 @@ public class CLuaTableData
 
 
 
-	//* local t = TableData:GetDictionaryTable(table)
+	//* local t = TableData.GetDictionaryTable(table)
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int GetDictionaryTable(IntPtr L)
 	{
@@ -375,7 +375,7 @@ public class CLuaTableData
 		return 1;
 	}
 
-	//* local t = TableData:GetListTable(table)
+	//* local t = TableData.GetListTable(table)
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int GetListTable(IntPtr L)
 	{

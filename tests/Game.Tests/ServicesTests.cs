@@ -1,0 +1,126 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+// Jobs 5, 21-23: the service classes from Lua through the wraps, HTTP and check points against the
+// loopback server, the debug console, and engine collections read and written from Lua.
+public class ServicesTests
+{
+    const string Script = "function Execute_init(p) end function Execute_eventDispatch(id, p) ev = p print('got ' .. id .. ' ' .. tostring(p)) end";
+
+    [Fact]
+    public void LuaUsesTheServiceClassesThroughTheWraps()
+    {
+        Run.Start(Script);
+        object[] r = Run.Lua(@"
+            local ini = IniFile.New()
+            ini:open_string('[a]\nk=v\nn=3')
+            GlobalConfigure.set_value('SERVICES_TEST', 'on')
+            local face = CFaceManager.getInstance():getFaceData(CFaceManager.Chr(CFaceManager.startAscii + 3), 0)
+            return GlobalPath.PATH_LUA, GlobalPath.Settings:getString('app settings', 'language', ''), ini:getString('a', 'k', ''),
+                ini:getInt('a', 'n', 0), CMathX.Distance({x=0,y=0,z=0}, {x=3,y=4,z=0}), Helper.md5('abc'), face.face,
+                GlobalLanguage.LValue('LAN_Confirm'), CHttpHelper.getInstance() ~= nil");
+        Assert.Equal(new object[] { GlobalPath.PATH_LUA, "en", "v", 3.0, 5.0, "900150983CD24FB0D6963F7D28E17F72", 1.0, GlobalLanguage.LAN_Confirm, true }, r);
+        Assert.Equal("on", GlobalConfigure.get_value("SERVICES_TEST"));
+
+        // Static members take a dot, instance members a colon; wrong forms and types are Lua errors.
+        r = Run.Lua(@"local function err(f, ...) return select(2, pcall(f, ...)) end
+            return err(GlobalConfigure.get_value, GlobalConfigure, 'x'), err(IniFile.New().getString, 'a', 'b', 'c', 'd'),
+                err(CMathX.Distance, 'a', 'b'), err(function() GlobalPath.TAG_UI = 'x' end)");
+        Assert.Contains("expected 1", (string)r[0]);
+        Assert.Contains("attempt to index IniFile", (string)r[1]);
+        Assert.Contains("Vector3 table expected", (string)r[2]);
+        Assert.Contains("read-only", (string)r[3]);
+    }
+
+    [Fact]
+    public void HttpRepliesFromTheLoopbackServerReachTheLuaCallbacksAndACheckPointIsConfirmed()
+    {
+        Run.Start(Script);
+        File.WriteAllText(Run.Server + "/hello.txt", "hi");
+        File.WriteAllText(Run.Server + "/cp", "42");
+        Run.Lua(@"res = {}
+            local h, base = CHttpHelper.getInstance(), GlobalPath.ASSET_UPGRADE_PATH
+            h:AsynWebRequest(base .. 'hello.txt', function(code, text) res.ok = code .. ' ' .. text end)
+            h:AsynWebRequest(base .. 'missing.txt', 2000, function(code, text) res.missing = code end)
+            h:getRequest(base .. 'hello.txt', function(text) res.body = text end)
+            h:PingAsyn('127.0.0.1', 1000, function(failed, ip, ms) res.ping = ip end)
+            res.bad = select(2, pcall(h.AsynWebRequest, h, base, 'not a function'))
+            GlobalPath.Settings:setString('app settings', 'check_point_url', base .. 'cp?game=1')");
+        Run.Until(() => (bool)Run.Lua("return res.ok ~= nil and res.missing ~= nil and res.body ~= nil and res.ping ~= nil")[0]);
+        Assert.Equal(new object[] { "200 hi", 404.0, "hi", "127.0.0.1" }, Run.Lua("return res.ok, res.missing, res.body, res.ping"));
+        Assert.Contains("HttpRequsetCallback", (string)Run.Lua("return res.bad")[0]);
+
+        // The server's reply names the confirmed check point; it is kept in process.log.
+        CheckPointMgr.getInstance().sendCheckPoint("p1", "42", "dev", "1", "");
+        Run.Until(() => File.Exists(Run.Persistent + "/process.log"));
+        CheckPointMgr.getInstance().release();
+        Assert.Equal("[CheckPointp1]\n42=1\n\n", File.ReadAllText(Run.Persistent + "/process.log"));
+    }
+
+    [Fact]
+    public void TheDebugConsoleKeepsCAndLuaLogsShowsThemAndWritesItsFileOnPause()
+    {
+        Run.Start(Script);
+        Run.Lua("DebugConsole.setActive(true) DebugConsole.getInstance() GlobalConfigure.set_value('NET_LOG_IP', '127.0.0.1')");
+        Run.Frames(1);
+        GUI.clickedLabel = "Console";
+        Run.Frames(2);
+        Assert.True(DebugConsole.IsHide);
+        Assert.True(Run.Logged("got DEBUG_DISPLAY_CONSOLE true"));
+
+        // The net log shows every kept message on a PC viewer at NET_LOG_IP:8001.
+        using (UdpClient viewer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 8001)))
+        {
+            viewer.Client.ReceiveTimeout = 5000;
+            GUI.clickedLabel = "set net log";
+            Run.Frames(1);
+            Debug.Log("from C#");
+            Run.Lua("DebugConsole.Log('from Lua', 1) DebugConsole.logIO('saved line', 'services_io')");
+            IPEndPoint from = null;
+            Assert.Equal("1|Log: from C#\n", Encoding.UTF8.GetString(viewer.Receive(ref from)));
+            Assert.Equal("1|Log: from Lua\n", Encoding.UTF8.GetString(viewer.Receive(ref from)));
+        }
+        Assert.False((bool)Run.Lua("DebugConsole.IsLogNet = false DebugConsole.IsHide = false return pcall(DebugConsole.Log, 'one argument')")[0]);
+
+        EngineLoop.Pause(true);
+        Assert.Equal("saved line\n", File.ReadAllText(Run.Persistent + "/services_io.txt"));
+    }
+
+    [Fact]
+    public void LuaReadsAndWritesAViewsDataTableAndItsList()
+    {
+        Run.Start(Script);
+        CMonViewBase view = new GameObject("BagView").AddComponent<CMonViewBase>();
+        view.createOneProperty("gold", 10, null);
+        view.createOneProperty("items", CMyDataTable.CreateList("string"), null);
+        view.sendEvent("OPEN_BAG", null, null, 0, "MAIN");
+
+        object[] r = Run.Lua(@"
+            local d = ev.m_dicViewData
+            local items = TableData.GetKeyValue(d, 'items')
+            TableData.AddListValue(items, 'sword') TableData.AddListValue(items, 'shield') TableData.AddListValue(items, 'bow')
+            TableData.RemoveListValue(items, 1)
+            TableData.AddKeyValue(d, 'gold', 25) TableData.AddKeyValue(d, 'name', 'bag') TableData.RemoveKeyValue(d, 'name')
+            local t = TableData.GetListTable(items)
+            return TableData.GetKeyValue(d, 'gold'), TableData.GetListValue(items, 1), t.Count, t[0], TableData.GetDictionaryTable(d).Count,
+                TableData.GetKeyValue(d, 'none'), TableData.GetCount('not a collection')");
+        Assert.Equal(new object[] { 25.0, "bow", 2.0, "sword", 2.0, null, 0.0 }, r);
+        Assert.Equal(new[] { "sword", "bow" }, (System.Collections.Generic.List<string>)view.dataDic["items"]);
+    }
+
+    [Fact]
+    public void TableCellsConvertToTheirColumnTypes()
+    {
+        System.Reflection.MethodInfo getOneValue = typeof(CMyDataTable).Assembly.GetType("CDataRead").GetMethod("getOneValue");
+        object Cell(System.Type t, object v) { return getOneValue.Invoke(null, new[] { t, v }); }
+        Assert.Equal(2.5, Cell(typeof(double), "2.5"));
+        Assert.Equal(7, Cell(typeof(int), 7.0));
+        Assert.Equal(new Vector3(1, 2, 3), Cell(typeof(Vector3), "1,2,3"));
+        Assert.Equal(LogType.Warning, Cell(typeof(LogType), "warning"));
+        Assert.Equal(false, Cell(typeof(bool), "1"));
+    }
+}
