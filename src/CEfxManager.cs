@@ -160,6 +160,7 @@ public class CEfxManager:MonoBehaviour
                 continue;
             if (strName == m_lstEfxBffer[i].name && m_lstEfxBffer[i].IsPlay == false)
             {
+                m_lstEfxBffer[i].reSize(t_size);
                 return m_lstEfxBffer[i];
             }
         }
@@ -174,8 +175,6 @@ public class CEfxManager:MonoBehaviour
         if (efx != null)
         {
             m_lstEfxBffer.Add(efx);
-            // Only newly created controllers are resized here; a reused one keeps its earlier
-            // size.
             efx.reSize(t_size);
         }
         DebugConsole.update_res_unrelease_efx();
@@ -348,7 +347,7 @@ public class CEfxManager:MonoBehaviour
                 lstOrder[i].buf_delay+=Time.deltaTime;
                 if(lstOrder[i].buf_delay>=lstOrder[i].delay)
                 {
-                    FXController efx = createEfx(lstOrder[i].node.name);
+                    FXController efx = createEfx(lstOrder[i].node.name, lstOrder[i].node.size);
                     if (efx != null)
                     {
                         efx.play(lstOrder[i].node.pos, lstOrder[i].node.euler, lstOrder[i].callback);

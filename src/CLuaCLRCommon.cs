@@ -204,11 +204,12 @@ public class CLuaCLRCommon
             ObjectTranslator translator = ObjectTranslator.FromState(L);
 
             UnityEngine.Object o = null;
+            int udata = -1;
             // Only userdata that maps to a live UnityEngine.Object counts; a destroyed Unity
             // object compares equal to null here.
             if (LuaDLL.lua_type(L, index) == LuaTypes.LUA_TUSERDATA)
             {
-                int udata = LuaDLL.luanet_tonetobject(L, index);//此处是luanet获取qq对象的方法
+                udata = LuaDLL.luanet_tonetobject(L, index);//此处是luanet获取qq对象的方法
                 if (udata != -1)
                 {
                     o = translator.objects[udata] as UnityEngine.Object;
@@ -221,8 +222,9 @@ public class CLuaCLRCommon
             //从objects中移除空对象，方法来自元表中的__gc
             LuaDLL.luaL_getmetatable(L, "luaNet_objects");
             LuaDLL.lua_pushnil(L);
-            LuaDLL.lua_rawseti(L, -2, index);
-            translator.collectObject(index);
+            LuaDLL.lua_rawseti(L, -2, udata);
+            LuaDLL.lua_pop(L, 1);
+            translator.collectObject(udata);
         }
         catch (Exception e)
         {

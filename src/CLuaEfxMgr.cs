@@ -168,9 +168,8 @@ public class CLuaEfxMgr
 		Vector3 angle = CLuaCLRCommon.get_table_vector3(L, 3);
 		
         float delay = (float)CLuaCLRCommon.get_lua_number(L, 4, 1.0);
-        // The callback is read here but is not passed to createEfxDelay.
         EVENT_ELEMENT action = CLuaCLRCommon.get_lua_delegate(L, 5);
-        CEfxManager.getInstance().createEfxDelay(key, pos, angle, delay);
+        CEfxManager.getInstance().createEfxDelay(key, pos, angle, delay, action);
         return 0; 
     }
 	

@@ -63,7 +63,8 @@ public class CLuaResourceMgr
     public static int BackToStartView(IntPtr L)
     {
 
-        CMainwork.getInstance().backToStartView();
+        // Deferred to the next frame: going back releases this Lua state, which must not close inside its own call.
+        CTimer.getInstance().addTimer(0, delegate(object p) { CMainwork.getInstance().backToStartView(); });
 
         return 0;
     }

@@ -226,7 +226,7 @@ public class CResourceManager
     /// <returns></returns>
     public AssetBundle loadAssetBundle(string strName, bool isStatic)
     {
-        return CAssetBundleManager.getInstance().loadAssetBundle(strName, get_asset_path(strName), isStatic);
+        return CAssetBundleManager.getInstance().loadAssetBundle(get_asset_path(strName), isStatic);
     }
     /// <summary>
     /// 异步加载静态AB

@@ -172,7 +172,7 @@ public class CViewManager : MonoBehaviour
     /// Cosine of the half view angle; a point is in the cone when its direction's dot with forward
     /// exceeds this. Default 120 degrees gives cos 60 = 0.5.
     /// </summary>
-    private float max_dot_value = 1;
+    private float max_dot_value = 0.5f;
     private float m_update_rate = 45;
     private float m_max_viewPort = 1;
     /// <summary>
@@ -559,7 +559,7 @@ public class CViewManager : MonoBehaviour
         viewObject.vp_scale = Obj.transform.localScale;
         viewObject.vp_euler = Obj.transform.eulerAngles;
 
-        viewObject.vp_down = viewObject.vp_up = viewObject.vp_right = viewObject.vp_left = filter[0].sharedMesh.vertices[0];
+        viewObject.vp_down = viewObject.vp_up = viewObject.vp_right = viewObject.vp_left = filter[0].transform.localToWorldMatrix.MultiplyVector(filter[0].sharedMesh.vertices[0]);
 
         for (int i = 0; i < filter.Length; i++)
         {

@@ -24,7 +24,8 @@ namespace UnityEngine
         public Object[] allAssets { get; internal set; }
     }
 
-    // Placeholder asset format: a prefab is lines "<path> : <Component>, <Component>" (path "." = root, "a/b" = child path);
+    // Placeholder asset format: a prefab is lines "<path> : <Component>, <Component>" (path "." = root, "a/b" = child path;
+    // a component may carry serialized values: "<Component>(field=value; field=value)");
     // a bundle is "[assetName]" headers each followed by that asset's prefab lines (none: a blank object of the requested type).
     internal static class Placeholder
     {
@@ -45,13 +46,27 @@ namespace UnityEngine
                 foreach (var tn in line.Substring(c + 1).Split(','))
                 {
                     var n = tn.Trim(); if (n.Length == 0) continue;
+                    string sets = null; int p = n.IndexOf('(');
+                    if (p > 0 && n.EndsWith(")")) { sets = n.Substring(p + 1, n.Length - p - 2); n = n.Substring(0, p).Trim(); }
                     var t = Cloner.FindType(n);
                     if (t == null || !typeof(Component).IsAssignableFrom(t)) { Debug.LogWarning("The referenced script (" + n + ") on this Behaviour (Game Object '" + go.name + "') is missing!"); continue; }
-                    if (t == typeof(Transform)) continue;
-                    if (go.GetComponent(t) == null || !t.IsDefined(typeof(DisallowMultipleComponent), true)) go.AddComponent(t);
+                    var comp = go.GetComponent(t);
+                    if (t != typeof(Transform) && (comp == null || !t.IsDefined(typeof(DisallowMultipleComponent), true))) comp = go.AddComponent(t);
+                    if (sets != null) foreach (var set in sets.Split(';')) SetValue(comp, set);
                 }
             }
             return root;
+        }
+        // "field=value" on a component: a public field or property of a number, bool, string or enum type (serialized values).
+        static void SetValue(Component comp, string set)
+        {
+            int e = set.IndexOf('='); if (e < 0) return;
+            string key = set.Substring(0, e).Trim(), text = set.Substring(e + 1).Trim();
+            var f = comp.GetType().GetField(key); var pr = f == null ? comp.GetType().GetProperty(key) : null;
+            var ft = f != null ? f.FieldType : pr != null ? pr.PropertyType : null;
+            if (ft == null) { Debug.LogWarning("No serialized field " + key + " on " + comp.GetType().Name); return; }
+            object v = ft.IsEnum ? Enum.Parse(ft, text) : Convert.ChangeType(text, ft, System.Globalization.CultureInfo.InvariantCulture);
+            if (f != null) f.SetValue(comp, v); else pr.SetValue(comp, v);
         }
         static GameObject Ensure(GameObject root, string path)
         {
