@@ -263,6 +263,7 @@ public class CMonGrid : MonoBehaviour, IRefresh, IUIEvent, IUpdateControl
                 {
                     // 位置前移
                     m_lstItems[i].transform.localPosition = m_lstItems[i - 1].transform.localPosition;
+                    updateViewBaase(m_lstItems[i], i - 1, m_baseRefresh);
                 }
                 updateViewBaase(ogTmp, index, null);
                 // The item gets back the name it was loaded under ("ui_" + file) before it goes
@@ -758,8 +759,8 @@ public class CMonGrid : MonoBehaviour, IRefresh, IUIEvent, IUpdateControl
         }
         else
         {
-            v2.x = Mathf.Min(m_nLineCount, lstItems.Count);
-            v2.y = Mathf.CeilToInt((float)lstItems.Count / (float)m_nSizeColumn);
+            v2.x = Mathf.CeilToInt((float)lstItems.Count / (float)m_nSizeColumn);
+            v2.y = Mathf.Min(m_nLineCount, lstItems.Count);
         }
 
         return v2;
@@ -776,8 +777,8 @@ public class CMonGrid : MonoBehaviour, IRefresh, IUIEvent, IUpdateControl
         {
             Vector2 v2 = getNowRowAndColumn();
 
-            float one_x = (float)(centerPlace.x - 0.5 * v2.x * (spaceColumn + m_nItemWidth));
-            float two_x = (float)(centerPlace.y - 0.5 * v2.y * (spaceRow + m_nItemHeight));
+            float one_x = (float)(centerPlace.x - 0.5 * v2.x * (spaceRow + m_nItemWidth));
+            float two_x = (float)(centerPlace.y - 0.5 * v2.y * (spaceColumn + m_nItemHeight));
 
             gameObject.transform.localPosition = new Vector3(one_x, two_x, gameObject.transform.localPosition.z);
         }
@@ -794,8 +795,8 @@ public class CMonGrid : MonoBehaviour, IRefresh, IUIEvent, IUpdateControl
         {
             Vector2 v2 = getNowRowAndColumn();
 
-            int width = (int)(v2.x * (spaceColumn + m_nItemWidth) - spaceColumn + 2 * backDistance.x);
-            int height = (int)(v2.y * (spaceRow + m_nItemHeight) - spaceRow + 2 * backDistance.y);
+            int width = (int)(v2.x * (spaceRow + m_nItemWidth) - spaceRow + 2 * backDistance.x);
+            int height = (int)(v2.y * (spaceColumn + m_nItemHeight) - spaceColumn + 2 * backDistance.y);
             widgetBack.width = width;
             widgetBack.height = height;
 

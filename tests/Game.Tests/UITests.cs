@@ -1,0 +1,155 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Job 15: views from placeholder bundles, refresh by event, pooled grids, the message box, paging,
+// drag and drop, links, bars, atlases and tooltips, with their events reaching the main script.
+public class UITests
+{
+    const string Script = @"
+function Execute_init() end
+function Execute_eventDispatch(id, p)
+    if type(p) == 'userdata' and p.m_strBtnKey then print('got ' .. id .. ' ' .. p.m_strBtnKey .. ' ' .. tostring(p.param) .. ' ' .. p.pos)
+    else print('got ' .. id .. ' ' .. tostring(p)) end
+end";
+
+    // A placeholder bundle in the UI folder, where ResourceMgr.load('ui_...') and getAtlas look.
+    static void Bundle(string name, string lines)
+    {
+        Directory.CreateDirectory(GlobalPath.PATH_UI);
+        File.WriteAllText(GlobalPath.PATH_UI + "/" + name + GlobalPath.Extension, "[" + name + "]\n" + lines);
+    }
+
+    static GameObject Lua(string chunk) { return ((Component)Run.Lua(chunk)[0]).gameObject; }
+
+    [Fact]
+    public void AViewIsRefreshedAndItsClicksReachTheMainScript()
+    {
+        Run.Start(Script);
+        Bundle("ui_Login", ". : UIPanel, CMonViewBase, CRefreshView\nname : UILabel\nok : UIButton\n");
+        Run.Lua(@"local go = ResourceMgr.load('ui_Login')
+            local view, rv = go:GetComponent('CMonViewBase'), go:GetComponent('CRefreshView')
+            view.cRefreshView = rv rv.strViewName = 'Login' CMonUIManager.AddViewBase('Login', view) view:init()
+            name = go.transform:Find('name'):GetComponent('UILabel') rv:addEvent('NAME', name)
+            rv:refresh('NAME', {'text', 'Bob'})
+            ok = go.transform:Find('ok'):GetComponent('UIButton') ok.eventID = 'LOGIN' ok.param = 'x' ok.sendType = 1");
+        Assert.Equal("Bob", Lua("return name").GetComponent<UILabel>().text);
+        Lua("return ok").SendMessage("OnClick");
+        Assert.True(Run.Logged("got LOGIN ok x 0"));
+
+        object[] r = Run.Lua(@"local ui = CMonUIManager.getInstance()
+            ui:sendEvent('Login', 'BOTH_EV', nil, 'y', 3, 'BOTH') ui:sendEvent('Nobody', 'LOST', nil, 'y', 3, 'MAIN')
+            return pcall(CMonUIManager.AddViewBase, 'x', 5), pcall(ui.sendEvent, ui, 'Login', 'E', 4, nil, 0, 'MAIN')");
+        Assert.True(Run.Logged("got BOTH_EV  y 3"));
+        Assert.False(Run.Logged("LOST"));
+        Assert.Equal(new object[] { false, false }, new object[] { r[0], r[1] });
+    }
+
+    [Fact]
+    public void AGridPlacesPoolsRefreshesAndRenumbersItsItems()
+    {
+        Run.Start(Script);
+        Bundle("ui_List", ". : CMonViewBase, CRefreshView\ngrid : CMonGrid\nback : UISprite\n");
+        Bundle("ui_Row", ". : UIWidget, CRefreshItem, CRefreshView\nname : UILabel\nbtn : UIButton\n");
+        object[] r = Run.Lua(@"local go = ResourceMgr.load('ui_List')
+            local view, rv = go:GetComponent('CMonViewBase'), go:GetComponent('CRefreshView')
+            view.cRefreshView = rv rv.strViewName = 'List' CMonUIManager.AddViewBase('List', view)
+            grid = go.transform:Find('grid'):GetComponent('CMonGrid')
+            grid.itemFileName = 'Row' grid.size = 3 grid.lineCount = 2 grid.spaceRow = 10 grid.spaceColumn = 30
+            grid.widgetBack = go.transform:Find('back'):GetComponent('UISprite') grid.isCenter = true rv:addEvent('ROWS', grid)
+            view:init()
+            for i = 0, 2 do
+                local item = grid.lstItems[i]
+                item:GetComponent('CRefreshView'):addEvent('ROW', item.transform:Find('name'):GetComponent('UILabel'))
+                local b = item.transform:Find('btn'):GetComponent('UIButton') b.eventID = 'PICK' b.sendType = 1
+            end
+            rv:refresh('ROWS', {'ROW', 2, 'text', 'two'})
+            local p, c = grid.lstItems[2].transform.localPosition, grid.transform.localPosition
+            return p.x, p.y, grid.widgetBack.width, grid.widgetBack.height, c.x, c.y, grid.lstItems[1].transform:Find('name'):GetComponent('UILabel').text");
+        // two columns 110 apart and two rows 130 apart: the background and the centring follow
+        Assert.Equal(new object[] { 0.0, -130.0, 210.0, 230.0, -110.0, -130.0, "two" }, r);
+
+        // the first item goes back to the pool: the others move up and report their new place
+        Run.Lua("grid:delItemIndex(0)");
+        Lua("return grid.lstItems[0].transform:Find('btn')").SendMessage("OnClick");
+        Assert.True(Run.Logged("got PICK btn  1"));
+
+        // five items in columns of two: three columns wide, two rows high
+        r = Run.Lua("grid.m_eExtendType = 1 grid:addToCount(5) grid:updateAllItemPlace() return grid.widgetBack.width, grid.widgetBack.height, grid.lstItems[4].transform.localPosition.x");
+        Assert.Equal(new object[] { 320.0, 230.0, 220.0 }, r);
+    }
+
+    static GameObject Box { get { return GameObject.Find("UI Root/ui_MessageBox(Clone)"); } }
+
+    [Fact]
+    public void TheMessageBoxShowsInTheGameSceneAndRoutesItsButtons()
+    {
+        Run.Start(Script);
+        CMessageBox.showLR("Sure?", "Yes", "No", "main", "BOX_YES", "BOX_NO");
+        Run.Frames(2);
+        Assert.Equal("Sure?", Box.transform.Find("info").GetComponent<UILabel>().text);
+        Box.transform.Find("btnL").SendMessage("OnClick");
+        Run.Frames(2);
+        Assert.True(Run.Logged("got BOX_YES nil"));
+        Assert.Null(Box);
+
+        // a script error box from Lua: its button goes back to the start, and the next game scene shows boxes again
+        Run.Lua("DebugConsole.LogError('boom', 2, 'CMainwork', 'backToStartView')");
+        Run.Frames(2);
+        Assert.Equal(GlobalLanguage.LAN_ERROR_Script_Exception, Box.transform.Find("info").GetComponent<UILabel>().text);
+        Box.transform.Find("btn").SendMessage("OnClick");
+        Assert.Null(CMainwork.getInstance());
+        Run.Until(() => CMainwork.getInstance() != null && CLuaMain.getInstance().luaBase != null);
+        CMessageBox.show("Again", "OK", "main", "AGAIN");
+        Run.Frames(2);
+        Assert.Equal("Again", Box.transform.Find("info").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void PagesDragsLinksAndBarsReportToTheMainScript()
+    {
+        Run.Start(Script);
+        Bundle("ui_Bag", ". : CMonViewBase, CRefreshView\npages : UIPanel, CDragPageView\npages/area : CDragPage\nitem : CMonDragDropItem\nlink : UILabel, CMonClickLabel\nbar : UISlider\n");
+        Run.Lua("go = ResourceMgr.load('ui_Bag')");
+        Run.Frames(1);
+        Run.Lua(@"pages = go.transform:Find('pages'):GetComponent('CDragPageView') pages.strEventID = 'PAGE' pages.sendType = 'MAIN' pages:setPageSize(2)
+            item = go.transform:Find('item'):GetComponent('CMonDragDropItem') item.eventData = 'sword'
+            link = go.transform:Find('link'):GetComponent('CMonClickLabel') link.strEventID = 'LINK' link.sendType = 'BOTH'
+            link.lblTarget = link.gameObject:GetComponent('UILabel') link.lblTarget.text = '[url=hero]Hero[/url] x' link.lblTarget.width = 32 link.lblTarget.height = 16
+            bar = go.transform:Find('bar'):GetComponent('UISlider') bar.value = 0
+            bar:smoothToVaule(0.2, 0.5, function(b) print('bar at ' .. b.value) end)");
+        // a swipe to the left turns to page 2
+        GameObject area = Lua("return pages.transform:Find('area')");
+        UICamera.lastTouchPosition = new Vector2(300, 100);
+        area.SendMessage("OnPress", true);
+        UICamera.lastTouchPosition = new Vector2(200, 100);
+        area.SendMessage("OnPress", false);
+        // a drag starts a copy of the item for the script to dress
+        UICamera.currentTouch = new UICamera.MouseOrTouch();
+        Lua("return item").SendMessage("OnDragStart");
+        Assert.Equal("sword", UICamera.currentTouch.dragged.GetComponent<CMonDragDropItem>().eventData);
+        // a click on the link's text sends its url
+        UICamera.lastHit = new RaycastHit();
+        Lua("return link").SendMessage("OnClick");
+        Run.Frames(60);
+        Assert.True(Run.Logged("got PAGE 2"));
+        Assert.True(Run.Logged("got DRAG_DROP_MODEL CMonDragDropItem"));
+        Assert.True(Run.Logged("got LINK hero"));
+        Assert.True(Run.Logged("bar at 0.5"));
+    }
+
+    [Fact]
+    public void AtlasesAreCachedTooltipsStayOnScreenAndTextIsSaved()
+    {
+        Run.Start(Script);
+        Bundle("atlas_icons", ". : UIAtlas\n");
+        object[] r = Run.Lua(@"local ui = CMonUIManager.getInstance()
+            local a = ui:getAtlas('atlas_icons')
+            local right, low = ui:GetShowPlace({x = 1270, y = 10, z = 0}, {x = 50, y = 50}, {x = 10, y = 10}), ui:GetShowPlace(100, 100, 0, 50, 50, 10, 10)
+            ui:SaveFile('local t = 1', 'ui_saved')
+            return tostring(a), a == ui:getAtlas('atlas_icons'), ui:getAtlas('atlas_none') == nil, right.x, right.y, low.x, low.y");
+        // flipped to the left of and above a point near the bottom-right corner; right of and below a point inside
+        Assert.Equal(new object[] { "atlas_icons (UIAtlas)", true, true, 590.0, -270.0, -510.0, -250.0 }, r);
+        Assert.Equal("local t = 1", File.ReadAllText(Application.dataPath + "/ui_saved.lua"));
+    }
+}
