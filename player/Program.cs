@@ -83,6 +83,7 @@ public static class Player
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
             new GameObject("CMainwork").AddComponent<CMainwork>();
+            new GameObject("SDKEnter").AddComponent<SDKEnter>();
         }
     }
 

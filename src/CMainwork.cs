@@ -14,6 +14,7 @@ public class CMainwork : MonoBehaviour, IMsgTranslator
 
     //网络线程送往主线程的消息, 在下一帧由主线程派送
     private Queue<LuaCall> m_queMainCall = new Queue<LuaCall>();
+    private bool m_netStarted;
 
     public static CMainwork getInstance()
     {
@@ -34,6 +35,8 @@ public class CMainwork : MonoBehaviour, IMsgTranslator
         DebugConsole.Log(GlobalLanguage.LAN_MainWork_Resource);
         yield return null;
         DebugConsole.Log(GlobalLanguage.LAN_MainWork_NetThread);
+        CNetworkMonitor.getInstance().start(GlobalPath.PATH_LUA + "network.lua", null);
+        m_netStarted = true;
         yield return null;
         DebugConsole.Log(GlobalLanguage.LAN_MainWork_MainThread);
         CLuaMain.getInstance().start(File.ReadAllText(GlobalPath.PATH_LUA + "main.lua"));
@@ -79,8 +82,15 @@ public class CMainwork : MonoBehaviour, IMsgTranslator
         CNetworkMonitor.getInstance().callLuaFunc(strID, param);
     }
 
+    // The network state lives as long as the game root: a scene change (backToStartView) or the end ends it.
+    void OnDestroy()
+    {
+        if (m_netStarted) CNetworkMonitor.getInstance().release();
+    }
+
     /// <summary>
-    /// Releases both Lua states and the timers, then goes back to the start scene.
+    /// Releases both Lua states and the timers, then goes back to the start scene (the network state goes
+    /// with this object, in OnDestroy).
     /// </summary>
     public void backToStartView()
     {

@@ -75,7 +75,7 @@ public class CNetworkMonitor
             CLuaNetwork.Register(LuaNet.getLuaState().L);
 
             DebugConsole.Mark_Duration("Load Net Lua Start---------->>>>>>>");
-            LuaNet.buildLua(strScript);
+            LuaNet.buildLua(File.ReadAllText(strScript));
             DebugConsole.Mark_Duration("Load Net Lua End---------->>>>>>>");
             CHttpHelper.SendInformationPoint(17);
             LuaNet.callFunction(Execute_init, string.Empty);
@@ -102,6 +102,7 @@ public class CNetworkMonitor
         m_lstSockets = new ArrayList();
         m_lstSendCommandBuffer = new List<SendCommandBuffer>();
         m_Thread = new Thread(_thread_run_receivedata);
+        m_Thread.IsBackground = true;   // as in Unity, the player's end ends the thread
         m_bRunflag = true;
         initLua_callback = callback;
         timeclick = 0;

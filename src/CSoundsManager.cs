@@ -77,10 +77,6 @@ public class CSoundsManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// On a cached player startVolume is passed as is, while after a fresh load it is multiplied by
-    /// the global and per-type volume in lAsynCallBack.
-    /// </summary>
     public void playSound(string _name, float startVolume)
     {
         if (_name == string.Empty || _name == null)
@@ -146,7 +142,7 @@ public class CSoundsManager : MonoBehaviour
                     if (tblStartVolume.ContainsKey(info.name))
                     {
                         // Example: startVolume 0.5, volume 0.8, sound_volume 0.5 gives 0.2.
-                        player.setVolume(tblStartVolume[info.name] * getVolume(player.soundType));
+                        player.setVolume(tblStartVolume[info.name]);
                         tblStartVolume.Remove(info.name);
                     }
                     player.play();

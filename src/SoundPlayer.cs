@@ -14,7 +14,7 @@ public class SoundPlayer : MonoBehaviour
     public SoundType soundType = SoundType.SOUND;
     public AudioSource audioSource;
 
-    float m_baseVolume = 1f;   // 资源自带的音量
+    float m_baseVolume = 1f;   // 本声音的音量: 资源自带, 或 setVolume 所设
 
     void Awake()
     {
@@ -42,16 +42,17 @@ public class SoundPlayer : MonoBehaviour
             audioSource.Stop();
     }
 
-    // 直接设定最终音量
+    // 设定本声音的音量; 实际音量再乘以全局/分类音量
     public void setVolume(float value)
     {
-        if (audioSource != null)
-            audioSource.volume = value;
+        m_baseVolume = value;
+        resetVolume();
     }
 
     // 按当前全局/分类音量重新计算
     public void resetVolume()
     {
-        setVolume(m_baseVolume * CSoundsManager.getVolume(soundType));
+        if (audioSource != null)
+            audioSource.volume = m_baseVolume * CSoundsManager.getVolume(soundType);
     }
 }

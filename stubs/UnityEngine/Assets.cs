@@ -51,7 +51,11 @@ namespace UnityEngine
                     var t = Cloner.FindType(n);
                     if (t == null || !typeof(Component).IsAssignableFrom(t)) { Debug.LogWarning("The referenced script (" + n + ") on this Behaviour (Game Object '" + go.name + "') is missing!"); continue; }
                     var comp = go.GetComponent(t);
-                    if (t != typeof(Transform) && (comp == null || !t.IsDefined(typeof(DisallowMultipleComponent), true))) comp = go.AddComponent(t);
+                    if (t != typeof(Transform) && (comp == null || !t.IsDefined(typeof(DisallowMultipleComponent), true)))
+                    {
+                        comp = go.AddComponent(t);
+                        if (comp is AudioSource) ((AudioSource)comp).clip = new AudioClip { name = name };   // art is missing: a placeholder clip
+                    }
                     if (sets != null) foreach (var set in sets.Split(';')) SetValue(comp, set);
                 }
             }
