@@ -49,6 +49,8 @@ public static class Player
 
     static void BuildScene(int index)
     {
+        if (index > 1)
+            return;     // a scene loaded by name from a bundle brings its own content
         GameObject uiRoot = new GameObject("UI Root");
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<UIPanel>();

@@ -24,6 +24,7 @@ public class CMainwork : MonoBehaviour, IMsgTranslator
     void Awake()
     {
         g_instance = this;
+        DontDestroyOnLoad(gameObject);
         CMessageTranslator.getInstance().createLuaMsgDispatcher(this);
     }
 
@@ -97,7 +98,9 @@ public class CMainwork : MonoBehaviour, IMsgTranslator
         CTimer.getInstance().release();
         CLuaMain.getInstance().release();
         CMessageTranslator.getInstance().release();
+        CMonUIManager.getInstance().release();
         g_instance = null;
+        Destroy(gameObject);
         SceneManager.LoadScene(0);
     }
 }

@@ -157,7 +157,13 @@ namespace UnityEngine.SceneManagement
         {
             var n = EngineLoop.SceneNames;
             if (n != null) for (int i = 0; i < n.Length; i++) if (n[i] == name || Path.GetFileNameWithoutExtension(n[i]) == name) return i;
-            return -1;
+            // a scene held by a loaded AssetBundle joins the scene table; its content is that asset
+            AssetBundle ab = AssetBundle.Holding(name);
+            if (ab == null) return -1;
+            var names = new List<string>(n ?? new string[0]) { name };
+            EngineLoop.SceneNames = names.ToArray();
+            s_bundleScenes[names.Count - 1] = ab;
+            return names.Count - 1;
         }
         static bool Check(int index, string what)
         {
@@ -196,6 +202,9 @@ namespace UnityEngine.SceneManagement
                     Time.LevelLoaded();
                 }
                 else if (!s_additive.Contains(p.index)) s_additive.Add(p.index);
+                AssetBundle sceneBundle;
+                if (s_bundleScenes.TryGetValue(p.index, out sceneBundle) && sceneBundle.LoadAsset(scene.name, typeof(GameObject)) != null)
+                    Object.Instantiate(sceneBundle.LoadAsset(scene.name, typeof(GameObject)));
                 var builder = EngineLoop.SceneBuilder;
                 if (builder != null)
                 {
@@ -212,6 +221,7 @@ namespace UnityEngine.SceneManagement
                 if (p.op != null) p.op.Complete();
             }
         }
-        internal static void ResetState() { s_pending.Clear(); s_additive.Clear(); s_active = SceneAt(0); sceneLoaded = null; }
+        static readonly Dictionary<int, AssetBundle> s_bundleScenes = new Dictionary<int, AssetBundle>();
+        internal static void ResetState() { s_bundleScenes.Clear(); s_pending.Clear(); s_additive.Clear(); s_active = SceneAt(0); sceneLoaded = null; }
     }
 }

@@ -218,6 +218,7 @@ namespace UnityEngine
         }
         public static AssetBundle LoadFromMemory(byte[] binary, uint crc = 0) { return binary == null ? null : Open(WWW.Decode(binary), null); }
         internal static void ResetState() { s_loaded.Clear(); }
+        internal static AssetBundle Holding(string name) { return s_loaded.Find(b => !IsNull(b) && b.IndexOf(name) >= 0); }
 
         int IndexOf(string name)
         {

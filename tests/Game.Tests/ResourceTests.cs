@@ -120,7 +120,6 @@ word/label : UILabel");
         Run.Lua("ResourceMgr.backToStartView()");
         Run.Until(() => Run.Log.FindAll(l => l == "init ran").Count == 2);
         // the player's scene table holds the game's scenes; this one stands for a scene bundle's scene
-        EngineLoop.SceneNames = new[] { "start", "game", "sce_battle" };
         Run.Lua("ResourceMgr.loadLevelAsyn('sce_battle', function(p) loaded = ResourceMgr.getLevelProgress() end)");
         Run.Until(() => Run.Lua("return loaded")[0] != null);
         Assert.Equal("sce_battle", SceneManager.GetActiveScene().name);

@@ -105,6 +105,7 @@ static class Run
         CLuaMain.getInstance().release();
         CTimer.getInstance().release();
         CMessageTranslator.getInstance().release();
+        if (CMainwork.getInstance() != null) CMonUIManager.getInstance().release();
         CMessageBox.clearAndclose();
         EngineLoop.Reset();
         lock (s_log) s_log.Clear();
