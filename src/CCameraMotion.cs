@@ -159,7 +159,7 @@ public class CCameraMotion : MonoBehaviour
         TCameraController.getInstance().smooth = this.source_smooth;
 
         // Without stay the camera eases back to the recorded pose over the recovery time; with
-        // stay it keeps the final pose and only input is unlocked.
+        // stay it keeps the final pose, input is unlocked and the callback fires.
         if (!this.m_bIfStay)
         {
             TCameraController.getInstance().setToTramsform(this.m_source_pos, this.m_source_euler, this.m_fRecover, this.camAniamtionRecovery);
@@ -167,6 +167,7 @@ public class CCameraMotion : MonoBehaviour
         else
         {
             TCameraController.getInstance().setLockInput(false);
+            if (this.callback != null) { this.callback(null); this.callback = null; }
         }
 
         this.m_isCamAnim = false;
@@ -279,6 +280,7 @@ public class CCameraMotion : MonoBehaviour
 
     void camAniamtionRecovery(object e)
     {
+        TCameraController.getInstance().smooth = this.source_smooth;
         // Input is unlocked here only when a look-at target was recorded; with none it stays
         // locked after recovery.
         if (this.m_source_target != null)

@@ -223,7 +223,6 @@ public class CScreenMasker :MonoBehaviour
 				}
 				else
 				{
-					m_bufCrossOut += Time.deltaTime;
 					float lerpFactor = m_bufCrossOut / m_crossOut;
 					float _r = Mathf.Lerp(m_targetColor, m_sourceColor, lerpFactor);
 					m_currentViewColor.r =_r;
@@ -235,7 +234,8 @@ public class CScreenMasker :MonoBehaviour
 			}
 			else if (m_bufCrossIn >= m_crossIn)
 			{
-				// The hold phase only counts time. The colour stays where cross-in left it.
+				// The hold phase keeps the target grey, also when there is no cross-in to reach it.
+				m_matEfxScreen.material.SetColor(nameColor, new Color(m_targetColor, m_targetColor, m_targetColor, m_targetColor));
 				m_bufDuration +=  Time.deltaTime;
 			}
 			else
@@ -414,9 +414,8 @@ public class CScreenMasker :MonoBehaviour
 			}
 			}
 
-			// Completion relies on the clamped lerp having reached m_to. The callback is cleared
-			// after the call so it fires once.
-			if (m_current == m_to)
+			// Ends once the tween time is up. The callback is cleared after the call so it fires once.
+			if (m_bufTime >= m_time)
 			{
 				if (m_callBack != null)
 				{

@@ -142,7 +142,6 @@ public class CTimeScale : MonoBehaviour
                 else
                 {
                     // 计算恢复百分比
-                    this.m_bufRecover += Time.unscaledDeltaTime;
                     float currentRate = this.m_bufRecover / this.m_cross;
 
                     currentRate = Mathf.Clamp01(currentRate);
@@ -155,6 +154,8 @@ public class CTimeScale : MonoBehaviour
                 // 越过过渡阶段，进入持续阶段
                 if (this.m_bufCross >= this.m_cross)
                 {
+                    // Held at the motion value, also when there is no cross time to ease in.
+                    Time.timeScale = this.m_scaleMotionValue;
                     this.m_bufDuration += Time.unscaledDeltaTime;
                 }
                 else

@@ -71,9 +71,9 @@ public class Efx_ScreenColor : BaseEffect
         {
             m_fCureFactor = colorCure.Evaluate(DurationRate);
 
-            // A curve value of 0 gives `to` and 1 gives `from`. For example, 0.25 gives 0.75*to +
-            // 0.25*from.
-            m_Color = (1 - m_fCureFactor) * to + m_fCureFactor * from;
+            // A curve value of 0 gives `from` and 1 gives `to`. For example, 0.25 gives 0.75*from +
+            // 0.25*to.
+            m_Color = (1 - m_fCureFactor) * from + m_fCureFactor * to;
 
             m_matScreen.SetColor(nameColor,m_Color);
         }

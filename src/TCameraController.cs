@@ -198,7 +198,7 @@ public class TCameraController : MonoBehaviour
     }
     void Awake()
     {
-        // Cached once, so a main camera swapped in later is not followed.
+        // Cached; LateUpdate takes the new main camera once a scene load has destroyed this one.
         m_mainCam = Camera.main;
     }
 
@@ -340,11 +340,11 @@ public class TCameraController : MonoBehaviour
     }
     public void setPosition(Vector3 pos)
     {
-        this.transform.position = pos+posOffset;
+        this.transform.position = pos;
     }
     public void setEuler(Vector3 eul)
     {
-        this.transform.eulerAngles = eul+eulerOffet;
+        this.transform.eulerAngles = eul;
     }
 
 	public void setToTramsform(Vector3 _position,Vector3 _eular ,float smoothSpeed)
@@ -539,6 +539,7 @@ public class TCameraController : MonoBehaviour
 
         // The offsets are applied only to the main camera, so this transform keeps the pose
         // without offsets.
+        if (m_mainCam == null) m_mainCam = Camera.main;
         m_mainCam.transform.position = this.transform.position + posOffset;
         m_mainCam.transform.eulerAngles = this.transform.eulerAngles + eulerOffet;
     }

@@ -59,7 +59,7 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(ft)) { if (v != null && map.TryGetValue(v, out var m)) nv = m; return true; }
             if (ft.IsPrimitive || ft.IsEnum || ft == typeof(string) || ft == typeof(decimal)) return true;
             if (v == null) return !typeof(Delegate).IsAssignableFrom(ft) && !ft.IsInterface;
-            if (ft.Assembly == s_engine) { if (v is AnimationCurve ac) nv = new AnimationCurve(ac.keys) { preWrapMode = ac.preWrapMode, postWrapMode = ac.postWrapMode }; return true; }
+            if (ft.Assembly == s_engine && !ft.IsArray) { if (v is AnimationCurve ac) nv = new AnimationCurve(ac.keys) { preWrapMode = ac.preWrapMode, postWrapMode = ac.postWrapMode }; return true; }
             if (depth > 7) return false;
             if (ft.IsArray && ft.GetArrayRank() == 1)
             {

@@ -1,0 +1,180 @@
+using System.IO;
+using LuaInterface;
+using UnityEngine;
+using Xunit;
+
+// Jobs 12 and 14: the camera rig and its clips and shake, and the battle formations and fields, from Lua.
+public class CameraTests
+{
+    public const string Script = @"
+function Execute_init(p) end
+events = {}
+function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostring(p) end";
+
+    public static object[] Call(string body, params object[] args)
+    {
+        return ((LuaFunction)Run.Lua("return function(a, b) " + body + " end")[0]).Call(args);
+    }
+
+    public static void Near(Vector3 expected, object actual)
+    {
+        LuaTable t = actual as LuaTable;
+        Vector3 v = t != null ? new Vector3((float)(double)t["x"], (float)(double)t["y"], (float)(double)t["z"]) : (Vector3)actual;
+        Assert.True((expected - v).magnitude < 0.01f, "expected " + expected + ", got " + v);
+    }
+
+    static void Bundle(string path, string text)
+    {
+        path = GlobalPath.PATH_ASSETBUNDLE + "/" + path + GlobalPath.Extension;
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllText(path, text);
+    }
+
+    [Fact]
+    public void TheCameraFollowsATargetAndGlidesToAPoseWithACallback()
+    {
+        Run.Start(Script);
+        GameObject target = new GameObject("target");
+        target.transform.position = new Vector3(1, 0, 2);
+        Transform cam = Camera.main.transform;
+        Call("c = TCameraController.getInstance() c:setTargetLookAt(a)", target);
+        Run.Frames(1);
+        // pitch -45 and yaw 180 at distance 9: above and behind the target, looking at it
+        Near(new Vector3(1, 6.364f, -4.364f), cam.position);
+        Near((target.transform.position - cam.position).normalized, cam.forward);
+        target.transform.position = new Vector3(3, 0, 2);
+        Run.Frames(1);
+        Near(new Vector3(3, 6.364f, -4.364f), cam.position);
+
+        Run.Lua("arrived = 0 c:setToTramsform({x = 0, y = 5, z = -5}, {x = 30, y = 0, z = 0}, 0.2, function() arrived = arrived + 1 end)");
+        Run.Frames(5);
+        Assert.Equal(0.0, Run.Lua("return arrived")[0]);
+        Run.Frames(40);
+        Assert.Equal(1.0, Run.Lua("return arrived")[0]);
+        Near(new Vector3(0, 5, -5), cam.position);
+        Near(new Vector3(30, 0, 0), cam.eulerAngles);
+
+        object[] r = Run.Lua("return pcall(c.setTargetLookAt, c, 'x')");
+        Assert.Equal(false, r[0]);
+        Assert.Contains("GameObject expected", (string)r[1]);
+
+        // back to the start view and into the game again: the new scene's camera follows
+        CMainwork.getInstance().backToStartView();
+        Run.Until(() => CMainwork.getInstance() != null && CLuaMain.getInstance().luaBase != null);
+        target = new GameObject("target");
+        Call("TCameraController.getInstance():setTargetLookAt(a, 0)", target);
+        Run.Frames(1);
+        Near(new Vector3(0, 6.364f, -6.364f), Camera.main.transform.position);
+    }
+
+    [Fact]
+    public void DraggingInSectorModeSnapsToSectorCentresAndTellsTheMainScript()
+    {
+        Run.Start(Script);
+        Call("c = TCameraController.getInstance() c:setTargetLookAt(a, 0) c:set_DurAngle_Control(3)", new GameObject("target"));
+        // sectors of [-180, 0]: [-180,-120], [-120,-60], [-60,0]; a drag of -40 px turns 5 degrees a frame
+        for (int i = 0; i < 8; i++)
+        {
+            Input.SetTouches(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(-40, 0) });
+            Run.Frames(1);
+        }
+        Input.SetTouches();
+        Run.Frames(1);
+        Assert.Equal(new object[] { -95.0, "EVENT_CLAMP_ROT_CHANGED=2 EVENT_CLAMP_ROT_CHANGED=1" },
+            Run.Lua("return c.angle_rot, table.concat(events, ' ')"));
+    }
+
+    [Fact]
+    public void ACameraClipTakesTheCameraAwayThenBringsItBackAndCallsBack()
+    {
+        Run.Start(Script);
+        Bundle("anim/anim_camera", "[anim_camera]\n. : Animation\n");
+        GameObject target = new GameObject("target");
+        Animation clips = new GameObject("clips").AddComponent<Animation>();
+        clips.AddClip(new AnimationClip { name = "cam_a", length = 0.5f }, "cam_a");
+        Transform cam = Camera.main.transform;
+        Call("c = TCameraController.getInstance() m = CCameraMotion.getInstance() c:setTargetLookAt(a, 0) m:setAnimation(b)", target, clips);
+        Run.Frames(1);
+        Vector3 rest = cam.position;
+
+        Run.Lua("done = 0 m:playCameraAnimation('cam_a', {x = 10, y = 2, z = 0}, {x = 0, y = 90, z = 0}, 0.2, false, function() done = done + 1 end)");
+        Run.Frames(3);
+        Near(new Vector3(10, 2, 0), cam.position);
+        Near(new Vector3(-1, 0, 0), cam.forward);
+        // a shake during the clip moves the camera by the shake offset, once
+        Run.Lua("m:setShakeMotion('0.2;0.02;0.02')");
+        Run.Frames(2);
+        Assert.Equal(0.16f, Mathf.Abs(cam.position.y - 2), 3);
+        Run.Frames(60);
+        Assert.Equal(new object[] { 1.0, false, 0.0 }, Run.Lua("return done, m.IsAnimation, c.smooth"));
+        Near(rest, cam.position);
+        Assert.Equal(Vector3.zero, TCameraController.getInstance().posOffset);
+        // following again, with the smoothing it had before the clip
+        target.transform.position = new Vector3(0, 0, 5);
+        Run.Frames(1);
+        Near(rest + new Vector3(0, 0, 5), cam.position);
+
+        // with stay the camera keeps the clip's end pose and the callback still fires
+        Run.Lua("m:playCameraAnimation('cam_a', {x = 10, y = 2, z = 0}, {x = 0, y = 90, z = 0}, 0.2, true, function() done = done + 1 end)");
+        Run.Frames(30);
+        Assert.Equal(2.0, Run.Lua("return done")[0]);
+        Near(new Vector3(10, 2, 0), cam.position);
+
+        Assert.Equal(false, Run.Lua("m:playCameraAnimation('nope', {x = 0, y = 0, z = 0}, {x = 0, y = 0, z = 0}, 0.2) return m.IsAnimation")[0]);
+        Assert.Contains("invalid arguments", (string)Run.Lua("return select(2, pcall(m.playCameraAnimation, m, 'cam_a'))")[0]);
+    }
+
+    [Fact]
+    public void TheBattleGridGivesBothSidesPositionsAndFacingAtTheNearestSceneGrid()
+    {
+        Run.Start(Script);
+        object[] r = Run.Lua(@"local g = CBattleGrid.getInstance()
+            g:setTo({x = 10, y = 0, z = 0}, {x = 0, y = 90, z = 0})
+            g:resetGrid()
+            return g:getAPos(0), g:getAPos(5), g:getBPos(1, 2), g.EularA, g.EularB, g:getAPos(99)");
+        // forward +x, right -z; side A 1.8 ahead facing back, side B 1.8 behind facing forward, 1.5 apart
+        Near(new Vector3(11.8f, 0, 1.5f), r[0]);
+        Near(new Vector3(13.3f, 0, -1.5f), r[1]);
+        Near(new Vector3(6.7f, 0, -1.5f), r[2]);
+        Near(new Vector3(0, 270, 0), r[3]);
+        Near(new Vector3(0, 90, 0), r[4]);
+        Near(new Vector3(11.8f, 0, 1.5f), r[5]);
+
+        GameObject scene = new GameObject("scene");
+        foreach (float x in new[] { 0f, 50f, 46f })
+        {
+            GameObject grid = new GameObject(x == 46f ? "other" : "battleGrid");
+            grid.transform.parent = scene.transform;
+            grid.transform.position = new Vector3(x, 0, 0);
+            grid.transform.eulerAngles = new Vector3(0, 180, 0);
+        }
+        r = Call("local g = CBattleGrid.getInstance() g:loadGridInScene(a) g:moveToLocalGrid({x = 45, y = 0, z = 0}) return g.Center, g:getAPos(0)", scene);
+        Near(new Vector3(50, 0, 0), r[0]);
+        Near(new Vector3(51.5f, 0, -1.8f), r[1]);
+    }
+
+    [Fact]
+    public void ANamedBattleFieldLoadsByNameAndGivesItsSlots()
+    {
+        Run.Start(Script);
+        Bundle("bf_test", "[bf_test]\n. : CBattleGridField\n");
+        string path = GlobalPath.PATH_ASSETBUNDLE + "/bf_test" + GlobalPath.Extension;
+        // the field a designer made in the prefab with "Create New Field": 2 rows 1.5 apart, 3 columns 2 apart
+        GameObject prefab = (GameObject)CAssetBundleManager.getInstance().loadObject(path, "bf_test", false);
+        prefab.GetComponent<CBattleGridField>().createField("front", 2, 3, 1.5f, 2f);
+
+        object[] r = Run.Lua(@"local mgr = CBattleGridMgr.getInstance()
+            mgr:loadBattleGridField('bf_test')
+            local f = mgr:getCurrentBattleGridField()
+            CTransform.setPos(f.gameObject, 10, 0, 0)
+            CTransform.setEul(f.gameObject, 0, 90, 0)
+            mgr:loadBattleGridField('bf_missing')
+            return f:getGridNodePosition('front', 0), f:getGridNodePosition('front', -1), f:getGridNodeEuler('front', 1),
+                f:getGridPosition('nope'), mgr:getCurrentBattleGridField() == f, f.name");
+        Near(new Vector3(10.75f, 0, 2), r[0]);
+        Near(new Vector3(9.25f, 0, -2), r[1]);
+        Near(new Vector3(0, 90, 0), r[2]);
+        Near(new Vector3(10, 0, 0), r[3]);
+        Assert.Equal(new object[] { true, "bf_test" }, new[] { r[4], r[5] });
+    }
+}
