@@ -373,7 +373,7 @@ public class AvatarAnimation
         AnimationClipNode tmp = getAnimation(clipName);
         if (tmp != null)
         {
-            AnimationState tStat = m_Animation[tmp.name];
+            AnimationState tStat = m_Animation[tmp.clipName];
             if (tStat != null)
             {
                 tStat.speed = speed;
@@ -516,14 +516,15 @@ public class AvatarAnimation
         {
             return;
         }
-        // Without a bound Animation the request is queued and runs from updateAnimation once an
-        // Animation is set.
+        // Without a bound Animation the request is queued, with its callback, and runs from
+        // updateAnimation once an Animation is set.
         if (m_Animation == null)
         {
             // 第一次load prefab时，不会执行awake，animation还没有绑定
             // 等到第一次调用play时暂时放到队列中
             // 等下一帧才可以执行
             playAsyn(strName);
+            m_callBack = eCall;
 
             return;
         }
@@ -608,7 +609,7 @@ public class AvatarAnimation
                 {
                     this.m_bIsPause = false;
                     // Resuming calls Play, which restarts the clip from the state's current time.
-                    m_Animation.Play(this.CurrentAnimation.name);
+                    m_Animation.Play(this.CurrentAnimation.clipName);
                 }
             }
         }
@@ -694,11 +695,11 @@ public class AvatarAnimation
             return;
         }
 
-        // A missing clip fires the callback at once, yet it stays set and may fire again when the
-        // ratio reaches 1.
+        // A missing clip fires the callback at once, and only once.
         if (!check_clip(m_curAnimation.clipName) && m_callBack != null) 
         {
             m_callBack(null);
+            m_callBack = null;
         }
 
         if (m_Animation == null)

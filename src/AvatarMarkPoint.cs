@@ -369,8 +369,6 @@ public class AvatarMarkPoint
         if (objName == string.Empty || markPName == string.Empty)
             return;
 
-        // This throws when objName has no '_', since IndexOf returns -1.
-        string oName = objName.Substring(0, objName.IndexOf('_'));
         GameObject gObj = null;
 		gObj=(GameObject)CResourceManager.getInstance().load(objName);
         if (gObj != null)

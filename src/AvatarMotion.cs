@@ -747,9 +747,8 @@ public class AvatarMotion
         if (!m_bReachTurn) {
             if (m_model != null) {
                 // eulerAngles.y reads back in the range 0 to 360 while the desired yaw may be
-                // negative. A yaw like -90 therefore keeps this gap open, and SmoothDampAngle
-                // resolves the wrap.
-                if (Mathf.Abs(m_model.eulerAngles.y - m_fAngleDesire_Y) > 0.001f) {
+                // negative, so the gap is measured as an angle (-90 and 270 are the same yaw).
+                if (Mathf.Abs(Mathf.DeltaAngle(m_model.eulerAngles.y, m_fAngleDesire_Y)) > 0.001f) {
 
                     float y = Mathf.SmoothDampAngle(m_model.eulerAngles.y,
                         m_fAngleDesire_Y,

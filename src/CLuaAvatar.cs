@@ -83,6 +83,7 @@ public class CLuaAvatar
       { new LuaCSFunction(CLuaAvatar.Render_refreshEffect), "Render_refreshEffect" },
       { new LuaCSFunction(CLuaAvatar.Render_setTexture), "Render_setTexture" },
       { new LuaCSFunction(CLuaAvatar.Render_reset), "Render_reset" },
+      { new LuaCSFunction(CLuaAvatar.Render_displayAvatar), "Render_displayAvatar" },
 
       { new LuaCSFunction(CLuaAvatar.Render_setLevel), "Render_setLevel" },
       { new LuaCSFunction(CLuaAvatar.Render_setQueue), "Render_setQueue" },
@@ -673,7 +674,7 @@ public class CLuaAvatar
 
         if (self)
         {
-            self.reset();
+            self.moveMotion.reset();
         }
 
         return 0;
@@ -702,6 +703,10 @@ public class CLuaAvatar
         if (self)
         {
             LuaDLL.lua_pushnumber(L, self.animationMotion.getCurrentClipLength());
+        }
+        else
+        {
+            LuaDLL.lua_pushnil(L);
         }
 
         return 1;
@@ -745,6 +750,10 @@ public class CLuaAvatar
         {
             string str = self.animationMotion.serializeAnimationNodeList();
             LuaDLL.lua_pushstring(L, str);
+        }
+        else
+        {
+            LuaDLL.lua_pushnil(L);
         }
 
         return 1;
@@ -835,6 +844,10 @@ public class CLuaAvatar
 
             LuaDLL.lua_pushboolean(L, lua_flag);
         }
+        else
+        {
+            LuaDLL.lua_pushnil(L);
+        }
 
        return 1;
 	}
@@ -855,6 +868,10 @@ public class CLuaAvatar
             }
 
             LuaDLL.lua_pushboolean(L, lua_flag);
+        }
+        else
+        {
+            LuaDLL.lua_pushnil(L);
         }
 
         return 1;
@@ -958,12 +975,12 @@ public class CLuaAvatar
         if (self)
         {
             string lua_name = CLuaCLRCommon.get_lua_string(L, 2, string.Empty);
-            // Looping is on unless the script passes false. The finish callback at position 4 is
-            // optional.
-            bool lua_loop = CLuaCLRCommon.get_lua_boolean(L, 3, true);
+            // The clip's events fire unless the script passes false (looping comes from the node's
+            // wrap mode). The finish callback at position 4 is optional.
+            bool lua_activeEvent = CLuaCLRCommon.get_lua_boolean(L, 3, true);
             EVENT_ELEMENT lua_onfinish = CLuaCLRCommon.get_lua_delegate(L, 4);
 
-            self.animationMotion.play(lua_name, lua_loop, lua_onfinish);
+            self.animationMotion.play(lua_name, lua_activeEvent, lua_onfinish);
         }
 
        return 0;
@@ -1061,6 +1078,10 @@ public class CLuaAvatar
             // through.
             CLuaCLRCommon.push_vector3(L, self.avatarMarkPoint.getMarkPointPosition(lua_str));
         }
+        else
+        {
+            LuaDLL.lua_pushnil(L);
+        }
 
        return 1;
 	}
@@ -1074,6 +1095,10 @@ public class CLuaAvatar
         {
             string lua_str = CLuaCLRCommon.get_lua_string(L, 2, string.Empty);
             CLuaCLRCommon.push_vector3(L, self.avatarMarkPoint.getMarkPointEuler(lua_str));
+        }
+        else
+        {
+            LuaDLL.lua_pushnil(L);
         }
 
        return 1;
@@ -1130,10 +1155,11 @@ public class CLuaAvatar
             string lua_path = CLuaCLRCommon.get_lua_string(L, 2, string.Empty);
             string lua_name = CLuaCLRCommon.get_lua_string(L, 3, string.Empty);
 
-            // As with adding, only the path has to be non-empty.
+            // As with adding, the widget path comes first and the mark point second; only the
+            // path has to be non-empty.
             if (lua_path != string.Empty)
             {
-                self.avatarMarkPoint.removeWidgetInMarkPoint(lua_path, lua_name);
+                self.avatarMarkPoint.removeWidgetInMarkPoint(lua_name, lua_path);
             }
         }
 

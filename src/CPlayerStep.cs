@@ -57,8 +57,8 @@ public class CPlayerStep{
         string str = string.Empty;
         for (int i = 0; i < lst.Count; i++)
         {
-            // ToString uses the current culture, so the decimal separator may not be a dot.
-            str += "{" + string.Format(format_element, lst[i].x.ToString(), lst[i].y.ToString(), lst[i].z.ToString()) + "},";
+            // Lua source needs a dot as the decimal separator whatever the culture.
+            str += "{" + string.Format(System.Globalization.CultureInfo.InvariantCulture, format_element, lst[i].x, lst[i].y, lst[i].z) + "},";
         }
         return string.Format(format_ret_step, "{" + str + "}");
     }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// animation node, and its timed events arrive through dispatchAnimationEvent. Three cloned targets
 /// are keyed 1, 2 and 3, and key 2 is the centre one.
 /// </summary>
-public class EditorToolAvatarAction : MonoBehaviour {
+public class EditorToolAvatarAction : MonoBehaviour, IMsgTranslator {
 
     /// <summary>
     /// Set in Awake. The last instance to wake wins, and it stays null until some instance has
@@ -25,7 +25,17 @@ public class EditorToolAvatarAction : MonoBehaviour {
 	void Awake () {
         instance = this;
         mSampleFloatwordMgr = new ToolSampleFloatWordManager();
+        // The tool scene has no Lua state: the previewed avatars' clip events come here.
+        CMessageTranslator.getInstance().createLuaMsgDispatcher(this);
 	}
+
+    public void passToMain(string strID, object param) { passToMainDirect(strID, param); }
+    public void passToNet(string strID, object param) { }
+    public void passToMainDirect(string strID, object param)
+    {
+        if (strID == AnimationClipEventNode.eventName)
+            dispatchAnimationEvent(((ClipEventParam)param).eventType, ((ClipEventParam)param).param);
+    }
 
     public static EditorToolAvatarAction getInstance()
     {

@@ -145,7 +145,7 @@ public class CMotion : MonoBehaviour  {
 		
 		public bool parabola = false;
 		
-		public MotionNode(Transform t, Vector3 v, float d, EVENT_ELEMENT c, object p, float rad, bool scale)
+		public MotionNode(Transform t, Vector3 v, float d, EVENT_ELEMENT c, object p, float rad, bool scale, bool euler = false)
 		{
 			duration = d;
 			gTransform = t;
@@ -155,6 +155,7 @@ public class CMotion : MonoBehaviour  {
 			param = p;
 			
 			isScale = scale;
+			isEuler = euler;
 			
 			if(isScale)  {
 				sourceDirection = t.localScale;
@@ -294,7 +295,7 @@ public class CMotion : MonoBehaviour  {
 	
 	public void addEulerMotion(Transform t, Vector3 dt,  float fDuration, EVENT_ELEMENT callback) {
 		if(t != null) {
-			MotionNode mNode = new MotionNode(t, dt, fDuration, callback, null, 0, false);
+			MotionNode mNode = new MotionNode(t, dt, fDuration, callback, null, 0, false, true);
 			
 			mNode.parabola = false;
 			mNode.isScale  = false;

@@ -75,7 +75,8 @@ namespace UnityEngine
             }
             if (!ft.IsDefined(typeof(SerializableAttribute), false) || typeof(Delegate).IsAssignableFrom(ft) || ft.IsGenericType) return false;
             var t = ft.IsAbstract ? v.GetType() : ft;
-            object copy = ft.IsValueType ? v : Activator.CreateInstance(t, true);
+            // Unity builds a class without a parameterless constructor without running any constructor.
+            object copy = ft.IsValueType ? v : t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
             for (var bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
                 foreach (var f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {

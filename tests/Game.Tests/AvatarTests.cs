@@ -1,0 +1,182 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Job 10: Lua CLAvatar and the avatar wraps; job 24: the designer tools.
+public class AvatarTests
+{
+    internal const string Script = @"
+events = {}
+function Execute_init(p) end
+function Execute_eventDispatch(id, p)
+    if id == 'ANIMA_EVENT' then events[#events + 1] = p.eventType .. ':' .. p.param .. ':' .. CLAvatar.getName(p.entity) end
+end";
+
+    internal static void Bundle(string folder, string name, string text)
+    {
+        Directory.CreateDirectory(Run.Persistent + "/assetbundle/" + folder);
+        File.WriteAllText(Run.Persistent + "/assetbundle/" + folder + "/" + name + ".assetbundle", text);
+    }
+
+    // Lua global av: an avatar loaded from a placeholder bundle, its model's clips (art is missing)
+    // added here, and nodes hero_<clip> on them (idle and run loop).
+    internal static CAvatar Hero(bool model = true)
+    {
+        Bundle("ava", "ava_avtest", "[ava_avtest]\n. : CAvatar\navatar : Animation, SkinnedMeshRenderer\navatar/head\n");
+        CAvatar av = (CAvatar)Run.Lua(@"av = ResourceMgr.getComponent(ResourceMgr.loadAvatar('ava_avtest'), 'CAvatar')
+            for _, c in ipairs({'idle', 'run', 'slash'}) do
+                local n = av.animationMotion:addAnimationNode('hero_' .. c)
+                n.clipName = c
+                if c ~= 'slash' then n.wrapMode = 2 end
+            end
+            CLAvatar.Animation_resetMapping(av)
+            return av")[0];
+        if (model) Clips(av);
+        return av;
+    }
+
+    internal static void Clips(CAvatar av)
+    {
+        Run.Lua("CLAvatar.createModel(av)");
+        foreach (string c in new[] { "idle", "run", "slash" })
+            av.model.GetComponent<Animation>().AddClip(new AnimationClip { name = c, length = 0.3f }, c);
+    }
+
+    static object Lua(string chunk) { return Run.Lua(chunk)[0]; }
+
+    [Fact]
+    public void LuaPlaysNodesByTagAndQueueWithEventsAndCallbacks()
+    {
+        Run.Start(Script);
+        CAvatar av = Hero();
+        Animation anim = av.model.GetComponent<Animation>();
+        Run.Lua(@"av.animationMotion:getAnimation('hero_slash'):addClipEvent('e', 'Anim_Hit', 0.5, 'efx_a;2')
+            done = 0
+            CLAvatar.Animation_play(av, 'slash', true, function() done = done + 1 end)");
+        Assert.True(anim.IsPlaying("slash"));
+        Run.Until(() => (double)Lua("return done") > 0);
+        Run.Frames(3);
+        Assert.Equal(new object[] { 1.0, "Anim_Hit:efx_a;2:ava_avtest" }, Run.Lua("return done, table.concat(events, ',')"));
+
+        Run.Lua("CLAvatar.Animation_playAsyn(av, 'slash;idle')");
+        Run.Until(() => anim.IsPlaying("slash"), 3);
+        Run.Until(() => anim.IsPlaying("idle"), 3);
+
+        // pause and continue act on the node's clip, and so does a speed change
+        Run.Lua("CLAvatar.Animation_play(av, 'hero_slash', false) CLAvatar.Animation_pause(av)");
+        Assert.False(anim.IsPlaying("slash"));
+        Run.Lua("CLAvatar.Animation_continue(av) av.animationMotion:setAnimationSpeed('slash', 2)");
+        Assert.True(anim.IsPlaying("slash"));
+        Assert.Equal(2f, anim["slash"].speed);
+        Run.Until(() => !(bool)Lua("return CLAvatar.Animation_checkIfPlay(av, 'slash')"), 3);
+        Assert.Equal(2.0, Lua("return #events")); // the queued slash, not the silent one
+    }
+
+    [Fact]
+    public void AFinishCallbackFiresOnceForAMissingClipAndForAPlayBeforeTheModel()
+    {
+        Run.Start(Script);
+        CAvatar av = Hero(false);
+        Run.Lua(@"done = 0
+            CLAvatar.Animation_play(av, 'slash', true, function() done = done + 1 end)");
+        Clips(av);
+        Run.Until(() => (double)Lua("return done") == 1, 3);
+
+        Run.Lua(@"av.animationMotion:addAnimationNode('hero_ghost').clipName = 'ghost'
+            CLAvatar.Animation_resetMapping(av)
+            CLAvatar.Animation_play(av, 'idle')
+            missing = 0
+            CLAvatar.Animation_play(av, 'ghost', true, function() missing = missing + 1 end)");
+        Run.Frames(5);
+        Assert.Equal(1.0, Lua("return missing"));
+    }
+
+    [Fact]
+    public void LuaRunsTurnsAndResetsTheMotionOnly()
+    {
+        Run.Start(Script);
+        CAvatar av = Hero();
+        Run.Lua(@"arrived = 0
+            CLAvatar.Animation_play(av, 'idle')
+            CLAvatar.Motion_setRunSpeed(av, 10)
+            CLAvatar.Motion_setDestination(av, {x = -3, y = 0, z = 0}, function() arrived = arrived + 1 end)");
+        Run.Frames(60);
+        object[] r = Run.Lua(@"local p, e = CLAvatar.getPosPoint(av), CLAvatar.getEulerPoint(av)
+            return arrived, p.x, e.y, CLAvatar.Motion_checkMoveStop(av), CLAvatar.Motion_checkTurnStop(av)");
+        Assert.Equal(new object[] { 1.0, -3.0, 270.0, true, true }, new object[] { r[0], System.Math.Round((double)r[1], 3), System.Math.Round((double)r[2]), r[3], r[4] });
+
+        // waypoints through the AvatarMotion wrap: the callback and its value come at the last one
+        Run.Lua(@"av.moveMotion:setRunPoint({x = 0, y = 0, z = 0}, function(p) got = p end, 'end')
+            av.moveMotion:setRunPoint({x = 0, y = 0, z = 2})");
+        Run.Frames(30);
+        Assert.Equal(new object[] { "end", 2.0 }, Run.Lua("return got, CLAvatar.getPosPoint(av).z"));
+
+        Run.Lua("CLAvatar.Motion_setMoveTo(av, {x = 5, y = 0, z = 2}) CLAvatar.Motion_reset(av)");
+        Run.Frames(3);
+        Assert.Equal(new object[] { true, true, true }, Run.Lua("return CLAvatar.Motion_checkMoveStop(av), math.abs(CLAvatar.getPosPoint(av).x) < 1e-3, CLAvatar.Animation_checkIfPlay(av, 'idle')"));
+    }
+
+    [Fact]
+    public void MarkPointsWidgetsLooksSizeAndCapsule()
+    {
+        Run.Start(Script);
+        CAvatar av = Hero();
+        Bundle(".", "avtestbuff", "[avtestbuff]\n. : ParticleSystem\n");
+        object[] r = Run.Lua(@"local head = CTransform.getChild(av.model, 'head')
+            CTransform.setlPos(head, {x = 0, y = 1, z = 0})
+            av.avatarMarkPoint:addMarkPoint(head.gameObject, 'head')
+            CLAvatar.reSizeAvatar(av, 2)
+            CLAvatar.MarkPoint_addWidget(av, 'avtestbuff', 'head')
+            local p = CLAvatar.MarkPoint_getPos(av, 'head')
+            CLAvatar.Render_displayAvatar(av, false)
+            CLAvatar.Render_setColor(av, {r = 1, g = 0, b = 0, a = 1})
+            return p.y, CLAvatar.getSize(av), CLAvatar.Capsule_getTopHeight(av), CLAvatar.MarkPoint_getPos('x', 'head')");
+        Assert.Equal(new object[] { 2.0, 2.0, 1.0, null }, r);
+        GameObject buff = av.model.transform.Find("head/avtestbuff").gameObject;
+        Assert.Equal(2f, buff.GetComponent<ParticleSystem>().startSize);
+        SkinnedMeshRenderer skin = av.model.GetComponent<SkinnedMeshRenderer>();
+        Assert.False(skin.enabled);
+        Assert.Equal(Color.red, skin.material.GetColor("_Color"));
+        Assert.Equal(1f, ((CapsuleCollider)av.avatarCapsule.capsuleController).radius);
+
+        Run.Lua("CLAvatar.MarkPoint_removeWidget(av, 'avtestbuff', 'head')");
+        Assert.False(buff.activeSelf);
+        Assert.Null(av.model.transform.Find("head/avtestbuff"));
+        Assert.Equal(1f, buff.GetComponent<ParticleSystem>().startSize);
+
+        Assert.Equal(false, Lua("return (pcall(function() av.moveMotion:setDriveType('bogus') end))"));
+    }
+
+    [Fact]
+    public void TheToolPreviewPlaysAnActionNodeWithItsEffects()
+    {
+        Run.Start(Script);
+        string efx = Run.Data + "/Resources/default_efx.prefab";
+        bool own = !File.Exists(efx);
+        if (own) File.WriteAllText(efx, ". : FXController\n");
+        CAvatar av = Hero();
+        AnimationClipNode slash = av.animationMotion.getAnimation("hero_slash");
+        slash.m_animParam = "0.5;1";
+        slash.addClipEvent("hit", "Anim_Hit", 0.5f, "efx_slash;2");
+        GameObject tool = new GameObject("tool");
+        tool.SetActive(false);
+        tool.AddComponent<Tool_AvatarEditor>().mainAvatar = av;
+        tool.SetActive(true);
+        Run.Frames(2);
+        GUI.clickedLabel = "hero_slash";
+        try { Run.Until(() => GameObject.Find("efx_slash") != null, 5); }
+        finally { if (own) File.Delete(efx); }
+        // the hit plays at the centre target's focus point: 4 bound radii + 6 * 0.4 ahead
+        Assert.Equal(new Vector3(0, 0, 4.4f), GameObject.Find("efx_slash").transform.position);
+        Assert.Equal(new Vector3(0, 0, 1.7f), av.getPosPoint());
+        Run.Until(() => av.animationMotion.CurrentAnimation.name == "hero_idle" && av.moveMotion.IsMoveStop, 5);
+        Assert.Equal(Vector3.zero, av.getPosPoint());
+
+        Tool_GetPosition pos = tool.AddComponent<Tool_GetPosition>();
+        foreach (Vector3 p in new[] { new Vector3(-30, 0, 10), new Vector3(50, 0, -20) })
+            pos.listConer.Add(new GameObject("corner") { transform = { position = p } });
+        pos.calcMapSize();
+        Run.Frames(1);
+        Assert.Equal(new Vector2(100, 40), new Vector2(pos.Width, pos.Height));
+    }
+}

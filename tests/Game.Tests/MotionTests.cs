@@ -1,0 +1,96 @@
+using System.Globalization;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// Job 11: tweens, the navigation path, step reports, ray hits and the joystick, driven from Lua and the input state.
+public class MotionTests
+{
+    [Fact]
+    public void LuaTweensPositionScaleAndAngles()
+    {
+        Run.Start(AvatarTests.Script);
+        AvatarTests.Hero(false);
+        Run.Lua(@"tr, done = av.transform, {}
+            CTransform.setPos(tr, {x = 5, y = 6, z = 7})
+            local m = CMotion.getInstance()
+            m:addPositionMotion(tr, {x = 1, y = 6, z = 7}, 0.5, 1, function() done[#done + 1] = 'pos' end)
+            m:addEulerMotion(tr, {x = 0, y = 90, z = 0}, 0.5, function() done[#done + 1] = 'euler' end)
+            m:addScaleMotion(tr, {x = 2, y = 2, z = 2}, 0.5)");
+        Run.Frames(8);
+        // half way: hopping above the line, turning about y only
+        Assert.Equal(new object[] { true, true, true, 0.0 }, Run.Lua(@"local p, e = CTransform.getPos(tr), CTransform.getEul(tr)
+            return p.x > 1 and p.x < 5, p.y > 6.9, e.y > 0 and e.y < 90 and math.abs(e.x) + math.abs(e.z) < 1e-3, #done"));
+        Run.Frames(8);
+        Assert.Equal(new object[] { "pos,euler", 1.0, 6.0, 90.0, 2.0 }, Run.Lua(@"local r = function(v) return math.floor(v * 1000 + 0.5) / 1000 end
+            return table.concat(done, ','), r(CTransform.getPos(tr).x), r(CTransform.getPos(tr).y), r(CTransform.getEul(tr).y), r(CTransform.getScale(tr).x)"));
+    }
+
+    [Fact]
+    public void AnAvatarFollowsTheNavigationPathAndItsStepsReachTheNetworkState()
+    {
+        Run.Start(AvatarTests.Script);
+        AvatarTests.Hero();
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        CNetworkMonitor.getInstance().start(@"function Execute_init() end
+            function Execute_eventDispatch(id, p) local t = loadstring(p)() print(string.format('net %s %d %.1f', id, #t, t[#t].z)) end", null);
+        try
+        {
+            Run.Lua(@"local nav = CNavigationPath.getInstance()
+                nav:setSpeed(3)
+                reached = 0
+                nav:setDestination({x = 0, y = 0, z = 0}, {x = 0, y = 0, z = 2}, 0.01, function() reached = reached + 1 end)
+                CLAvatar.Motion_trackToNavigation(av)
+                CPlayerStep.getInstance():setAvatar(av)
+                CLTimer.addTimer(0.01, function() CPlayerStep.getInstance():onUpdate() end, false, 0)");
+            Run.Frames(10);
+            Assert.Equal(true, Run.Lua("local z = CLAvatar.getPosPoint(av).z return z > 0.5 and z < 1.5")[0]);
+            Run.Frames(20);
+            // reached within 0.1 (the offset is a squared distance)
+            Assert.Equal(new object[] { 1.0, true }, Run.Lua("return reached, CLAvatar.getPosPoint(av).z > 1.89"));
+
+            // once the tracking is left, a run reports its steps in twos, then the stop
+            Run.Lua("CLAvatar.Motion_setStay(av) CLAvatar.Motion_setRunSpeed(av, 3) CLAvatar.Motion_setMoveTo(av, {x = 0, y = 0, z = 5})");
+            Run.Frames(40);
+            Run.Until(() => Run.Logged("net GW_PLAYER_MOVE 1 5.0"), 5);
+            Assert.True(Run.Logged("net GW_PLAYER_MOVE 2 "));
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+            // release closes the network state at once: let its thread see the stop first
+            CNetworkMonitor.getInstance().stop();
+            Thread.Sleep(300);
+            CNetworkMonitor.getInstance().release();
+        }
+    }
+
+    [Fact]
+    public void TouchesGiveRayHitsAndJoystickMoves()
+    {
+        Run.Start(AvatarTests.Script);
+        AvatarTests.Hero();
+        AvatarTests.Bundle("ui", "ui_avtestjoy", "[ui_avtestjoy]\n. : CJoySystem\n");
+        Run.Lua(@"CLAvatar.Motion_setPosition(av, {x = 0, y = 0, z = 5})
+            hits, joy = {}, {}
+            local rc = CRayCastManager.getInstance()
+            rc:addEventCall_RayHit(function(h) hits[#hits + 1] = h.collider.name .. ' ' .. h.point.z end)
+            miss = rc:getRayHit({x = 0, y = 0, z = 0})
+            local stick = ResourceMgr.getComponent(ResourceMgr.load('ui_avtestjoy'), 'CJoySystem')
+            stick:set_EventCall_JoyDown(function(p) joy[#joy + 1] = 'down ' .. p.x end)
+            stick:set_EventCall_JoyPressMove(function(v) joy[#joy + 1] = v.x .. ' ' .. v.z end)
+            stick:set_EventCall_JoyRelease(function() joy[#joy + 1] = 'up' end)");
+        Input.SetTouches(new Touch { position = new Vector2(640, 360), phase = TouchPhase.Began });
+        Run.Frames(1);
+        Input.SetTouches(new Touch { position = new Vector2(640, 360), phase = TouchPhase.Stationary });
+        Run.Frames(14);
+        Input.SetTouches(new Touch { position = new Vector2(640, 560), phase = TouchPhase.Moved });
+        Run.Frames(5);
+        Input.SetTouches();
+        Run.Frames(2);
+        // the down hit and one repeat while held; the stick goes down, moves (away from the drag), and is let go
+        Assert.Equal(new object[] { "ava_avtest 4.5,ava_avtest 4.5", null, "down 640;0 -1;up" },
+            Run.Lua("return table.concat(hits, ','), miss, joy[1] .. ';' .. joy[2] .. ';' .. joy[#joy]"));
+    }
+}
