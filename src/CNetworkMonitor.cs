@@ -803,13 +803,14 @@ public class CNetworkMonitor
         }
         m_bRunflag = false;
         // The thread is forced to stop only if it is suspended; otherwise it exits on its next
-        // check of the run flag.
+        // check of the run flag, and the Lua state is closed once it has.
         if (m_Thread.ThreadState == System.Threading.ThreadState.Suspended)
         {
             m_Thread.Resume();
             m_Thread.Abort();
         }
 
+        m_Thread.Join();
         clearSocketConnect();
 
         if (LuaNet != null)

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Globalization;
 using System.Threading;
 using UnityEngine;
@@ -29,14 +30,15 @@ public class MotionTests
     [Fact]
     public void AnAvatarFollowsTheNavigationPathAndItsStepsReachTheNetworkState()
     {
-        Run.Start(AvatarTests.Script);
-        AvatarTests.Hero();
+        string net = Run.Data + "/StreamingAssets/lua/network.lua";
+        File.WriteAllText(net, @"function Execute_init() end function Execute_protocol() end
+            function Execute_eventDispatch(id, p) local t = loadstring(p)() print(string.format('net %s %d %.1f', id, #t, t[#t].z)) end");
         CultureInfo culture = Thread.CurrentThread.CurrentCulture;
         Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-        CNetworkMonitor.getInstance().start(@"function Execute_init() end
-            function Execute_eventDispatch(id, p) local t = loadstring(p)() print(string.format('net %s %d %.1f', id, #t, t[#t].z)) end", null);
         try
         {
+            Run.Start(AvatarTests.Script);
+            AvatarTests.Hero();
             Run.Lua(@"local nav = CNavigationPath.getInstance()
                 nav:setSpeed(3)
                 reached = 0
@@ -59,10 +61,7 @@ public class MotionTests
         finally
         {
             Thread.CurrentThread.CurrentCulture = culture;
-            // release closes the network state at once: let its thread see the stop first
-            CNetworkMonitor.getInstance().stop();
-            Thread.Sleep(300);
-            CNetworkMonitor.getInstance().release();
+            File.Copy(Path.Combine(Run.Root, "data/StreamingAssets/lua/network.lua"), net, true);
         }
     }
 
