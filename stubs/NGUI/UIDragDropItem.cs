@@ -2,8 +2,7 @@
 using UnityEngine;
 
 // An item the pointer drags (UICamera's OnDragStart/OnDrag/OnDragEnd). On release it goes back
-// under its parent at the position it had when the drag started, and a UIGrid/UITable above it
-// lays out again.
+// under its parent at the position it had when the drag started.
 public class UIDragDropItem : MonoBehaviour
 {
 	// Project additions.
@@ -51,9 +50,5 @@ public class UIDragDropItem : MonoBehaviour
 		mTouchID = int.MinValue;
 		mTrans.parent = mParent;
 		mTrans.position = startPos;
-		UIGrid grid = NGUITools.FindInParents<UIGrid>(mParent);
-		if (grid != null) grid.repositionNow = true;
-		UITable table = NGUITools.FindInParents<UITable>(mParent);
-		if (table != null) table.repositionNow = true;
 	}
 }

@@ -119,12 +119,6 @@ namespace UnityEngine
         public float length { get; set; } = 1f;
     }
 
-    public partial class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
-
     // Plays in real time for its clip's length (looping if told); nothing is heard.
     public partial class AudioSource : Behaviour
     {
@@ -134,7 +128,7 @@ namespace UnityEngine
         internal override bool NeedsTick { get { return true; } }
         internal override void OnEngineEnable() { if (playOnAwake && clip != null) Play(); }
         public float volume = 1f, pitch = 1f;
-        public bool loop, mute, playOnAwake = true, ignoreListenerPause;
+        public bool loop, mute, playOnAwake = true;
         internal override void OnEngineDisable() { m_playing = false; }
         public bool isPlaying { get { return m_playing && !m_paused; } }
         public float time { get { return m_time; } set { m_time = Math.Max(0, value); } }
@@ -142,7 +136,6 @@ namespace UnityEngine
         public void Stop() { m_playing = false; m_paused = false; m_time = 0; }
         internal override void EngineTick()
         {
-            if (AudioListener.pause && !ignoreListenerPause) return;
             float dt = Time.unscaledDeltaTime * Math.Abs(pitch);
             if (!m_playing || m_paused || clip == null) return;
             m_time += dt;

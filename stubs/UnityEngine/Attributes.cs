@@ -27,7 +27,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)] public sealed partial class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
     [AttributeUsage(AttributeTargets.Method)] public sealed partial class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
     public partial class UnityException : Exception { public UnityException() { } public UnityException(string message) : base(message) { } }
-    public partial class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
 }
 
 namespace AOT

@@ -28,21 +28,10 @@ namespace UnityEngine
         public Vector3 center, size = Vector3.one;
         internal override Bounds LocalBounds { get { return new Bounds(center, size); } }
     }
-    public partial class SphereCollider : Collider
-    {
-        public Vector3 center; public float radius = 0.5f;
-        internal override Bounds LocalBounds { get { return new Bounds(center, Vector3.one * radius * 2f); } }
-    }
     public partial class CapsuleCollider : Collider
     {
         public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1;
         internal override Bounds LocalBounds { get { var s = Vector3.one * radius * 2f; s[direction] = Math.Max(height, radius * 2f); return new Bounds(center, s); } }
-    }
-    public partial class MeshCollider : Collider
-    {
-        public Mesh sharedMesh; public bool convex;
-        internal override void OnAttach() { var mf = GetComponent<MeshFilter>(); if (mf != null) sharedMesh = mf.sharedMesh; }
-        internal override Bounds LocalBounds { get { return sharedMesh != null ? sharedMesh.bounds : base.LocalBounds; } }
     }
 
 
