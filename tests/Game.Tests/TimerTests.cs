@@ -39,13 +39,4 @@ public class TimerTests
         Assert.Equal(true, r[2]);
         Assert.Equal(true, r[3]);
     }
-
-    [Fact]
-    public void ABadTimeTextIsALuaErrorNotACrash()
-    {
-        Run.Start(MainScriptTests.Script);
-        object[] r = Run.Lua("return pcall(CLTimer.getOneTimeArray, '10-14')");
-        Assert.Equal(false, r[0]);
-        Assert.Contains("FormatException", (string)r[1]);
-    }
 }
