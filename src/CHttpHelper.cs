@@ -116,26 +116,22 @@ public class CHttpHelper
 	public void AsynWebRequest(string url, int timeout, HttpRequsetCallback callback)
 	{
 		ensurePump();
-		ThreadPool.QueueUserWorkItem(delegate(object o)
-		{
-			string text;
-			int code = request(url, timeout, out text);
-			if (callback != null)
-				post(() => callback(code, text));
-		});
+		ThreadPool.QueueUserWorkItem(delegate(object o) { requestAndPost(url, timeout, callback); });
+	}
+
+	private static void requestAndPost(string url, int timeout, HttpRequsetCallback callback)
+	{
+		string text;
+		int code = request(url, timeout, out text);
+		if (callback != null)
+			post(() => callback(code, text));
 	}
 
 	// Same as AsynWebRequest, on a thread of its own
 	public void AsynThreadWebRequest(string url, int timeout, HttpRequsetCallback callback)
 	{
 		ensurePump();
-		Thread thread = new Thread(delegate()
-		{
-			string text;
-			int code = request(url, timeout, out text);
-			if (callback != null)
-				post(() => callback(code, text));
-		});
+		Thread thread = new Thread(delegate() { requestAndPost(url, timeout, callback); });
 		thread.IsBackground = true;
 		thread.Start();
 	}

@@ -10,8 +10,6 @@ public class UIPartAssetLoadingView : MonoBehaviour
 
 	public UILabel label_info;
 
-	private string m_tagInfo = string.Empty;
-
 	public static UIPartAssetLoadingView getInstance()
 	{
 		if (g_instance == null)
@@ -36,9 +34,8 @@ public class UIPartAssetLoadingView : MonoBehaviour
 
 	public void SetTagInfo(string tag)
 	{
-		m_tagInfo = tag ?? string.Empty;
 		if (label_info != null)
-			label_info.text = m_tagInfo;
+			label_info.text = tag ?? string.Empty;
 	}
 
 	public void Reset()
