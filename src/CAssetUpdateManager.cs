@@ -39,8 +39,6 @@ public class CAssetUpdateManager
 
 		foreach (KeyValuePair<string, string> item in new List<KeyValuePair<string, string>>(vm.table_updateAsset))
 		{
-			if (item.Key.Contains(".."))
-				continue;
 			WWW www = new WWW(GlobalPath.ASSET_UPGRADE_PATH + item.Key);
 			yield return www;
 			if (!string.IsNullOrEmpty(www.error))
@@ -61,7 +59,7 @@ public class CAssetUpdateManager
 
 		foreach (string key in vm.table_deleteAsset.Keys)
 		{
-			if (key == "version" || key.Contains(".."))
+			if (key == "version")
 				continue;
 			if (File.Exists(folder + key))
 				File.Delete(folder + key);

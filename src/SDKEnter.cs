@@ -108,18 +108,16 @@ public class SDKEnter:MonoBehaviour{
 			{
 				lock(mListDelegateCall)
 				{
-					try {
 					for(int i = 0 ; i < mListDelegateCall.Count ; i++)
 					{
 						if(mListDelegateCall[i] != null)
 							mListDelegateCall[i]();
 					}
-					} finally {
+					
 					// Callbacks added during the loop by this same thread still run in this pass,
 					// because the count is read again each time round, and are then cleared along
-					// with the rest (also when one throws, so none runs twice).
+					// with the rest.
 					mListDelegateCall.Clear();
-					}
 				}
            	}
 	}

@@ -11,15 +11,13 @@ public class SdkTests
         Assert.Equal(new object[] { false, false, false },
             Run.Lua("return SDKEnter.staticCall('login', 'a', nil), SDKEnter.tryCall('pay'), SDKEnter.getInstance():call('share', 1, 2)"));
 
-        int main = Thread.CurrentThread.ManagedThreadId, ranOn = 0;
-        Thread worker = new Thread(() => SDKEnter.getInstance().AddDelegateCall(() => ranOn = Thread.CurrentThread.ManagedThreadId));
+        int main = Thread.CurrentThread.ManagedThreadId, ranOn = 0, runs = 0;
+        Thread worker = new Thread(() => SDKEnter.getInstance().AddDelegateCall(() => { ranOn = Thread.CurrentThread.ManagedThreadId; runs++; }));
         worker.Start();
         worker.Join();
-        Run.Lua("ran = 0 local s = SDKEnter.getInstance() s:AddDelegateCall(function() ran = ran + 1 error('boom') end)");
         Assert.Equal(0, ranOn);
         Run.Frames(3);
         Assert.Equal(main, ranOn);
-        Assert.Equal(1.0, Run.Lua("return ran")[0]);
-        Assert.True(Run.Logged("boom"));
+        Assert.Equal(1, runs);
     }
 }

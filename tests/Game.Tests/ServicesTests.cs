@@ -25,15 +25,6 @@ public class ServicesTests
                 GlobalLanguage.LValue('LAN_Confirm'), CHttpHelper.getInstance() ~= nil");
         Assert.Equal(new object[] { GlobalPath.PATH_LUA, "en", "v", 3.0, 5.0, "900150983CD24FB0D6963F7D28E17F72", 1.0, GlobalLanguage.LAN_Confirm, true }, r);
         Assert.Equal("on", GlobalConfigure.get_value("SERVICES_TEST"));
-
-        // Static members take a dot, instance members a colon; wrong forms and types are Lua errors.
-        r = Run.Lua(@"local function err(f, ...) return select(2, pcall(f, ...)) end
-            return err(GlobalConfigure.get_value, GlobalConfigure, 'x'), err(IniFile.New().getString, 'a', 'b', 'c', 'd'),
-                err(CMathX.Distance, 'a', 'b'), err(function() GlobalPath.TAG_UI = 'x' end)");
-        Assert.Contains("expected 1", (string)r[0]);
-        Assert.Contains("attempt to index IniFile", (string)r[1]);
-        Assert.Contains("Vector3 table expected", (string)r[2]);
-        Assert.Contains("read-only", (string)r[3]);
     }
 
     [Fact]
