@@ -56,6 +56,8 @@ namespace UnityEngine
             if (playAutomatically && !m_autoPlayed && clip != null) { m_autoPlayed = true; Play(); }
         }
 
+        // A placeholder's clips (Animation(clips=[name:length, ...])).
+        internal AnimationClip[] clips { set { foreach (var c in value) AddClip(c, c.name); } }
         public AnimationState this[string name] { get { return m_states.Find(s => s.name == name); } }
         public IEnumerator GetEnumerator() { return m_states.ToArray().GetEnumerator(); }
         public int GetClipCount() { return m_states.Count; }

@@ -1,7 +1,9 @@
 // Stand-in for Unity's Resources, AssetBundle (over plain placeholder files: art is missing) and TextAsset (engine not available here).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 
 namespace UnityEngine
@@ -25,16 +27,18 @@ namespace UnityEngine
     }
 
     // Placeholder asset format: a prefab is lines "<path> : <Component>, <Component>" (path "." = root, "a/b" = child path;
-    // a component may carry serialized values: "<Component>(field=value; field=value)");
+    // a component may carry serialized values: "<Component>(field=value; field=value)", read by Value);
     // a bundle is "[assetName]" headers each followed by that asset's prefab lines (none: a blank object of the requested type).
     internal static class Placeholder
     {
         static readonly string[] s_textExt = { ".txt", ".bytes", ".json", ".xml", ".csv", ".lua", ".ini", ".html", ".htm", ".yaml", ".yml" };
         internal static bool IsText(string ext) { return Array.IndexOf(s_textExt, ext.ToLowerInvariant()) >= 0; }
+        static readonly System.Globalization.CultureInfo s_inv = System.Globalization.CultureInfo.InvariantCulture;
 
         internal static GameObject BuildPrefab(string name, IList<string> lines)
         {
             var root = new GameObject(name, true);
+            var values = new List<KeyValuePair<Component, string>>();
             foreach (var raw in lines)
             {
                 var line = raw.Trim();
@@ -43,9 +47,9 @@ namespace UnityEngine
                 string path = (c < 0 ? line : line.Substring(0, c)).Trim();
                 var go = Ensure(root, path);
                 if (c < 0) continue;
-                foreach (var tn in line.Substring(c + 1).Split(','))
+                foreach (var tn in Split(line.Substring(c + 1), ','))
                 {
-                    var n = tn.Trim(); if (n.Length == 0) continue;
+                    var n = tn;
                     string sets = null; int p = n.IndexOf('(');
                     if (p > 0 && n.EndsWith(")")) { sets = n.Substring(p + 1, n.Length - p - 2); n = n.Substring(0, p).Trim(); }
                     var t = Cloner.FindType(n);
@@ -56,21 +60,93 @@ namespace UnityEngine
                         comp = go.AddComponent(t);
                         if (comp is AudioSource) ((AudioSource)comp).clip = new AudioClip { name = name };   // art is missing: a placeholder clip
                     }
-                    if (sets != null) foreach (var set in sets.Split(';')) SetValue(comp, set);
+                    if (sets != null) foreach (var set in Split(sets, ';')) values.Add(new KeyValuePair<Component, string>(comp, set));
                 }
             }
+            // values once every path is there, so a reference may name a path of a later line
+            foreach (var v in values) SetValue(root, v.Key, v.Value);
             return root;
         }
-        // "field=value" on a component: a public field or property of a number, bool, string or enum type (serialized values).
-        static void SetValue(Component comp, string set)
+        // "field=value" on a component or a [Serializable] class: a public or [SerializeField] field, or a property.
+        // A value that can't be read is reported with the asset and the field, and left as it was.
+        static void SetValue(GameObject root, object target, string set)
         {
-            int e = set.IndexOf('='); if (e < 0) return;
-            string key = set.Substring(0, e).Trim(), text = set.Substring(e + 1).Trim();
-            var f = comp.GetType().GetField(key); var pr = f == null ? comp.GetType().GetProperty(key) : null;
-            var ft = f != null ? f.FieldType : pr != null ? pr.PropertyType : null;
-            if (ft == null) { Debug.LogWarning("No serialized field " + key + " on " + comp.GetType().Name); return; }
-            object v = ft.IsEnum ? Enum.Parse(ft, text) : Convert.ChangeType(text, ft, System.Globalization.CultureInfo.InvariantCulture);
-            if (f != null) f.SetValue(comp, v); else pr.SetValue(comp, v);
+            int e = set.IndexOf('=');
+            string key = (e < 0 ? set : set.Substring(0, e)).Trim(), text = e < 0 ? "" : set.Substring(e + 1).Trim();
+            try
+            {
+                var f = target.GetType().GetField(key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) f = null;
+                var pr = f == null ? target.GetType().GetProperty(key, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+                if (f == null && pr == null) throw new FormatException("no serialized field");
+                var v = Value(f != null ? f.FieldType : pr.PropertyType, text, root);
+                if (f != null) f.SetValue(target, v); else pr.SetValue(target, v);
+            }
+            catch (Exception x) { Debug.LogWarning(root.name + ": can't read " + target.GetType().Name + "." + key + " = " + text + " (" + (x.InnerException ?? x).Message + ")"); }
+        }
+        // A value as its field's type reads it: "@path" the object or component at that path of the prefab ("@." the root);
+        // "[a, b]" an array or list; "{field=value; ...}" a [Serializable] class; "(x, y, z)" a vector, quaternion or colour;
+        // "name:length" an AnimationClip (blank: art is missing); a name another asset than an object or component (blank, e.g. a texture);
+        // "text" in quotes a string holding , or ; and else a number, bool, enum or string.
+        static object Value(Type ft, string text, GameObject root)
+        {
+            if (text.StartsWith("@"))
+            {
+                var t = text == "@." ? root.transform : root.transform.Find(text.Substring(1));
+                var o = t == null ? null : ft == typeof(GameObject) ? t.gameObject : (object)t.GetComponent(ft);
+                if (o == null) throw new FormatException("no " + ft.Name + " at " + text.Substring(1));
+                return o;
+            }
+            var et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+            if (et != null)
+            {
+                var l = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
+                foreach (var s in Split(Inner(text, '[', ']'), ',')) l.Add(Value(et, s, root));
+                if (!ft.IsArray) return l;
+                var a = Array.CreateInstance(et, l.Count); l.CopyTo(a, 0); return a;
+            }
+            if (text.StartsWith("{"))
+            {
+                // fields not given keep their initializers: without a parameterless constructor, the first one with default arguments
+                var all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+                var k = ft.GetConstructor(all, null, Type.EmptyTypes, null) ?? ft.GetConstructors(all)[0];
+                var o = k.Invoke(Array.ConvertAll(k.GetParameters(), p => p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null));
+                foreach (var s in Split(Inner(text, '{', '}'), ';')) SetValue(root, o, s);
+                return o;
+            }
+            if (ft.IsValueType && !ft.IsPrimitive && !ft.IsEnum)
+            {
+                var o = Activator.CreateInstance(ft); var fs = ft.GetFields(BindingFlags.Instance | BindingFlags.Public); var parts = Split(Inner(text, '(', ')'), ',');
+                if (parts.Count > fs.Length) throw new FormatException(ft.Name + " has " + fs.Length + " parts");
+                for (int i = 0; i < parts.Count; i++) fs[i].SetValue(o, Convert.ChangeType(parts[i], fs[i].FieldType, s_inv));
+                return o;
+            }
+            if (ft.IsEnum) return Enum.Parse(ft, text);
+            if (ft == typeof(AnimationClip)) { int c = text.IndexOf(':'); return new AnimationClip { name = c < 0 ? text : text.Substring(0, c), length = c < 0 ? 1f : float.Parse(text.Substring(c + 1), s_inv) }; }
+            if (typeof(Object).IsAssignableFrom(ft) && ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) return Blank(text, ft);
+            if (ft == typeof(string) && text.StartsWith("\"")) return Inner(text, '"', '"');
+            return Convert.ChangeType(text, ft, s_inv);
+        }
+        static string Inner(string text, char open, char close)
+        {
+            if (text.Length < 2 || text[0] != open || text[text.Length - 1] != close) throw new FormatException("not " + open + "..." + close);
+            return text.Substring(1, text.Length - 2);
+        }
+        // Pieces between separators outside brackets and quotes; blank pieces are dropped.
+        static List<string> Split(string s, char sep)
+        {
+            var r = new List<string>(); int depth = 0, start = 0; bool quoted = false;
+            for (int i = 0; i <= s.Length; i++)
+            {
+                char ch = i < s.Length ? s[i] : sep;
+                if (ch == '"') quoted = !quoted;
+                if (quoted && i < s.Length) continue;
+                depth += "([{".IndexOf(ch) >= 0 ? 1 : ")]}".IndexOf(ch) >= 0 ? -1 : 0;
+                if (i < s.Length && (ch != sep || depth != 0)) continue;
+                var p = s.Substring(start, i - start).Trim(); if (p.Length > 0) r.Add(p);
+                start = i + 1;
+            }
+            return r;
         }
         static GameObject Ensure(GameObject root, string path)
         {

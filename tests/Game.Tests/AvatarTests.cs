@@ -18,28 +18,17 @@ end";
         File.WriteAllText(Run.Persistent + "/assetbundle/" + folder + "/" + name + ".assetbundle", text);
     }
 
-    // Lua global av: an avatar loaded from a placeholder bundle, its model's clips (art is missing)
-    // added here, and nodes hero_<clip> on them (idle and run loop).
+    // Lua global av: an avatar loaded from a placeholder bundle: its model's clips (art is missing) and its
+    // animation nodes idle and hero_run (looping) and hero_slash, whose hit event is at half its length.
     internal static CAvatar Hero(bool model = true)
     {
-        Bundle("ava", "ava_avtest", "[ava_avtest]\n. : CAvatar\navatar : Animation, SkinnedMeshRenderer\navatar/head\n");
-        CAvatar av = (CAvatar)Run.Lua(@"av = ResourceMgr.getComponent(ResourceMgr.loadAvatar('ava_avtest'), 'CAvatar')
-            for _, c in ipairs({'idle', 'run', 'slash'}) do
-                local n = av.animationMotion:addAnimationNode('hero_' .. c)
-                n.clipName = c
-                if c ~= 'slash' then n.wrapMode = 2 end
-            end
-            CLAvatar.Animation_resetMapping(av)
-            return av")[0];
-        if (model) Clips(av);
+        Bundle("ava", "ava_avtest", @"[ava_avtest]
+. : CAvatar(animationMotion={lstAniamtion=[{name=idle; clipName=idle; wrapMode=Loop}, {name=hero_run; clipName=run; wrapMode=Loop}, {name=hero_slash; clipName=hero_slash; m_animParam=""0.5;1""; m_lstClipEvent=[{m_strName=hit; m_strEventID=Anim_Hit; m_fRateTrigger=0.5; m_strParamSet=""efx_slash;2""}]}]})
+avatar : Animation(clips=[idle:0.3, run:0.3, hero_slash:0.3]), SkinnedMeshRenderer
+avatar/head");
+        CAvatar av = (CAvatar)Run.Lua("av = ResourceMgr.getComponent(ResourceMgr.loadAvatar('ava_avtest'), 'CAvatar') return av")[0];
+        if (model) Run.Lua("CLAvatar.createModel(av)");
         return av;
-    }
-
-    internal static void Clips(CAvatar av)
-    {
-        Run.Lua("CLAvatar.createModel(av)");
-        foreach (string c in new[] { "idle", "run", "slash" })
-            av.model.GetComponent<Animation>().AddClip(new AnimationClip { name = c, length = 0.3f }, c);
     }
 
     static object Lua(string chunk) { return Run.Lua(chunk)[0]; }
@@ -50,24 +39,23 @@ end";
         Run.Start(Script);
         CAvatar av = Hero();
         Animation anim = av.model.GetComponent<Animation>();
-        Run.Lua(@"av.animationMotion:getAnimation('hero_slash'):addClipEvent('e', 'Anim_Hit', 0.5, 'efx_a;2')
-            done = 0
+        Run.Lua(@"done = 0
             CLAvatar.Animation_play(av, 'slash', true, function() done = done + 1 end)");
-        Assert.True(anim.IsPlaying("slash"));
+        Assert.True(anim.IsPlaying("hero_slash"));
         Run.Until(() => (double)Lua("return done") > 0);
         Run.Frames(3);
-        Assert.Equal(new object[] { 1.0, "Anim_Hit:efx_a;2:ava_avtest" }, Run.Lua("return done, table.concat(events, ',')"));
+        Assert.Equal(new object[] { 1.0, "Anim_Hit:efx_slash;2:ava_avtest" }, Run.Lua("return done, table.concat(events, ',')"));
 
         Run.Lua("CLAvatar.Animation_playAsyn(av, 'slash;idle')");
-        Run.Until(() => anim.IsPlaying("slash"), 3);
+        Run.Until(() => anim.IsPlaying("hero_slash"), 3);
         Run.Until(() => anim.IsPlaying("idle"), 3);
 
         // pause and continue act on the node's clip, and so does a speed change
         Run.Lua("CLAvatar.Animation_play(av, 'hero_slash', false) CLAvatar.Animation_pause(av)");
-        Assert.False(anim.IsPlaying("slash"));
+        Assert.False(anim.IsPlaying("hero_slash"));
         Run.Lua("CLAvatar.Animation_continue(av) av.animationMotion:setAnimationSpeed('slash', 2)");
-        Assert.True(anim.IsPlaying("slash"));
-        Assert.Equal(2f, anim["slash"].speed);
+        Assert.True(anim.IsPlaying("hero_slash"));
+        Assert.Equal(2f, anim["hero_slash"].speed);
         Run.Until(() => !(bool)Lua("return CLAvatar.Animation_checkIfPlay(av, 'slash')"), 3);
         Assert.Equal(2.0, Lua("return #events")); // the queued slash, not the silent one
     }
@@ -79,7 +67,7 @@ end";
         CAvatar av = Hero(false);
         Run.Lua(@"done = 0
             CLAvatar.Animation_play(av, 'slash', true, function() done = done + 1 end)");
-        Clips(av);
+        Run.Lua("CLAvatar.createModel(av)");
         Run.Until(() => (double)Lua("return done") == 1, 3);
 
         Run.Lua(@"av.animationMotion:addAnimationNode('hero_ghost').clipName = 'ghost'
@@ -122,6 +110,7 @@ end";
         Run.Start(Script);
         CAvatar av = Hero();
         Bundle(".", "avtestbuff", "[avtestbuff]\n. : ParticleSystem\n");
+        Bundle("tex", "tex_hero", "[tex_hero]\n. : TexturePackage(lstTexture=[hero_red, hero_blue])\n");
         object[] r = Run.Lua(@"local head = CTransform.getChild(av.model, 'head')
             CTransform.setlPos(head, {x = 0, y = 1, z = 0})
             av.avatarMarkPoint:addMarkPoint(head.gameObject, 'head')
@@ -130,6 +119,7 @@ end";
             local p = CLAvatar.MarkPoint_getPos(av, 'head')
             CLAvatar.Render_displayAvatar(av, false)
             CLAvatar.Render_setColor(av, {r = 1, g = 0, b = 0, a = 1})
+            CLAvatar.Render_setTexture(av, 'tex_hero', 'hero_blue', '')
             return p.y, CLAvatar.getSize(av), CLAvatar.Capsule_getTopHeight(av), CLAvatar.MarkPoint_getPos('x', 'head')");
         Assert.Equal(new object[] { 2.0, 2.0, 1.0, null }, r);
         GameObject buff = av.model.transform.Find("head/avtestbuff").gameObject;
@@ -137,6 +127,7 @@ end";
         SkinnedMeshRenderer skin = av.model.GetComponent<SkinnedMeshRenderer>();
         Assert.False(skin.enabled);
         Assert.Equal(Color.red, skin.material.GetColor("_Color"));
+        Assert.Equal("hero_blue", skin.material.GetTexture("_MainTex").name);
         Assert.Equal(1f, ((CapsuleCollider)av.avatarCapsule.capsuleController).radius);
 
         Run.Lua("CLAvatar.MarkPoint_removeWidget(av, 'avtestbuff', 'head')");
@@ -155,9 +146,6 @@ end";
         bool own = !File.Exists(efx);
         if (own) File.WriteAllText(efx, ". : FXController\n");
         CAvatar av = Hero();
-        AnimationClipNode slash = av.animationMotion.getAnimation("hero_slash");
-        slash.m_animParam = "0.5;1";
-        slash.addClipEvent("hit", "Anim_Hit", 0.5f, "efx_slash;2");
         GameObject tool = new GameObject("tool");
         tool.SetActive(false);
         tool.AddComponent<Tool_AvatarEditor>().mainAvatar = av;
@@ -169,7 +157,7 @@ end";
         // the hit plays at the centre target's focus point: 4 bound radii + 6 * 0.4 ahead
         Assert.Equal(new Vector3(0, 0, 4.4f), GameObject.Find("efx_slash").transform.position);
         Assert.Equal(new Vector3(0, 0, 1.7f), av.getPosPoint());
-        Run.Until(() => av.animationMotion.CurrentAnimation.name == "hero_idle" && av.moveMotion.IsMoveStop, 5);
+        Run.Until(() => av.animationMotion.CurrentAnimation.name == "idle" && av.moveMotion.IsMoveStop, 5);
         Assert.Equal(Vector3.zero, av.getPosPoint());
 
         Tool_GetPosition pos = tool.AddComponent<Tool_GetPosition>();

@@ -88,12 +88,10 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
     public void ACameraClipTakesTheCameraAwayThenBringsItBackAndCallsBack()
     {
         Run.Start(Script);
-        Bundle("anim/anim_camera", "[anim_camera]\n. : Animation\n");
+        Bundle("anim/anim_camera", "[anim_camera]\n. : Animation(clips=[cam_a:0.5])\n");
         GameObject target = new GameObject("target");
-        Animation clips = new GameObject("clips").AddComponent<Animation>();
-        clips.AddClip(new AnimationClip { name = "cam_a", length = 0.5f }, "cam_a");
         Transform cam = Camera.main.transform;
-        Call("c = TCameraController.getInstance() m = CCameraMotion.getInstance() c:setTargetLookAt(a, 0) m:setAnimation(b)", target, clips);
+        Call("c = TCameraController.getInstance() m = CCameraMotion.getInstance() c:setTargetLookAt(a, 0)", target);
         Run.Frames(1);
         Vector3 rest = cam.position;
 
@@ -154,15 +152,17 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
     }
 
     [Fact]
-    public void ANamedBattleFieldLoadsByNameAndGivesItsSlots()
+    public void ANamedBattleFieldLoadsByNameAndGivesItsGridsNodesAndFacing()
     {
         Run.Start(Script);
-        Bundle("bf_test", "[bf_test]\n. : CBattleGridField\n");
-        string path = GlobalPath.PATH_ASSETBUNDLE + "/bf_test" + GlobalPath.Extension;
-        // the field a designer made in the prefab with "Create New Field": 2 rows 1.5 apart, 3 columns 2 apart
-        GameObject prefab = (GameObject)CAssetBundleManager.getInstance().loadObject(path, "bf_test", false);
-        prefab.GetComponent<CBattleGridField>().createField("front", 2, 3, 1.5f, 2f);
-
+        // the field a designer made in the prefab: a front grid of two nodes and a back grid turned round
+        Bundle("bf_test", @"[bf_test]
+. : CBattleGridField(gridFields=[{grid=@front; gridNodes=[@front/ng1, @front/ng2]}, {grid=@back; gridNodes=[@back/ng1]}])
+front : Transform(localPosition=(0, 0, 2))
+front/ng1 : Transform(localPosition=(-1, 0, 0))
+front/ng2 : Transform(localPosition=(1, 0, 0))
+back : Transform(localPosition=(0, 0, -2); localEulerAngles=(0, 180, 0))
+back/ng1");
         object[] r = Run.Lua(@"local mgr = CBattleGridMgr.getInstance()
             mgr:loadBattleGridField('bf_test')
             local f = mgr:getCurrentBattleGridField()
@@ -170,11 +170,13 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
             CTransform.setEul(f.gameObject, 0, 90, 0)
             mgr:loadBattleGridField('bf_missing')
             return f:getGridNodePosition('front', 0), f:getGridNodePosition('front', -1), f:getGridNodeEuler('front', 1),
-                f:getGridPosition('nope'), mgr:getCurrentBattleGridField() == f, f.name");
-        Near(new Vector3(10.75f, 0, 2), r[0]);
-        Near(new Vector3(9.25f, 0, -2), r[1]);
+                f:getGridNodePosition('back', 0), f:getGridNodeEuler('back', 0), f:getGridPosition('nope'), mgr:getCurrentBattleGridField() == f, f.name");
+        Near(new Vector3(12, 0, 1), r[0]);
+        Near(new Vector3(12, 0, -1), r[1]);
         Near(new Vector3(0, 90, 0), r[2]);
-        Near(new Vector3(10, 0, 0), r[3]);
-        Assert.Equal(new object[] { true, "bf_test" }, new[] { r[4], r[5] });
+        Near(new Vector3(8, 0, 0), r[3]);
+        Near(new Vector3(0, 270, 0), r[4]);
+        Near(new Vector3(10, 0, 0), r[5]);
+        Assert.Equal(new object[] { true, "bf_test" }, new[] { r[6], r[7] });
     }
 }

@@ -133,45 +133,35 @@ word/label : UILabel");
     }
 
     [Fact]
-    public void PropsNearOrInViewOfTheCameraAreLoadedAndTheOthersPooled()
+    public void ASceneBundlesPropsNearOrInViewOfItsCameraAreLoadedAndTheOthersPooled()
     {
         Boot();
-        // the scene's baked prop list, made by the editor tool from the props' meshes
-        GameObject scene = new GameObject("scene");
-        Prop(scene, "obj_tree", new Vector3(1, 0, -8)).transform.localScale = Vector3.one * 0.5f;    // in the rectangle around the camera
-        Prop(scene, "obj_rock", new Vector3(0, 0, 30));    // ahead, in the view cone
-        Prop(scene, "obj_far", new Vector3(80, 0, -80));
-        CViewManager.GenerateViewObjectList(scene.transform);
-        Assert.Equal(new Vector3(0.75f, 0, -8.25f), scene.GetComponent<SceneOcclusionGroup>().m_lstViewObject[0].vp_left);
-        for (int i = scene.transform.childCount - 1; i >= 0; i--)
-            Object.DestroyImmediate(scene.transform.GetChild(i).gameObject);
+        // the scene's own camera and its baked prop list: a tree in the rectangle around the camera, a rock ahead
+        // in the view cone, a box far away
+        Bundle("sce/sce_props", @"[sce_props]
+camera : Camera(tag=MainCamera)
+. : SceneOcclusionGroup(m_lstViewObject=[{objectName=obj_tree; vp_position=(1, 0, -8); vp_scale=(0.5, 0.5, 0.5); vp_center=(1, 0, -8)}, {objectName=obj_rock; vp_position=(0, 0, 30); vp_scale=(1, 1, 1); vp_center=(0, 0, 30); vp_down=(-0.5, 0, 30.5)}, {objectName=obj_box; vp_position=(0, 0, 200); vp_scale=(1, 1, 1); vp_center=(0, 0, 200)}])");
+        Bundle("obj/obj_box", "[obj_box]\n.");
+        Run.Lua("ResourceMgr.loadLevelAsyn('sce_props', function() end)");
+        Run.Until(() => SceneManager.GetActiveScene().name == "sce_props");
+        Assert.Equal("camera", Camera.main.name);
         Run.Lua("CViewManager.getInstance():setUpdateRate(2)");
         Run.Frames(10);
         Transform view = CViewManager.getInstance().transform;
         Assert.Equal(new Vector3(1, 0, -8), view.Find("obj_tree").position);
         Assert.Equal(Vector3.one * 0.5f, view.Find("obj_tree").localScale);
         Assert.NotNull(view.Find("obj_rock"));
-        Assert.Null(view.Find("obj_far"));
+        Assert.Null(view.Find("obj_box"));
         GameObject tree = view.Find("obj_tree").gameObject;
 
-        Camera.main.transform.position = new Vector3(0, 0, 200);
+        Camera.main.transform.position = new Vector3(0, 0, 205);
         Run.Frames(4);
-        Assert.Equal(0, view.childCount);
+        Assert.Equal("obj_box", view.GetChild(0).name);
+        Assert.Equal(1, view.childCount);
         Assert.Contains("obj_tree<1>", CResourcePool.logGarbagebagMember);
         Camera.main.transform.position = Vector3.zero;
         Run.Frames(10);
         Assert.Same(tree, view.Find("obj_tree").gameObject);
         Assert.Equal(false, Run.Lua("return pcall(CViewManager.setUpdateRate, CViewManager.getInstance(), 'x')")[0]);
-    }
-
-    static GameObject Prop(GameObject scene, string name, Vector3 position)
-    {
-        GameObject prop = new GameObject(name);
-        prop.transform.parent = scene.transform;
-        prop.transform.position = position;
-        Mesh mesh = new Mesh();
-        mesh.vertices = new[] { new Vector3(-0.5f, 0, -0.5f), new Vector3(0.5f, 1, 0.5f) };
-        prop.AddComponent<MeshFilter>().sharedMesh = mesh;
-        return prop;
     }
 }
