@@ -246,11 +246,9 @@ public class AvatarAnimation
             m_dicAnimation.Add(lstAniamtion[i].name, lstAniamtion[i]);
 
             // The tag is the text after the last underscore, so "atk_run" gives "run"; a name
-            // without an underscore keeps its first character dropped, since a becomes 0 and
-            // Substring starts at 1.
+            // without an underscore is its own tag.
             string _tag = lstAniamtion[i].name;
             int a = _tag.LastIndexOf('_');
-            if (a < 0) a = 0;
 
             _tag = _tag.Substring(a + 1);
             // Add throws if two names share the same tag; only duplicate full names are skipped

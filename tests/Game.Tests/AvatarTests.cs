@@ -39,6 +39,9 @@ avatar/head");
         Run.Start(Script);
         CAvatar av = Hero();
         Animation anim = av.model.GetComponent<Animation>();
+        // a clip named without an underscore is its own tag
+        Run.Lua("CLAvatar.Animation_play(av, 'idle')");
+        Assert.True(anim.IsPlaying("idle"));
         Run.Lua(@"done = 0
             CLAvatar.Animation_play(av, 'slash', true, function() done = done + 1 end)");
         Assert.True(anim.IsPlaying("hero_slash"));
