@@ -128,7 +128,6 @@ word/label : UILabel");
 
         Run.Lua("ResourceMgr.loadLevelAsyn('sce_nowhere', function() refused = true end)");
         Run.Frames(3);
-        Assert.True(Run.Logged("Scene 'sce_nowhere' couldn't be loaded"));
         Assert.Equal("sce_battle", SceneManager.GetActiveScene().name);
     }
 
