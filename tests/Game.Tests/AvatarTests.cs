@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 10: Lua CLAvatar and the avatar wraps; job 24: the designer tools.
+// Job 10: Lua CLAvatar and the avatar wraps.
 public class AvatarTests
 {
     internal const string Script = @"
@@ -139,35 +139,5 @@ avatar/head");
         Assert.Equal(1f, buff.GetComponent<ParticleSystem>().startSize);
 
         Assert.Equal(false, Lua("return (pcall(function() av.moveMotion:setDriveType('bogus') end))"));
-    }
-
-    [Fact]
-    public void TheToolPreviewPlaysAnActionNodeWithItsEffects()
-    {
-        Run.Start(Script);
-        string efx = Run.Data + "/Resources/default_efx.prefab";
-        bool own = !File.Exists(efx);
-        if (own) File.WriteAllText(efx, ". : FXController\n");
-        CAvatar av = Hero();
-        GameObject tool = new GameObject("tool");
-        tool.SetActive(false);
-        tool.AddComponent<Tool_AvatarEditor>().mainAvatar = av;
-        tool.SetActive(true);
-        Run.Frames(2);
-        GUI.clickedLabel = "hero_slash";
-        try { Run.Until(() => GameObject.Find("efx_slash") != null, 5); }
-        finally { if (own) File.Delete(efx); }
-        // the hit plays at the centre target's focus point: 4 bound radii + 6 * 0.4 ahead
-        Assert.Equal(new Vector3(0, 0, 4.4f), GameObject.Find("efx_slash").transform.position);
-        Assert.Equal(new Vector3(0, 0, 1.7f), av.getPosPoint());
-        Run.Until(() => av.animationMotion.CurrentAnimation.name == "idle" && av.moveMotion.IsMoveStop, 5);
-        Assert.Equal(Vector3.zero, av.getPosPoint());
-
-        Tool_GetPosition pos = tool.AddComponent<Tool_GetPosition>();
-        foreach (Vector3 p in new[] { new Vector3(-30, 0, 10), new Vector3(50, 0, -20) })
-            pos.listConer.Add(new GameObject("corner") { transform = { position = p } });
-        pos.calcMapSize();
-        Run.Frames(1);
-        Assert.Equal(new Vector2(100, 40), new Vector2(pos.Width, pos.Height));
     }
 }

@@ -177,12 +177,6 @@ public class BootTests
 
     static void DoubleTap()
     {
-        for (int i = 0; i < 2; i++)
-        {
-            Input.SetTouches(new Touch { phase = TouchPhase.Began, fingerId = 0 });
-            Run.Frames(1);
-            Input.SetTouches();
-            Run.Frames(1);
-        }
+        Player.Input("1 touch 0 640 360 began\n2 touch\n3 touch 0 640 360 began\n4 touch");
     }
 }

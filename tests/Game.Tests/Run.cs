@@ -115,7 +115,7 @@ static class Run
     public static void Frames(int n)
     {
         for (int i = 0; i < n; i++)
-            EngineLoop.Step();
+            Player.Step();
     }
 
     /// <summary>Runs frames until the condition holds (downloads and threads run in real time).</summary>
@@ -125,7 +125,7 @@ static class Run
         while (!done())
         {
             Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out; log:\n" + string.Join("\n", Log));
-            EngineLoop.Step();
+            Player.Step();
             Thread.Sleep(2);
         }
     }

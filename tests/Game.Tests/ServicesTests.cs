@@ -58,7 +58,7 @@ public class ServicesTests
         Run.Start(Script);
         Run.Lua("DebugConsole.setActive(true) DebugConsole.getInstance() GlobalConfigure.set_value('NET_LOG_IP', '127.0.0.1')");
         Run.Frames(1);
-        GUI.clickedLabel = "Console";
+        Player.Input("1 gui Console");
         Run.Frames(2);
         Assert.True(DebugConsole.IsHide);
         Assert.True(Run.Logged("got DEBUG_DISPLAY_CONSOLE true"));
@@ -67,7 +67,7 @@ public class ServicesTests
         using (UdpClient viewer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 8001)))
         {
             viewer.Client.ReceiveTimeout = 5000;
-            GUI.clickedLabel = "set net log";
+            Player.Input("1 gui set net log");
             Run.Frames(1);
             Debug.Log("from C#");
             Run.Lua("DebugConsole.Log('from Lua', 1) DebugConsole.logIO('saved line', 'services_io')");
@@ -77,7 +77,8 @@ public class ServicesTests
         }
         Assert.False((bool)Run.Lua("DebugConsole.IsLogNet = false DebugConsole.IsHide = false return pcall(DebugConsole.Log, 'one argument')")[0]);
 
-        EngineLoop.Pause(true);
+        Player.Input("1 pause");
+        Run.Frames(1);
         Assert.Equal("saved line\n", File.ReadAllText(Run.Persistent + "/services_io.txt"));
     }
 

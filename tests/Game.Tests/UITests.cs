@@ -26,7 +26,7 @@ end";
     public void AViewIsRefreshedAndItsClicksReachTheMainScript()
     {
         Run.Start(Script);
-        Bundle("ui_Login", ". : UIPanel, CMonViewBase, CRefreshView\nname : UILabel\nok : UIButton\n");
+        Bundle("ui_Login", ". : UIPanel, CMonViewBase, CRefreshView\nname : UILabel\nok : UIButton, BoxCollider\n");
         Run.Lua(@"local go = ResourceMgr.load('ui_Login')
             local view, rv = go:GetComponent('CMonViewBase'), go:GetComponent('CRefreshView')
             view.cRefreshView = rv rv.strViewName = 'Login' CMonUIManager.AddViewBase('Login', view) view:init()
@@ -34,7 +34,9 @@ end";
             rv:refresh('NAME', {'text', 'Bob'})
             ok = go.transform:Find('ok'):GetComponent('UIButton') ok.eventID = 'LOGIN' ok.param = 'x' ok.sendType = 1");
         Assert.Equal("Bob", Lua("return name").GetComponent<UILabel>().text);
-        Lua("return ok").SendMessage("OnClick");
+        // a tap on the button's screen position (the view sits at the centre)
+        Player.Input("1 touch 0 640 360 began\n2 touch 0 640 360 ended\n3 touch");
+        Run.Frames(3);
         Assert.True(Run.Logged("got LOGIN ok x 0"));
 
         object[] r = Run.Lua(@"local ui = CMonUIManager.getInstance()
@@ -109,7 +111,7 @@ end";
     public void PagesDragsLinksAndBarsReportToTheMainScript()
     {
         Run.Start(Script);
-        Bundle("ui_Bag", ". : CMonViewBase, CRefreshView\npages : UIPanel, CDragPageView\npages/area : CDragPage\nitem : CMonDragDropItem\nlink : UILabel, CMonClickLabel\nbar : UISlider\n");
+        Bundle("ui_Bag", ". : CMonViewBase, CRefreshView\npages : UIPanel, CDragPageView\npages/area : CDragPage, BoxCollider\nitem : CMonDragDropItem\nlink : UILabel, CMonClickLabel\nbar : UISlider\n");
         Run.Lua("go = ResourceMgr.load('ui_Bag')");
         Run.Frames(1);
         Run.Lua(@"pages = go.transform:Find('pages'):GetComponent('CDragPageView') pages.strEventID = 'PAGE' pages.sendType = 'MAIN' pages:setPageSize(2)
@@ -119,11 +121,8 @@ end";
             bar = go.transform:Find('bar'):GetComponent('UISlider') bar.value = 0
             bar:smoothToVaule(0.2, 0.5, function(b) print('bar at ' .. b.value) end)");
         // a swipe to the left turns to page 2
-        GameObject area = Lua("return pages.transform:Find('area')");
-        UICamera.lastTouchPosition = new Vector2(300, 100);
-        area.SendMessage("OnPress", true);
-        UICamera.lastTouchPosition = new Vector2(200, 100);
-        area.SendMessage("OnPress", false);
+        Player.Input("1 touch 0 640 360 began\n2 touch 0 590 360 moved\n3 touch 0 540 360 ended\n4 touch");
+        Run.Frames(4);
         // a drag starts a copy of the item for the script to dress
         UICamera.currentTouch = new UICamera.MouseOrTouch();
         Lua("return item").SendMessage("OnDragStart");
