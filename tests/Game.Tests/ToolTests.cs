@@ -18,18 +18,13 @@ public class ToolTests
     {
         Run.Clean();
         Directory.CreateDirectory(Run.Persistent + "/assetbundle/ava");
-        File.WriteAllText(Run.Persistent + "/assetbundle/ava/ava_tooltest.assetbundle", "[ava_tooltest]\n. : CAvatar\navatar : Animation\n");
+        File.WriteAllText(Run.Persistent + "/assetbundle/ava/ava_tooltest.assetbundle", @"[ava_tooltest]
+. : CAvatar(animationMotion={lstAniamtion=[{name=hero_slash; clipName=slash; m_animParam=""0.5;1""; m_lstClipEvent=[{m_strName=hit; m_strEventID=Anim_Hit; m_fRateTrigger=0.5; m_strParamSet=""efx_slash;2""}]}]})
+avatar : Animation(clips=[slash:0.3])");
         Player.Start(Run.Data, Run.Persistent, "ava_tooltest");
         Run.Frames(2);
-        // the node, its hit event and its clip: data that a placeholder bundle can't hold yet
         EditorToolAvatarAction tool = EditorToolAvatarAction.getInstance();
         CAvatar av = tool.mainAvatar;
-        AnimationClipNode slash = av.animationMotion.addAnimationNode("hero_slash");
-        slash.clipName = "slash";
-        slash.m_animParam = "0.5;1";
-        slash.addClipEvent("hit", "Anim_Hit", 0.5f, "efx_slash;2");
-        av.animationMotion.resetMapping();
-        av.model.GetComponent<Animation>().AddClip(new AnimationClip { name = "slash", length = 0.3f }, "slash");
 
         Player.Input("1 gui hero_slash\n2 gui reset\n2 gui\n");
         Assert.True(Run.Logged("input line 3: cannot read: 2 gui"));
