@@ -179,6 +179,7 @@ public static class Player
             camera.AddComponent<Camera>();
             new GameObject("CMainwork").AddComponent<CMainwork>();
             new GameObject("SDKEnter").AddComponent<SDKEnter>();
+            new GameObject("CMessageBox").AddComponent<CMessageBox>();
         }
     }
 

@@ -47,6 +47,7 @@ public class CMessageBox : MonoBehaviour {
 	public static CMessageBox getInstance() {
 		if ( g_instance == null ) {
 			GameObject go = new GameObject( "CMessageBox" );
+			CRoot.AddChild( go );
 			g_instance = go.AddComponent<CMessageBox>();
 		}
 		
@@ -126,7 +127,6 @@ public class CMessageBox : MonoBehaviour {
 
 	static void addToList(MessageBoxNode node , bool keepForward = false )
     {
-		getInstance();
 		lock(mlstMsgBoxNode )
 		{
 			// Without keepForward every pending node is dropped first; the box already on screen
