@@ -27,6 +27,9 @@ public class CLuaTimer
 		{ new LuaCSFunction(startTimer), "startTimer" },
 		{ new LuaCSFunction(clearAllTimer), "clearAllTimer" },
         { new LuaCSFunction(setFrameRate), "setFrameRate" },
+		{ new LuaCSFunction(setTimeScale), "setTimeScale" },
+		{ new LuaCSFunction(getTimeScale), "getTimeScale" },
+		{ new LuaCSFunction(setScaleMotion), "setScaleMotion" },
 	};
 
 	static object[,] register_property = new object[,]

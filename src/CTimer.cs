@@ -253,7 +253,7 @@ public class CTimer {
     {
         get
         {
-            TimeSpan span = DateTime.UtcNow - new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0, 0);
+            TimeSpan span = DateTime.Now - new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0, 0);
             return span.TotalSeconds;
         }
     }
@@ -266,7 +266,7 @@ public class CTimer {
     {
         get
         {
-            TimeSpan span = DateTime.UtcNow - new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0, 0);
+            TimeSpan span = DateTime.Now - new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0, 0);
             return span.TotalMilliseconds;
         }
     }
