@@ -200,32 +200,13 @@ public class CHttpHelper
 	public static void SendInformationPoint(float id, string value, string info) { SendInformationPoint(pointId(id), value, info); }
 	public static void SendInformationPoint(float id, string value, float info) { SendInformationPoint(pointId(id), value, pointId(info)); }
 
-	// Sends the check point "id" (with a value and extra info) to Settings [app settings] check_point_url
-	// in CheckPointMgr's query format; nothing when that url is not set. Any thread.
+	// Queues the check point "id" (with a value and extra info) with CheckPointMgr, which sends it to
+	// Settings [app settings] check_point_url until the server confirms it. Any thread.
 	public static void SendInformationPoint(string id, string value, string info)
 	{
-		string url;
-		try
-		{
-			string prefix = GetCheckPointParam("check_point_url", string.Empty);
-			if (string.IsNullOrEmpty(prefix))
-				return;
-			url = string.Format("{0}&{1}&playerid={2}&funcid={3}&imei={4}&funcvalue={5}&crash={6}",
-				prefix, GetCheckPointParam("HTTP_REQ_PARAM", "platform=0"), "0",
-				Uri.EscapeDataString(id ?? string.Empty), string.Empty,
-				Uri.EscapeDataString(value ?? string.Empty), Uri.EscapeDataString(info ?? string.Empty));
-		}
-		catch (Exception)
-		{
-			return;	// settings being (re)loaded on the main thread
-		}
-		ThreadPool.QueueUserWorkItem(delegate(object o)
-		{
-			string text;
-			int code = request(url, DEFAULT_TIMEOUT, out text);
-			if (code != 200)
-				DebugConsole.LogWarn("CHttpHelper check point " + id + " failed: " + code + " " + text);
-		});
+		ensurePump();
+		CheckPointMgr.getInstance().sendCheckPoint("0", Uri.EscapeDataString(id ?? string.Empty), string.Empty,
+			Uri.EscapeDataString(value ?? string.Empty), Uri.EscapeDataString(info ?? string.Empty));
 	}
 
 	// A check point setting from Settings [app settings]

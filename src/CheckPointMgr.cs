@@ -67,6 +67,7 @@ public class CheckPointMgr : IDisposable
         {
             RunFlag = true;
             mThread = new Thread(threadLoop);
+            mThread.IsBackground = true;   // as in Unity, the player's end ends the thread
             mThread.Start();
             DebugConsole.Log("C# CheckPoint Thread Start");
         }

@@ -1,7 +1,10 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
+using System.Web;
 using UnityEngine;
 using Xunit;
 
@@ -28,11 +31,21 @@ public class ServicesTests
     }
 
     [Fact]
-    public void HttpRepliesFromTheLoopbackServerReachTheLuaCallbacksAndACheckPointIsConfirmed()
+    public void HttpRepliesFromTheLoopbackServerReachTheLuaCallbacksAndCheckPointsAreConfirmed()
     {
-        Run.Start(Script);
+        // The boot's check points go to a server of our own, which answers each with its id.
+        Run.Clean();
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        List<string> points = new List<string>();
+        TcpListener server = CheckPointServer(port, points);
+        string ini = Run.Data + "/StreamingAssets/Settings.ini", shipped = File.ReadAllText(ini);
+        File.WriteAllText(ini, shipped.Replace("check_point_url=", "check_point_url=http://127.0.0.1:" + port + "/cp?game=1"));
+        try { Run.Start(Script); }
+        finally { File.WriteAllText(ini, shipped); }
         File.WriteAllText(Run.Server + "/hello.txt", "hi");
-        File.WriteAllText(Run.Server + "/cp", "42");
         Run.Lua(@"res = {}
             local h, base = CHttpHelper.getInstance(), GlobalPath.ASSET_UPGRADE_PATH
             h:AsynWebRequest(base .. 'hello.txt', function(code, text) res.ok = code .. ' ' .. text end)
@@ -40,16 +53,61 @@ public class ServicesTests
             h:getRequest(base .. 'hello.txt', function(text) res.body = text end)
             h:PingAsyn('127.0.0.1', 1000, function(failed, ip, ms) res.ping = ip end)
             res.bad = select(2, pcall(h.AsynWebRequest, h, base, 'not a function'))
-            GlobalPath.Settings:setString('app settings', 'check_point_url', base .. 'cp?game=1')");
+            CHttpHelper.SendInformationPoint('lua', 'v 1', 'info')");
         Run.Until(() => (bool)Run.Lua("return res.ok ~= nil and res.missing ~= nil and res.body ~= nil and res.ping ~= nil")[0]);
         Assert.Equal(new object[] { "200 hi", 404.0, "hi", "127.0.0.1" }, Run.Lua("return res.ok, res.missing, res.body, res.ping"));
         Assert.Contains("HttpRequsetCallback", (string)Run.Lua("return res.bad")[0]);
 
-        // The server's reply names the confirmed check point; it is kept in process.log.
-        CheckPointMgr.getInstance().sendCheckPoint("p1", "42", "dev", "1", "");
-        Run.Until(() => File.Exists(Run.Persistent + "/process.log"));
-        CheckPointMgr.getInstance().release();
-        Assert.Equal("[CheckPointp1]\n42=1\n\n", File.ReadAllText(Run.Persistent + "/process.log"));
+        string log = Run.Persistent + "/process.log";
+        Run.Until(() => File.Exists(log) && File.ReadAllText(log).Contains("lua=1"));
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        Run.Until(() => clock.ElapsedMilliseconds > 1200);     // two resend rounds: confirmed points are not sent again
+        lock (points)
+        {
+            Assert.Contains("?game=1&platform=0&playerid=0&funcid=lua&imei=&funcvalue=v%201&crash=info", points);
+            Assert.Contains(points, q => q.Contains("funcid=3.2&"));
+            Assert.Equal(points.Count, new HashSet<string>(points).Count);
+            foreach (string q in points)
+                Assert.Contains(HttpUtility.ParseQueryString(q)["funcid"] + "=1\n", File.ReadAllText(log));
+        }
+
+        // With the server down a point stays queued, and is sent again once it is back.
+        server.Stop();
+        Run.Lua("CHttpHelper.SendInformationPoint('later')");
+        clock.Restart();
+        Run.Until(() => clock.ElapsedMilliseconds > 1200);
+        server = CheckPointServer(port, points);
+        Run.Until(() => File.ReadAllText(log).Contains("later=1"));
+        server.Stop();
+        Assert.Single(points, q => q.Contains("funcid=later&"));
+    }
+
+    // Answers each check point with its id (funcid), which confirms it; keeps each query. A plain
+    // listener on a thread of its own: CHttpHelper's requests wait on pool threads, so a server that
+    // needs the pool would answer late and points would be sent again.
+    static TcpListener CheckPointServer(int port, List<string> points)
+    {
+        TcpListener server = new TcpListener(IPAddress.Loopback, port);
+        server.Start();
+        new Thread(() =>
+        {
+            try
+            {
+                while (true)
+                    using (TcpClient c = server.AcceptTcpClient())
+                    {
+                        StreamReader request = new StreamReader(c.GetStream());
+                        string query = request.ReadLine().Split(' ')[1];
+                        while (request.ReadLine() != "") { }
+                        query = query.Substring(query.IndexOf('?'));
+                        lock (points) points.Add(query);
+                        string id = HttpUtility.ParseQueryString(query)["funcid"];
+                        c.GetStream().Write(Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + id.Length + "\r\nConnection: close\r\n\r\n" + id));
+                    }
+            }
+            catch (System.Exception) { }     // stopped
+        }) { IsBackground = true }.Start();
+        return server;
     }
 
     [Fact]
