@@ -15,7 +15,6 @@ namespace LuaInterface
     public class LuaIndexes
     {
         public static int LUA_REGISTRYINDEX = -10000;
-        public static int LUA_ENVIRONINDEX = -10001;
         public static int LUA_GLOBALSINDEX = -10002;
     }
 
@@ -41,7 +40,7 @@ namespace LuaInterface
 
         // light userdata keys in the registry (only their pointer value matters)
         internal static readonly IntPtr KeyTranslator = (IntPtr)0x4C550001, KeyWrap = (IntPtr)0x4C550002,
-            KeyTraceback = (IntPtr)0x4C550003, KeyGeneric = (IntPtr)0x4C550004, KeyMakeIndex = (IntPtr)0x4C550005,
+            KeyTraceback = (IntPtr)0x4C550003, KeyMakeIndex = (IntPtr)0x4C550005,
             KeyInvokers = (IntPtr)0x4C550006, ErrorMark = (IntPtr)0x4C550007;
 
         // --- state ---
@@ -62,7 +61,6 @@ namespace LuaInterface
         // --- access ---
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern LuaTypes lua_type(IntPtr L, int idx);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl, EntryPoint = "lua_isnumber")] static extern int lua_isnumber_(IntPtr L, int idx);
-        [DllImport(LIB, CallingConvention = CallingConvention.Cdecl, EntryPoint = "lua_isstring")] static extern int lua_isstring_(IntPtr L, int idx);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern double lua_tonumber(IntPtr L, int idx);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl, EntryPoint = "lua_toboolean")] static extern int lua_toboolean_(IntPtr L, int idx);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern IntPtr lua_tolstring(IntPtr L, int idx, out IntPtr len);
@@ -71,12 +69,9 @@ namespace LuaInterface
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern int lua_objlen(IntPtr L, int idx);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern int lua_rawequal(IntPtr L, int a, int b);
         public static bool lua_isnumber(IntPtr L, int idx) { return lua_isnumber_(L, idx) != 0; }
-        public static bool lua_isstring(IntPtr L, int idx) { return lua_isstring_(L, idx) != 0; }
         public static bool lua_toboolean(IntPtr L, int idx) { return lua_toboolean_(L, idx) != 0; }
         public static bool lua_isnil(IntPtr L, int idx) { return lua_type(L, idx) == LuaTypes.LUA_TNIL; }
-        public static bool lua_isboolean(IntPtr L, int idx) { return lua_type(L, idx) == LuaTypes.LUA_TBOOLEAN; }
         public static bool lua_istable(IntPtr L, int idx) { return lua_type(L, idx) == LuaTypes.LUA_TTABLE; }
-        public static bool lua_isfunction(IntPtr L, int idx) { return lua_type(L, idx) == LuaTypes.LUA_TFUNCTION; }
 
         public static unsafe string lua_tostring(IntPtr L, int idx)
         {
@@ -104,7 +99,6 @@ namespace LuaInterface
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern void lua_createtable(IntPtr L, int narr, int nrec);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern void lua_getfield(IntPtr L, int idx, [MarshalAs(UnmanagedType.LPUTF8Str)] string k);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern void lua_setfield(IntPtr L, int idx, [MarshalAs(UnmanagedType.LPUTF8Str)] string k);
-        [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern void lua_gettable(IntPtr L, int idx);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern void lua_settable(IntPtr L, int idx);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern void lua_rawget(IntPtr L, int idx);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern void lua_rawset(IntPtr L, int idx);
@@ -118,11 +112,8 @@ namespace LuaInterface
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern int luaL_ref(IntPtr L, int t);
         [DllImport(LIB, CallingConvention = CallingConvention.Cdecl)] public static extern void luaL_unref(IntPtr L, int t, int r);
         public static void lua_newtable(IntPtr L) { lua_createtable(L, 0, 0); }
-        public static void lua_getglobal(IntPtr L, string name) { lua_getfield(L, LuaIndexes.LUA_GLOBALSINDEX, name); }
         public static void lua_setglobal(IntPtr L, string name) { lua_setfield(L, LuaIndexes.LUA_GLOBALSINDEX, name); }
         public static void luaL_getmetatable(IntPtr L, string name) { lua_getfield(L, LuaIndexes.LUA_REGISTRYINDEX, name); }
-        public static void lua_getref(IntPtr L, int r) { lua_rawgeti(L, LuaIndexes.LUA_REGISTRYINDEX, r); }
-        public static void lua_unref(IntPtr L, int r) { luaL_unref(L, LuaIndexes.LUA_REGISTRYINDEX, r); }
         public static int lua_upvalueindex(int i) { return LuaIndexes.LUA_GLOBALSINDEX - i; }
 
         // --- calls and chunks ---
@@ -134,11 +125,6 @@ namespace LuaInterface
         {
             byte[] b = Encoding.UTF8.GetBytes(chunk);
             return luaL_loadbuffer(L, b, (UIntPtr)b.Length, name);
-        }
-        public static int luaL_loadstring(IntPtr L, string chunk) { return luaL_loadbuffer(L, chunk, chunk); }
-        public static bool luaL_dostring(IntPtr L, string chunk)
-        {
-            return luaL_loadstring(L, chunk) == 0 && lua_pcall(L, 0, LUA_MULTRET, 0) == 0;
         }
 
         // Never returns: raises the error through the callback wrapper (a native longjmp would cross managed frames).

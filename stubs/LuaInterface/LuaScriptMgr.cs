@@ -224,13 +224,9 @@ public class LuaScriptMgr
     public static void Push(IntPtr L, int n) { LuaDLL.lua_pushnumber(L, n); }
     public static void Push(IntPtr L, long n) { LuaDLL.lua_pushnumber(L, n); }
     public static void Push(IntPtr L, float n) { LuaDLL.lua_pushnumber(L, n); }
-    public static void Push(IntPtr L, double n) { LuaDLL.lua_pushnumber(L, n); }
     public static void Push(IntPtr L, string s) { LuaDLL.lua_pushstring(L, s); }
     public static void Push(IntPtr L, Vector2 v) { Tr(L).push(L, v); }
     public static void Push(IntPtr L, Vector3 v) { Tr(L).push(L, v); }
-    public static void Push(IntPtr L, Vector4 v) { Tr(L).push(L, v); }
-    public static void Push(IntPtr L, Quaternion v) { Tr(L).push(L, v); }
-    public static void Push(IntPtr L, Color v) { Tr(L).push(L, v); }
     public static void Push(IntPtr L, Enum e) { Tr(L).push(L, e); }
     public static void Push(IntPtr L, UnityEngine.Object o) { Tr(L).PushObject(L, o); }
     public static void Push(IntPtr L, object o) { Tr(L).push(L, o); }

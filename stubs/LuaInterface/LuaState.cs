@@ -6,10 +6,7 @@ namespace LuaInterface
 {
     public class LuaScriptException : Exception
     {
-        readonly string source;
-        public LuaScriptException(string message, string source) : base(message) { this.source = source; }
-        public LuaScriptException(Exception innerException, string source) : base(innerException.Message, innerException) { this.source = source; }
-        public override string Source { get { return source; } }
+        public LuaScriptException(string message, string source) : base(message) { }
         public override string ToString() { return GetType().FullName + ": " + Message; }
     }
 
@@ -136,8 +133,6 @@ namespace LuaInterface
             LuaDLL.lua_rawgeti(l, LuaIndexes.LUA_REGISTRYINDEX, reference);
         }
 
-        public void push(IntPtr l) { push(l, ObjectTranslator.FromState(l)); }
-
         public override bool Equals(object o)
         {
             LuaBase b = o as LuaBase;
@@ -248,18 +243,6 @@ namespace LuaInterface
         }
 
         public object this[string key] { get { return Get(key); } set { Set(key, value); } }
-        public object this[int index] { get { return Get(index); } set { Set(index, value); } }
-
-        public int Count
-        {
-            get
-            {
-                LuaDLL.lua_rawgeti(L, LuaIndexes.LUA_REGISTRYINDEX, reference);
-                int n = LuaDLL.lua_objlen(L, -1);
-                LuaDLL.lua_settop(L, -2);
-                return n;
-            }
-        }
 
         public Dictionary<object, object> ToDictionary()
         {

@@ -20,7 +20,6 @@ namespace LuaInterface
                 get { object o; return map.TryGetValue(i, out o) ? o : null; }
                 set { map[i] = value; }
             }
-            public int Count { get { return map.Count; } }
             public bool Contains(int i) { return map.ContainsKey(i); }
             public void Remove(int i) { map.Remove(i); }
         }

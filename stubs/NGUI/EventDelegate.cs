@@ -40,13 +40,6 @@ public class EventDelegate
 		}
 	}
 
-	public static void Set(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return;
-		list.Clear();
-		if (callback != null) list.Add(new EventDelegate(callback));
-	}
-
 	// A callback already in the list is not added twice.
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
 	{
@@ -56,15 +49,5 @@ public class EventDelegate
 		EventDelegate ed = new EventDelegate(callback);
 		list.Add(ed);
 		return ed;
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; ++i)
-		{
-			if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
-		}
-		return false;
 	}
 }

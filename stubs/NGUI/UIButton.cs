@@ -156,57 +156,8 @@ public class UIButton : UIButtonColor
 	}
 }
 
-// A check box / radio button: a click flips value; toggles sharing a non-zero group are exclusive.
+// A check box: its value is set by UIControlClass.
 public class UIToggle : UIWidgetContainer
 {
-	public static List<UIToggle> list = new List<UIToggle>();
-	public static UIToggle current;
-
-	public int group = 0;
-	public UIWidget activeSprite;
-	public bool startsActive = false;
-	public bool optionCanBeNone = false;
-	public List<EventDelegate> onChange = new List<EventDelegate>();
-
-	bool mIsActive = true;
-	bool mStarted = false;
-
-	public bool value
-	{
-		get { return mStarted ? mIsActive : startsActive; }
-		set { if (!mStarted) startsActive = value; else if (group == 0 || value || optionCanBeNone || !mIsActive) Set(value); }
-	}
-
-	protected virtual void OnEnable() { if (!list.Contains(this)) list.Add(this); }
-	protected virtual void OnDisable() { list.Remove(this); }
-
-	protected virtual void Start()
-	{
-		if (mStarted) return;
-		mIsActive = !startsActive;
-		mStarted = true;
-		Set(startsActive);
-	}
-
-	protected virtual void OnClick() { if (enabled) value = !value; }
-
-	public void Set(bool state)
-	{
-		if (!mStarted) { startsActive = state; return; }
-		if (mIsActive == state) return;
-		if (state && group != 0)
-		{
-			for (int i = 0; i < list.Count; ++i)
-			{
-				UIToggle t = list[i];
-				if (t != this && t != null && t.group == group) t.Set(false);
-			}
-		}
-		mIsActive = state;
-		if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
-		UIToggle before = current;
-		current = this;
-		try { EventDelegate.Execute(onChange); }
-		finally { current = before; }
-	}
+	public bool value;
 }

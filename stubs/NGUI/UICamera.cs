@@ -21,7 +21,6 @@ public class UICamera : MonoBehaviour
 	public static int currentTouchID = -100;
 	public static Vector2 lastTouchPosition = Vector2.zero;
 	public static RaycastHit lastHit;
-	public static GameObject hoveredObject;
 
 	public float mouseDragThreshold = 4f;
 
@@ -78,7 +77,7 @@ public class UICamera : MonoBehaviour
 		currentTouch = touch;
 		currentTouchID = -1;
 		lastTouchPosition = pos;
-		hoveredObject = touch.current = Raycast(pos);
+		touch.current = Raycast(pos);
 
 		if (down && !mWasDown)
 		{

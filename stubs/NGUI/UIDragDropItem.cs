@@ -1,8 +1,7 @@
 // Stand-in for NGUI's UIDragDropItem (NGUI not available here).
 using UnityEngine;
 
-// An item the pointer drags (UICamera's OnDragStart/OnDrag/OnDragEnd). On release it goes back
-// under its parent at the position it had when the drag started.
+// An item the pointer starts dragging (UICamera's OnDragStart).
 public class UIDragDropItem : MonoBehaviour
 {
 	// Project additions.
@@ -11,11 +10,9 @@ public class UIDragDropItem : MonoBehaviour
 	public bool dragInToolPanel = false; // dragged copies go under NGUITools.DragContainer
 	public Vector3 startPos;             // world position at drag start
 
-	protected Transform mTrans;
-	protected Transform mParent;
 	protected int mTouchID = int.MinValue;
 
-	protected virtual void Start() { mTrans = transform; }
+	protected virtual void Start() { }
 
 	public virtual void OnDragStart()
 	{
@@ -24,31 +21,7 @@ public class UIDragDropItem : MonoBehaviour
 		OnDragDropStart();
 	}
 
-	protected virtual void OnDrag(Vector2 delta)
-	{
-		if (!enabled || mTouchID != UICamera.currentTouchID) return;
-		OnDragDropMove((Vector3)delta * NGUITools.GetPixelSizeAdjustment(gameObject));
-	}
+	protected virtual void OnDragDropStart() { mTouchID = UICamera.currentTouchID; }
 
-	protected virtual void OnDragEnd()
-	{
-		if (!enabled || mTouchID != UICamera.currentTouchID) return;
-		OnDragDropRelease(UICamera.hoveredObject);
-	}
-
-	protected virtual void OnDragDropStart()
-	{
-		if (mTrans == null) mTrans = transform;
-		mTouchID = UICamera.currentTouchID;
-		mParent = mTrans.parent;
-	}
-
-	protected virtual void OnDragDropMove(Vector3 delta) { mTrans.localPosition += delta; }
-
-	protected virtual void OnDragDropRelease(GameObject surface)
-	{
-		mTouchID = int.MinValue;
-		mTrans.parent = mParent;
-		mTrans.position = startPos;
-	}
+	protected virtual void OnDragDropRelease(GameObject surface) { }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 // A 0..1 value shown by the foreground widget (fill amount or draw region) and the thumb position.
 public class UIProgressBar : UIWidgetContainer
 {
-	public enum FillDirection { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+	public enum FillDirection { LeftToRight, RightToLeft, TopToBottom }
 	public delegate void OnDragFinished();
 
 	public static UIProgressBar current;
@@ -109,23 +109,12 @@ public class UIProgressBar : UIWidgetContainer
 		if (call != null) call(this);
 	}
 
-	// Shows the value: a filled sprite's fillAmount, else the foreground's draw region; moves the thumb.
+	// Shows the value: a filled sprite's fillAmount; moves the thumb.
 	public virtual void ForceUpdate()
 	{
 		float v = value;
-		if (mFG != null)
-		{
-			UISprite sp = mFG as UISprite;
-			if (sp != null && sp.type == UISprite.Type.Filled)
-			{
-				sp.fillAmount = v;
-				sp.invert = isInverted;
-			}
-			else if (isHorizontal)
-				mFG.drawRegion = isInverted ? new Vector4(1f - v, 0f, 1f, 1f) : new Vector4(0f, 0f, v, 1f);
-			else
-				mFG.drawRegion = isInverted ? new Vector4(0f, 1f - v, 1f, 1f) : new Vector4(0f, 0f, 1f, v);
-		}
+		UISprite sp = mFG as UISprite;
+		if (sp != null && sp.type == UISprite.Type.Filled) sp.fillAmount = v;
 		UIWidget w = mBG != null ? mBG : mFG;
 		if (thumb != null && w != null)
 		{
@@ -135,37 +124,7 @@ public class UIProgressBar : UIWidgetContainer
 			thumb.position = w.cachedTransform.TransformPoint(p);
 		}
 	}
-
-	// The user has finished changing the value: onDragFinished, then the project's event to the view.
-	protected void NotifyDragFinished()
-	{
-		current = this;
-		try { if (onDragFinished != null) onDragFinished(); }
-		finally { current = null; }
-		sendUIEvent(strEventID, value, 0, sendType);
-	}
 }
 
-// A progress bar the user drags: the drag distance over the bar's length changes the value.
-public class UISlider : UIProgressBar
-{
-	bool mDragged;
-
-	protected virtual void OnPress(bool isPressed)
-	{
-		if (isPressed) { mDragged = false; return; }
-		if (mDragged) NotifyDragFinished();
-		mDragged = false;
-	}
-
-	protected virtual void OnDrag(Vector2 delta)
-	{
-		UIWidget w = mBG != null ? mBG : mFG;
-		if (!enabled || w == null) return;
-		float len = isHorizontal ? w.width : w.height;
-		if (len <= 0f) return;
-		float d = (isHorizontal ? delta.x : delta.y) * NGUITools.GetPixelSizeAdjustment(gameObject) / len;
-		mDragged = true;
-		value = mValue + (isInverted ? -d : d);
-	}
-}
+// A progress bar (the update view's bars).
+public class UISlider : UIProgressBar { }

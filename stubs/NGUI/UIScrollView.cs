@@ -6,7 +6,7 @@ using UnityEngine;
 // Scrolls the clipped UIPanel on the same object: moving the panel one way and its clip offset the other.
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+	public enum Movement { Horizontal, Vertical }
 
 	public Movement movement = Movement.Horizontal;
 	UIPanel mPanel;
@@ -32,20 +32,6 @@ public class UIScrollView : MonoBehaviour
 			p.clipOffset = co;
 		}
 	}
-
-	// A drag (screen pixels) scrolls along the allowed axes; it stops a running spring.
-	public void Drag(Vector2 delta)
-	{
-		Vector3 d = (Vector3)delta * NGUITools.GetPixelSizeAdjustment(gameObject);
-		if (movement == Movement.Horizontal) d.y = 0f;
-		else if (movement == Movement.Vertical) d.x = 0f;
-		d.z = 0f;
-		SpringPanel sp = GetComponent<SpringPanel>();
-		if (sp != null) sp.enabled = false;
-		MoveRelative(d);
-	}
-
-	protected virtual void OnDrag(Vector2 delta) { Drag(delta); }
 }
 
 // Springs a panel's local position to target (unscaled time), keeping its clip region in place,
@@ -99,31 +85,6 @@ public class UICenterOnChild : MonoBehaviour
 	public OnCenterCallback onCenter;
 
 	GameObject mCenteredObject;
-
-	public GameObject centeredObject { get { return mCenteredObject; } }
-
-	// Centres the nearest child unless something was centred already.
-	protected virtual void Start() { if (mCenteredObject == null) Recenter(); }
-
-	// Centres the active child nearest to the panel centre.
-	public void Recenter()
-	{
-		UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
-		if (sv == null || sv.panel == null) return;
-		Vector3 center = PanelCenter(sv.panel);
-		Transform best = null;
-		float min = float.MaxValue;
-		for (int i = 0; i < transform.childCount; ++i)
-		{
-			Transform c = transform.GetChild(i);
-			if (!c.gameObject.activeInHierarchy) continue;
-			float d = (c.position - center).sqrMagnitude;
-			if (d < min) { min = d; best = c; }
-		}
-		if (best != null) CenterOn(best, false);
-	}
-
-	public void CenterOn(Transform target) { CenterOn(target, false); }
 
 	// Project addition: instant = true moves the panel at once instead of springing it there.
 	public void CenterOn(Transform target, bool instant)

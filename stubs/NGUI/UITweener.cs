@@ -115,7 +115,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void Play() { Play(true); }
 	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 
 	public void Play(bool forward)
 	{
@@ -172,15 +171,6 @@ public class TweenAlpha : UITweener
 	public override void changeTransform(Transform target) { base.changeTransform(target); mRect = null; }
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
-
-	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
-	{
-		TweenAlpha comp = Begin<TweenAlpha>(go, duration);
-		comp.from = comp.value;
-		comp.to = alpha;
-		comp.FinishIfInstant();
-		return comp;
-	}
 }
 
 // Colour of the UIWidget on the target.
@@ -220,15 +210,6 @@ public class TweenPosition : UITweener
 	}
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
-
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-	{
-		TweenPosition comp = Begin<TweenPosition>(go, duration);
-		comp.from = comp.value;
-		comp.to = pos;
-		comp.FinishIfInstant();
-		return comp;
-	}
 }
 
 // Local scale of the target.
@@ -240,13 +221,4 @@ public class TweenScale : UITweener
 	public Vector3 value { get { return cachedTransform.localScale; } set { cachedTransform.localScale = value; } }
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
-
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale comp = Begin<TweenScale>(go, duration);
-		comp.from = comp.value;
-		comp.to = scale;
-		comp.FinishIfInstant();
-		return comp;
-	}
 }

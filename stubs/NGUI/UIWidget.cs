@@ -12,17 +12,6 @@ public abstract class UIRect : MonoBehaviour
 	public GameObject cachedGameObject { get { if (mGo == null) mGo = gameObject; return mGo; } }
 
 	public abstract float alpha { get; set; }
-
-	// Own alpha times the alpha of the panel above (panels look from their parent up).
-	public virtual float finalAlpha
-	{
-		get
-		{
-			Transform p = cachedTransform.parent;
-			UIPanel panel = p != null ? NGUITools.FindInParents<UIPanel>(p) : null;
-			return alpha * (panel != null ? panel.finalAlpha : 1f);
-		}
-	}
 }
 
 // A rectangle of width x height (pivot at its centre) with a colour and depth.
@@ -32,8 +21,6 @@ public class UIWidget : UIRect, IUpdateControl
 	[SerializeField] protected Color mColor = Color.white;
 	[SerializeField] protected int mWidth = 100;
 	[SerializeField] protected int mHeight = 100;
-	[SerializeField] protected int mDepth = 0;
-	[SerializeField] protected Vector4 mDrawRegion = new Vector4(0f, 0f, 1f, 1f);
 	[SerializeField] protected string m_strRefreshEvent = string.Empty;
 	[SerializeField] protected string m_className = string.Empty;
 
@@ -44,11 +31,7 @@ public class UIWidget : UIRect, IUpdateControl
 	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
 	public int width { get { return mWidth; } set { mWidth = Mathf.Max(0, value); } }
 	public int height { get { return mHeight; } set { mHeight = Mathf.Max(0, value); } }
-	public int depth { get { return mDepth; } set { mDepth = value; } }
 	// Visible part of the widget in 0..1 of its rectangle (x0, y0, x1, y1).
-	public Vector4 drawRegion { get { return mDrawRegion; } set { mDrawRegion = value; } }
-	public UIPanel panel { get { return NGUITools.FindInParents<UIPanel>(cachedGameObject); } }
-	public override float finalAlpha { get { UIPanel p = panel; return alpha * (p != null ? p.finalAlpha : 1f); } }
 
 	// Bottom-left, top-left, top-right, bottom-right in the widget's local space.
 	public Vector3[] localCorners
@@ -63,17 +46,15 @@ public class UIWidget : UIRect, IUpdateControl
 
 public class UISprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
+	public enum Type { Simple, Filled }
 
 	[SerializeField] protected string mSpriteName = string.Empty;
 	[SerializeField] protected Type mType = Type.Simple;
 	[SerializeField] protected float mFillAmount = 1f;
-	[SerializeField] protected bool mInvert = false;
 
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 	public Type type { get { return mType; } set { mType = value; } }
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
-	public bool invert { get { return mInvert; } set { mInvert = value; } }
 }
 
 // Text widget. Layout for hit tests is a plain monospaced one: fontSize per CJK character,
@@ -90,7 +71,6 @@ public class UILabel : UIWidget, IStaticLanguage
 
 	public string langKey { get { return m_strLangKey; } }
 	public string text { get { return mText; } set { mText = value ?? string.Empty; } }
-	public int fontSize { get { return mFontSize; } set { mFontSize = Mathf.Max(1, value); } }
 
 	static readonly Regex mSymbol = new Regex(@"\G\[(?:[0-9a-fA-F]{6}|[0-9a-fA-F]{8}|-|/?[bisuc]|/?su[bp]|url=[^\]]*|/url)\]");
 

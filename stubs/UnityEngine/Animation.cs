@@ -5,16 +5,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1, BasedOnClipBounds = 2, BasedOnUserBounds = 3 }
+    public enum AnimationCullingType { BasedOnRenderers = 1 }
 
 
     // A placeholder clip lasts one second unless told otherwise.
     public partial class AnimationClip : Object
     {
         public float length { get; set; } = 1f;
-        public float frameRate { get; set; } = 30f;
         public WrapMode wrapMode;
         public AnimationClip() { name = ""; }
     }
@@ -27,7 +26,6 @@ namespace UnityEngine
         public AnimationClip clip { get; internal set; }
         public string name { get; set; }
         public bool enabled { get; set; }
-        public float weight { get; set; }
         public WrapMode wrapMode { get; set; }
         public float time { get; set; }
         public float speed { get; set; } = 1f;
@@ -40,7 +38,7 @@ namespace UnityEngine
     public partial class Animation : Behaviour, IEnumerable
     {
         public AnimationClip clip;
-        public bool playAutomatically = true, animatePhysics;
+        public bool playAutomatically = true;
         public WrapMode wrapMode;
         public AnimationCullingType cullingType = AnimationCullingType.BasedOnRenderers;
         internal List<AnimationState> m_states = new List<AnimationState>();
@@ -87,14 +85,12 @@ namespace UnityEngine
             var s = StateFor(animation); if (s == null) return false;
             foreach (var o in m_states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0; }
             if (!s.enabled) s.time = 0;
-            s.enabled = true; s.weight = 1f;
+            s.enabled = true;
             return true;
         }
-        public void CrossFade(string animation) { CrossFade(animation, 0.3f, PlayMode.StopSameLayer); }
         public void CrossFade(string animation, float fadeLength) { CrossFade(animation, fadeLength, PlayMode.StopSameLayer); }
         public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
         public void Stop() { foreach (var s in m_states) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { var s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
         public void Sample() { }
 
         internal override void EngineTick()
@@ -130,10 +126,9 @@ namespace UnityEngine
         internal override bool NeedsTick { get { return true; } }
         internal override void OnEngineEnable() { if (playOnAwake && clip != null) Play(); }
         public float volume = 1f, pitch = 1f;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop, playOnAwake = true;
         internal override void OnEngineDisable() { m_playing = false; }
         public bool isPlaying { get { return m_playing && !m_paused; } }
-        public float time { get { return m_time; } set { m_time = Math.Max(0, value); } }
         public void Play() { if (clip == null || !isActiveAndEnabled) return; m_playing = true; m_paused = false; m_time = 0; }
         public void Stop() { m_playing = false; m_paused = false; m_time = 0; }
         internal override void EngineTick()

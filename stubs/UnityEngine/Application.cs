@@ -5,9 +5,8 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
+    public enum RuntimePlatform { Android = 11, LinuxPlayer = 13 }
 
     public static partial class Application
     {
@@ -16,7 +15,6 @@ namespace UnityEngine
         public static event LogCallback logMessageReceivedThreaded;
         static LogCallback s_registered, s_registeredThreaded;
         public static void RegisterLogCallback(LogCallback handler) { s_registered = handler; }
-        public static void RegisterLogCallbackThreaded(LogCallback handler) { s_registeredThreaded = handler; }
         internal static void CallMain(string c, string s, LogType t) { logMessageReceived?.Invoke(c, s, t); s_registered?.Invoke(c, s, t); }
         internal static void CallThreaded(string c, string s, LogType t) { logMessageReceivedThreaded?.Invoke(c, s, t); s_registeredThreaded?.Invoke(c, s, t); }
         internal static void ClearCallbacks() { logMessageReceived = null; logMessageReceivedThreaded = null; s_registered = null; s_registeredThreaded = null; }
@@ -31,24 +29,9 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
-        public static string version { get; set; } = "1.0";
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-
-        // Quit: marks the player to stop; OnApplicationQuit goes out at the end of the frame (at once outside a frame).
-        public static void Quit()
-        {
-            EngineLoop.QuitRequested = true;
-            if (!EngineLoop.s_inFrame && !EngineLoop.s_quitSent) EngineLoop.SendQuit();
-        }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
         public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
-        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-        public static AsyncOperation LoadLevelAsync(int index) { return SceneManagement.SceneManager.LoadSceneAsync(index); }
-        public static AsyncOperation LoadLevelAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name); }
-        public static int loadedLevel { get { return SceneManagement.SceneManager.GetActiveScene().buildIndex; } }
-        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
-        public static bool isLoadingLevel { get { return SceneManagement.SceneManager.s_pending.Count > 0; } }
     }
 
     public static partial class Debug
@@ -58,13 +41,10 @@ namespace UnityEngine
         [ThreadStatic] static bool s_inCallback;
 
         public static void Log(object message) { Write(LogType.Log, message, null); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message, null); }
         public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
         public static void LogError(object message) { Write(LogType.Error, message, Environment.StackTrace); }
         public static void LogException(Exception e) { Write(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace ?? ""); }
         public static void LogException(Exception e, Object context) { LogException(e); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0, bool depthTest = true) { }
 
         static void Write(LogType type, object message, string stack)
         {
@@ -122,14 +102,13 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public partial struct Scene
     {
         internal int m_index; internal string m_name;
         public int buildIndex { get { return m_index; } }
         public string name { get { return m_name; } }
-        public bool IsValid() { return m_name != null; }
         public static bool operator ==(Scene a, Scene b) { return a.m_index == b.m_index; }
         public static bool operator !=(Scene a, Scene b) { return a.m_index != b.m_index; }
         public override bool Equals(object o) { return o is Scene s && s == this; }
@@ -150,7 +129,6 @@ namespace UnityEngine.SceneManagement
             string name = index == -2 ? "DontDestroyOnLoad" : n != null && index >= 0 && index < n.Length ? Path.GetFileNameWithoutExtension(n[index]) : index >= 0 ? "Scene" + index : "";
             return new Scene { m_index = index, m_name = name };
         }
-        public static int sceneCountInBuildSettings { get { return EngineLoop.SceneNames != null ? EngineLoop.SceneNames.Length : 0; } }
         public static Scene GetActiveScene() { return s_active; }
 
         static int IndexOf(string name)
@@ -176,13 +154,9 @@ namespace UnityEngine.SceneManagement
             return true;
         }
         public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { int i = IndexOf(sceneName); if (Check(i, sceneName)) s_pending.Add(new Pending { index = i, mode = mode }); }
         public static void LoadScene(int index, LoadSceneMode mode) { if (Check(index, index.ToString())) s_pending.Add(new Pending { index = index, mode = mode }); }
-        public static AsyncOperation LoadSceneAsync(int index) { return LoadSceneAsync(index, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string name) { return LoadSceneAsync(name, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) { int i = IndexOf(name); return Check(i, name) ? Queue(i, mode) : null; }
-        public static AsyncOperation LoadSceneAsync(int index, LoadSceneMode mode) { return Check(index, index.ToString()) ? Queue(index, mode) : null; }
         static AsyncOperation Queue(int index, LoadSceneMode mode) { var op = new AsyncOperation(); s_pending.Add(new Pending { index = index, mode = mode, op = op }); return op; }
 
         // Applied at the start of a frame.
@@ -199,7 +173,6 @@ namespace UnityEngine.SceneManagement
                     EngineLoop.UnloadSceneObjects();
                     s_additive.Clear();
                     s_active = scene;
-                    Time.LevelLoaded();
                 }
                 else if (!s_additive.Contains(p.index)) s_additive.Add(p.index);
                 AssetBundle sceneBundle;

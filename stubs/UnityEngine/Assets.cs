@@ -12,18 +12,13 @@ namespace UnityEngine
     {
         internal byte[] m_bytes = new byte[0];
         public TextAsset() { }
-        public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes, string name) { m_bytes = bytes; this.name = name; }
         public string text { get { return WWW.Decode(m_bytes); } }
-        public byte[] bytes { get { return (byte[])m_bytes.Clone(); } }
         public override string ToString() { return text; }
     }
-
-    public partial class ResourceRequest : AsyncOperation { public Object asset { get; internal set; } }
     public partial class AssetBundleRequest : AsyncOperation
     {
         public Object asset { get; internal set; }
-        public Object[] allAssets { get; internal set; }
     }
 
     // Placeholder asset format: a prefab is lines "<path> : <Component>, <Component>" (path "." = root, "a/b" = child path;
@@ -205,8 +200,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
         static string Root { get { return Application.dataPath + "/Resources/"; } }
-
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -248,8 +241,6 @@ namespace UnityEngine
                 return new TextAsset(File.ReadAllBytes(file), name);
             return Placeholder.Make(name, null, type, false);
         }
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync(string path, Type type) { var r = new ResourceRequest { asset = Load(path, type) }; r.Complete(); return r; }
         public static AsyncOperation UnloadUnusedAssets() { s_cache.Clear(); var op = new AsyncOperation(); op.Complete(); return op; }
         internal static void ResetState() { s_cache.Clear(); }
     }
@@ -284,7 +275,6 @@ namespace UnityEngine
             var ab = Parse(text, source); s_loaded.Add(ab); return ab;
         }
         public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0, 0); }
-        public static AssetBundle LoadFromFile(string path, uint crc) { return LoadFromFile(path, crc, 0); }
         public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
         {
             if (string.IsNullOrEmpty(path) || !File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
@@ -307,11 +297,7 @@ namespace UnityEngine
             }
             return -1;
         }
-        public Object mainAsset { get { return m_assets.Count > 0 ? LoadAsset(m_assets[0].Key) : null; } }
         public bool Contains(string name) { return IndexOf(name) >= 0; }
-        public string[] GetAllAssetNames() { var r = new string[m_assets.Count]; for (int i = 0; i < r.Length; i++) r[i] = m_assets[i].Key.ToLowerInvariant(); return r; }
-
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
         public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
         public Object LoadAsset(string name, Type type)
         {
@@ -327,14 +313,7 @@ namespace UnityEngine
             if (o != null) m_cache[key] = o;
             return o;
         }
-        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
-        public AssetBundleRequest LoadAssetAsync<T>(string name) { return LoadAssetAsync(name, typeof(T)); }
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { var a = LoadAsset(name, type); var r = new AssetBundleRequest { asset = a, allAssets = a != null ? new[] { a } : new Object[0] }; r.Complete(); return r; }
-        
-        public Object[] LoadAllAssets(Type type) { var l = new List<Object>(); foreach (var kv in m_assets) { var o = LoadAsset(kv.Key, type); if (o != null) l.Add(o); } return l.ToArray(); }
-        public Object Load(string name) { return LoadAsset(name); }
-        public Object Load(string name, Type type) { return LoadAsset(name, type); }
-        public AssetBundleRequest LoadAsync(string name, Type type) { return LoadAssetAsync(name, type); }
+        public AssetBundleRequest LoadAssetAsync(string name, Type type) { var a = LoadAsset(name, type); var r = new AssetBundleRequest { asset = a }; r.Complete(); return r; }
         // Unload(true) also destroys what was loaded from it.
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -358,14 +337,6 @@ namespace UnityEngine
                 if (!m_deps.ContainsKey(b)) m_order.Add(b);
                 m_deps[b] = deps.ToArray();
             }
-        }
-        public string[] GetAllAssetBundles() { return m_order.ToArray(); }
-        public string[] GetDirectDependencies(string bundle) { string[] d; return m_deps.TryGetValue(bundle, out d) ? (string[])d.Clone() : new string[0]; }
-        public string[] GetAllDependencies(string bundle)
-        {
-            var r = new List<string>(); var todo = new Queue<string>(GetDirectDependencies(bundle));
-            while (todo.Count > 0) { var d = todo.Dequeue(); if (d == bundle || r.Contains(d)) continue; r.Add(d); foreach (var x in GetDirectDependencies(d)) todo.Enqueue(x); }
-            return r.ToArray();
         }
     }
 }

@@ -20,8 +20,6 @@ namespace UnityEngine
     public sealed partial class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_owner;
-        internal IEnumerator m_root;
-        internal string m_method;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal bool m_done, m_eof;
         internal int m_frame;
@@ -40,7 +38,7 @@ namespace UnityEngine
         internal static readonly List<Component> s_tickers = new List<Component>();
         static List<Coroutine> s_coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> s_destroys = new List<KeyValuePair<Object, float>>();
-        internal static bool s_inFrame, s_inEof, s_quitSent;
+        internal static bool s_inFrame, s_inEof;
         static int s_mainThread;
 
         internal static void NoteMainThread() { if (s_mainThread == 0) s_mainThread = Thread.CurrentThread.ManagedThreadId; }
@@ -88,7 +86,6 @@ namespace UnityEngine
                 RunCoroutines(true);
                 s_inEof = false;
                 RunDestroys();
-                if (QuitRequested && !s_quitSent) SendQuit();
             }
             finally
             {
@@ -132,7 +129,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + (mb != null ? mb.name : "") + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { m_owner = mb, m_root = routine, m_method = method };
+            var c = new Coroutine { m_owner = mb };
             c.m_stack.Push(routine);
             s_coroutines.Add(c);
             Run(c);
@@ -192,13 +189,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void SendQuit()
-        {
-            s_quitSent = true;
-            foreach (var mb in s_behaviours.ToArray())
-                if (!mb.m_destroyed && mb.m_go.activeInHierarchy) Messages.Call(mb, "OnApplicationQuit");
-        }
-
         // Scene change: destroy what is not kept, then ask the player to build the scene.
         internal static void UnloadSceneObjects()
         {
@@ -221,7 +211,7 @@ namespace UnityEngine
             Input.ResetState();
             Debug.ResetState();
             GUI.clickedLabel = null;
-            QuitRequested = false; s_quitSent = false; s_inFrame = false; s_inEof = false;
+            QuitRequested = false; s_inFrame = false; s_inEof = false;
         }
     }
 
@@ -230,19 +220,16 @@ namespace UnityEngine
         // The stand-in's frame step (one EngineLoop.Step): fixedDeltaTime, 1/30 s unless set.
         static float FrameStep { get { return fixedDeltaTime; } }
         internal static int s_frameCount;
-        static float s_time, s_unscaled, s_timeScale = 1f, s_levelLoad;
+        static float s_time, s_unscaled, s_timeScale = 1f;
         static readonly System.Diagnostics.Stopwatch s_watch = System.Diagnostics.Stopwatch.StartNew();
         public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0, value); } }
         public static float deltaTime { get { return FrameStep * s_timeScale; } }
         public static float unscaledDeltaTime { get { return FrameStep; } }
         public static float time { get { return s_time; } }
-        public static float unscaledTime { get { return s_unscaled; } }
-        public static float timeSinceLevelLoad { get { return s_time - s_levelLoad; } }
         public static float fixedDeltaTime { get; set; } = 1f / 30f;
         public static int frameCount { get { return s_frameCount; } }
         public static float realtimeSinceStartup { get { return (float)s_watch.Elapsed.TotalSeconds; } }
         internal static void Advance() { s_time += deltaTime; s_unscaled += FrameStep; }
-        internal static void LevelLoaded() { s_levelLoad = s_time; }
-        internal static void ResetState() { s_frameCount = 0; s_time = 0; s_unscaled = 0; s_timeScale = 1; s_levelLoad = 0; fixedDeltaTime = 1f / 30f; }
+        internal static void ResetState() { s_frameCount = 0; s_time = 0; s_unscaled = 0; s_timeScale = 1; fixedDeltaTime = 1f / 30f; }
     }
 }

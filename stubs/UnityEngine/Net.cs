@@ -16,12 +16,10 @@ namespace UnityEngine
         readonly CancellationTokenSource m_cts = new CancellationTokenSource();
         volatile bool m_done;
         byte[] m_bytes; string m_error; long m_total = -1, m_received;
-        Dictionary<string, string> m_headers = new Dictionary<string, string>();
-        AssetBundle m_bundle; Texture2D m_texture;
+        AssetBundle m_bundle;
         public string url { get; private set; }
 
         public WWW(string url) { Begin(url); }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
         void Begin(string u)
         {
@@ -54,11 +52,6 @@ namespace UnityEngine
             var req = new HttpRequestMessage(HttpMethod.Get, u);
             using (var resp = await s_http.SendAsync(req, HttpCompletionOption.ResponseHeadersRead, token))
             {
-                var hd = new Dictionary<string, string>();
-                hd["STATUS"] = "HTTP/" + resp.Version + " " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
-                foreach (var h in resp.Headers) hd[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                foreach (var h in resp.Content.Headers) hd[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                m_headers = hd;
                 m_total = resp.Content.Headers.ContentLength ?? -1;
                 var ms = new MemoryStream(); var buf = new byte[16384];
                 using (var s = await resp.Content.ReadAsStreamAsync())
@@ -74,11 +67,9 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !m_done; } }
         public bool isDone { get { return m_done; } }
         public float progress { get { if (m_done) return 1f; long t = Interlocked.Read(ref m_total); return t > 0 ? Math.Min(0.99f, (float)Interlocked.Read(ref m_received) / t) : 0f; } }
-        public int bytesDownloaded { get { return (int)Interlocked.Read(ref m_received); } }
         public string error { get { return m_done ? m_error : null; } }
         public byte[] bytes { get { return m_done && m_bytes != null ? m_bytes : new byte[0]; } }
         public string text { get { return m_done && m_bytes != null ? Decode(m_bytes) : ""; } }
-        public Dictionary<string, string> responseHeaders { get { return m_done ? new Dictionary<string, string>(m_headers) : new Dictionary<string, string>(); } }
         public AssetBundle assetBundle
         {
             get
@@ -87,8 +78,6 @@ namespace UnityEngine
                 return m_bundle ?? (m_bundle = AssetBundle.LoadFromMemory(m_bytes));
             }
         }
-        public Texture2D texture { get { if (m_texture == null) { m_texture = new Texture2D(2, 2) { name = url != null ? Path.GetFileNameWithoutExtension(url) : "" }; if (m_done && m_bytes != null) m_texture.LoadImage(m_bytes); } return m_texture; } }
-        public AudioClip audioClip { get { return new AudioClip { name = url != null ? Path.GetFileNameWithoutExtension(url) : "" }; } }
         public void Dispose() { if (!m_done) m_cts.Cancel(); }
 
         internal static string Decode(byte[] b, int offset = 0)
@@ -96,18 +85,14 @@ namespace UnityEngine
             if (b.Length - offset >= 3 && b[offset] == 0xEF && b[offset + 1] == 0xBB && b[offset + 2] == 0xBF) offset += 3;
             return Encoding.UTF8.GetString(b, offset, b.Length - offset);
         }
-        public static string EscapeURL(string s) { return s == null ? null : System.Net.WebUtility.UrlEncode(s); }
-        public static string UnEscapeURL(string s) { return s == null ? null : System.Net.WebUtility.UrlDecode(s); }
     }
 
     // Real ICMP echo in the background (time -1 when it fails).
     public sealed partial class Ping
     {
         volatile bool m_done; volatile int m_time = -1;
-        public string ip { get; private set; }
         public Ping(string address)
         {
-            ip = address;
             Task.Run(() =>
             {
                 try { using (var p = new System.Net.NetworkInformation.Ping()) { var r = p.Send(address, 2000); if (r.Status == System.Net.NetworkInformation.IPStatus.Success) m_time = (int)r.RoundtripTime; } }
@@ -117,7 +102,6 @@ namespace UnityEngine
         }
         public bool isDone { get { return m_done; } }
         public int time { get { return m_done ? m_time : -1; } }
-        public void DestroyPing() { }
     }
 
     public static partial class Caching
@@ -127,10 +111,6 @@ namespace UnityEngine
 
     public static partial class SystemInfo
     {
-        public static string deviceUniqueIdentifier { get { return ((uint)Environment.MachineName.GetHashCode()).ToString("x8"); } }
-        public static string deviceModel { get { return "PC"; } }
-        public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; } }
-        public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
         public static bool supportsImageEffects { get { return true; } }
         public static bool supportsRenderTextures { get { return true; } }
         public static bool SupportsRenderTextureFormat(RenderTextureFormat format) { return true; }
@@ -140,12 +120,8 @@ namespace UnityEngine
     public partial class AndroidJavaObject : IDisposable
     {
         internal const string NoJava = "Java classes are only available on Android.";
-        public AndroidJavaObject(string className, params object[] args) { throw new Exception("AndroidJavaObject '" + className + "': " + NoJava); }
         protected AndroidJavaObject() { }
         public void Call(string methodName, params object[] args) { throw new Exception(NoJava); }
-        public T Call<T>(string methodName, params object[] args) { throw new Exception(NoJava); }
-        public void CallStatic(string methodName, params object[] args) { throw new Exception(NoJava); }
-        public T CallStatic<T>(string methodName, params object[] args) { throw new Exception(NoJava); }
         public T GetStatic<T>(string fieldName) { throw new Exception(NoJava); }
         public void Dispose() { }
     }

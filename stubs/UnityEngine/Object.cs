@@ -7,7 +7,7 @@ using System.Threading;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
     public partial class Object
@@ -21,7 +21,6 @@ namespace UnityEngine
         public string name { get { return GetName(); } set { SetName(value); } }
         internal virtual string GetName() { return m_name; }
         internal virtual void SetName(string v) { m_name = v ?? ""; }
-        public int GetInstanceID() { return m_id; }
         public override int GetHashCode() { return m_id; }
         public override bool Equals(object other) { var o = other as Object; if (other != null && o == null) return false; return this == o; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -52,15 +51,8 @@ namespace UnityEngine
 
         // Instantiate: copies the hierarchy; references inside it point at the copy.
         public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, false, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, false, position, rotation); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace, null, null); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, false, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, false, position, rotation); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object { return (T)Clone(original, parent, worldSpace, null, null); }
 
         static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? pos, Quaternion? rot)
         {
@@ -101,17 +93,15 @@ namespace UnityEngine
         [NonSerialized] internal List<Component> m_comps = new List<Component>();
         [NonSerialized] internal Transform m_transform;
         [NonSerialized] internal bool m_activeSelf = true, m_asset, m_keep;
-        [NonSerialized] internal int m_scene;
         [NonSerialized] public int layer;
         [NonSerialized] public bool isStatic;
         [NonSerialized] string m_tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
         internal GameObject(string name, bool asset)
         {
-            this.name = name; m_asset = asset; m_scene = SceneManagement.SceneManager.s_active.buildIndex;
+            this.name = name; m_asset = asset;
             m_transform = (Transform)Construct(typeof(Transform));
             if (!asset) EngineLoop.s_objects.Add(this);
             EngineLoop.NoteMainThread();
@@ -135,8 +125,6 @@ namespace UnityEngine
         public bool CompareTag(string t) { return m_tag == t; }
         public bool activeSelf { get { return m_activeSelf; } }
         public bool activeInHierarchy { get { return m_activeSelf && !m_destroyed && (m_transform.m_parent == null || m_transform.m_parent.gameObject.activeInHierarchy); } }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.SceneAt(m_keep ? -2 : m_scene); } }
 
         public void SetActive(bool value)
         {
@@ -197,35 +185,17 @@ namespace UnityEngine
             return c;
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(string className) { var t = Cloner.FindType(className); return t == null ? null : AddComponent(t); }
 
         public Component GetComponent(Type type) { foreach (var c in m_comps) if (!c.m_destroyed && type.IsInstanceOfType(c)) return c; return null; }
         public T GetComponent<T>() { foreach (var c in m_comps) if (!c.m_destroyed && c is T t) return t; return default(T); }
         public Component GetComponent(string type) { foreach (var c in m_comps) if (!c.m_destroyed && TypeNamed(c.GetType(), type)) return c; return null; }
         static bool TypeNamed(Type t, string n) { for (; t != null; t = t.BaseType) if (t.Name == n || t.FullName == n) return true; return false; }
-        public Component[] GetComponents(Type type) { var l = new List<Component>(); Collect(this, type, false, false, l); return l.ToArray(); }
         public T[] GetComponents<T>() { var l = new List<T>(); Collect(this, false, false, l); return l.ToArray(); }
-        public void GetComponents<T>(List<T> results) { results.Clear(); Collect(this, false, false, results); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) { var l = new List<Component>(); Collect(this, type, true, includeInactive, l); return l.Count > 0 ? l[0] : null; }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(this, true, includeInactive, l); return l.Count > 0 ? l[0] : default(T); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { var l = new List<Component>(); Collect(this, type, true, includeInactive, l); return l.ToArray(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(this, true, includeInactive, l); return l.ToArray(); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); Collect(this, true, includeInactive, results); }
-        public Component GetComponentInParent(Type type) { for (var t = m_transform; t != null; t = t.m_parent) if (t.gameObject.activeInHierarchy || m_asset) { var c = t.gameObject.GetComponent(type); if (c != null) return c; } return null; }
         public T GetComponentInParent<T>() { for (var t = m_transform; t != null; t = t.m_parent) if (t.gameObject.activeInHierarchy || m_asset) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; } return default(T); }
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false) { var l = new List<Component>(); for (var t = m_transform; t != null; t = t.m_parent) if (includeInactive || t.gameObject.activeInHierarchy) Collect(t.gameObject, type, false, true, l); return l.ToArray(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { var l = new List<T>(); for (var t = m_transform; t != null; t = t.m_parent) if (includeInactive || t.gameObject.activeInHierarchy) Collect(t.gameObject, false, true, l); return l.ToArray(); }
-
-        static void Collect(GameObject go, Type type, bool children, bool includeInactive, List<Component> l)
-        {
-            if (!includeInactive && !go.activeInHierarchy && !go.m_asset) return;
-            if (!includeInactive && go.m_asset && !go.m_activeSelf) return;
-            foreach (var c in go.m_comps) if (!c.m_destroyed && type.IsInstanceOfType(c)) l.Add(c);
-            if (children) foreach (var ch in go.m_transform.m_children) Collect(ch.gameObject, type, true, includeInactive, l);
-        }
         static void Collect<T>(GameObject go, bool children, bool includeInactive, List<T> l)
         {
             if (!includeInactive && !go.activeInHierarchy && !go.m_asset) return;
@@ -236,35 +206,10 @@ namespace UnityEngine
 
         // Messages by reflection.
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool got = Messages.Send(this, methodName, value);
-            if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool got = Broadcast(this, methodName, parameter);
-            if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-        static bool Broadcast(GameObject go, string m, object p)
-        {
-            if (!go.activeInHierarchy) return false;
-            bool got = Messages.Send(go, m, p);
-            foreach (var ch in go.m_transform.m_children.ToArray()) got |= Broadcast(ch.gameObject, m, p);
-            return got;
-        }
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool got = false;
-            for (var t = m_transform; t != null; t = t.m_parent) got |= Messages.Send(t.gameObject, methodName, value);
             if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
@@ -296,7 +241,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_go; } }
         public Transform transform { get { return m_go != null ? m_go.m_transform : null; } }
         public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-        public bool CompareTag(string t) { return m_go.CompareTag(t); }
 
         // Engine hooks: attached; became active+enabled; became inactive or disabled; per-frame tick.
         internal virtual void OnAttach() { }
@@ -318,33 +262,11 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return m_go.GetComponent(type); }
         public T GetComponent<T>() { return m_go.GetComponent<T>(); }
         public Component GetComponent(string type) { return m_go.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return m_go.GetComponents(type); }
-        public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
-        public void GetComponents<T>(List<T> r) { m_go.GetComponents(r); }
-        public Component GetComponentInChildren(Type t) { return m_go.GetComponentInChildren(t); }
-        public Component GetComponentInChildren(Type t, bool inactive) { return m_go.GetComponentInChildren(t, inactive); }
         public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool inactive) { return m_go.GetComponentInChildren<T>(inactive); }
-        public Component[] GetComponentsInChildren(Type t, bool inactive = false) { return m_go.GetComponentsInChildren(t, inactive); }
         public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool inactive) { return m_go.GetComponentsInChildren<T>(inactive); }
-        public void GetComponentsInChildren<T>(bool inactive, List<T> r) { m_go.GetComponentsInChildren(inactive, r); }
-        public Component GetComponentInParent(Type t) { return m_go.GetComponentInParent(t); }
         public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
-        public Component[] GetComponentsInParent(Type t, bool inactive = false) { return m_go.GetComponentsInParent(t, inactive); }
-        public T[] GetComponentsInParent<T>(bool inactive = false) { return m_go.GetComponentsInParent<T>(inactive); }
         public void SendMessage(string m) { m_go.SendMessage(m); }
-        public void SendMessage(string m, object v) { m_go.SendMessage(m, v); }
-        public void SendMessage(string m, SendMessageOptions o) { m_go.SendMessage(m, o); }
-        public void SendMessage(string m, object v, SendMessageOptions o) { m_go.SendMessage(m, v, o); }
-        public void BroadcastMessage(string m) { m_go.BroadcastMessage(m); }
-        public void BroadcastMessage(string m, object v) { m_go.BroadcastMessage(m, v); }
-        public void BroadcastMessage(string m, SendMessageOptions o) { m_go.BroadcastMessage(m, o); }
-        public void BroadcastMessage(string m, object v, SendMessageOptions o) { m_go.BroadcastMessage(m, v, o); }
-        public void SendMessageUpwards(string m) { m_go.SendMessageUpwards(m); }
-        public void SendMessageUpwards(string m, object v) { m_go.SendMessageUpwards(m, v); }
-        public void SendMessageUpwards(string m, SendMessageOptions o) { m_go.SendMessageUpwards(m, o); }
-        public void SendMessageUpwards(string m, object v, SendMessageOptions o) { m_go.SendMessageUpwards(m, v, o); }
     }
 
     public partial class Behaviour : Component
@@ -372,7 +294,6 @@ namespace UnityEngine
     public partial class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool m_awoken, m_started;
-        [NonSerialized] public bool useGUILayout = true;
 
         internal override void EngineActivate()
         {
@@ -386,18 +307,6 @@ namespace UnityEngine
         }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var m = Messages.Find(GetType(), methodName, value != null ? 1 : 0) ?? Messages.Find(GetType(), methodName, -1);
-            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            var r = Messages.Invoke(this, m, value) as IEnumerator;
-            return r == null ? null : EngineLoop.StartCoroutine(this, r, methodName);
-        }
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutine(this, c => c.m_root == routine); }
-        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutine(this, c => c == routine); }
-        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutine(this, c => c.m_method == methodName); }
-        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
 
     }
 

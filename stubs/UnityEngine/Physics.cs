@@ -4,15 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
+    [Flags] public enum CollisionFlags { None = 0, Sides = 1 }
 
     public partial struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
 
@@ -21,7 +19,6 @@ namespace UnityEngine
         public bool enabled = true, isTrigger;
         internal virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.zero); } }
         public Bounds bounds { get { var b = LocalBounds; return Physics.WorldBounds(transform, b.center, b.size); } }
-        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return Physics.Hit(this, ray, maxDistance, ref hit); }
     }
     public partial class BoxCollider : Collider
     {
@@ -38,20 +35,15 @@ namespace UnityEngine
     // Moves by what it is told; stops at nothing.
     public partial class CharacterController : Collider
     {
-        public Vector3 center; public float radius = 0.5f, height = 2f, slopeLimit = 45f, stepOffset = 0.3f, skinWidth = 0.08f, minMoveDistance = 0.001f;
-        public bool detectCollisions = true;
+        public Vector3 center; public float radius = 0.5f, height = 2f, minMoveDistance = 0.001f;
         public CollisionFlags collisionFlags { get; private set; }
-        public bool isGrounded { get { return (collisionFlags & CollisionFlags.Below) != 0; } }
-        public Vector3 velocity { get; private set; }
         internal override Bounds LocalBounds { get { return new Bounds(center, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2)); } }
         public CollisionFlags Move(Vector3 motion)
         {
             if (motion.sqrMagnitude >= minMoveDistance * minMoveDistance) transform.position += motion;
-            velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
             collisionFlags = CollisionFlags.None;
             return collisionFlags;
         }
-        public bool SimpleMove(Vector3 speed) { Move(new Vector3(speed.x, 0, speed.z) * Time.deltaTime); return isGrounded; }
     }
 
     public static partial class Physics
@@ -76,7 +68,7 @@ namespace UnityEngine
                 if (a < best) { best = a; n = Vector3.zero; n[i] = -1; }
                 if (z < best) { best = z; n = Vector3.zero; n[i] = 1; }
             }
-            hit = new RaycastHit { point = p, distance = d, normal = n, collider = c };
+            hit = new RaycastHit { point = p, distance = d, collider = c };
             return true;
         }
         static List<RaycastHit> Cast(Ray ray, float maxDistance, int layerMask)
@@ -100,46 +92,31 @@ namespace UnityEngine
         {
             var l = Cast(ray, maxDistance, layerMask); hitInfo = l.Count > 0 ? l[0] : new RaycastHit(); return l.Count > 0;
         }
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { RaycastHit h; return Raycast(ray, out h, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, maxDistance, layerMask); }
     }
 
 
     // Walks straight toward its destination at its speed each frame (no navigation mesh here).
     public partial class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, baseOffset, height = 2f, radius = 0.5f;
-        public bool autoBraking = true, autoRepath = true, autoTraverseOffMeshLink = true, updatePosition = true, updateRotation = true;
+        public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance, baseOffset, height = 2f;
+        public bool updatePosition = true, updateRotation = true;
         [NonSerialized] Vector3 m_dest;
         [NonSerialized] bool m_hasPath, m_destSet, m_stopped;
-        [NonSerialized] Vector3 m_velocity;
         internal override bool NeedsTick { get { return true; } }
         public Vector3 destination { get { return m_destSet ? m_dest : transform.position; } set { SetDestination(value); } }
         public bool SetDestination(Vector3 target) { m_dest = target; m_hasPath = m_destSet = true; return true; }
-        public bool hasPath { get { return m_hasPath; } }
-        public bool pathPending { get { return false; } }
-        public bool isOnNavMesh { get { return isActiveAndEnabled; } }
-        public bool isStopped { get { return m_stopped; } set { m_stopped = value; } }
-        public float remainingDistance { get { return m_hasPath ? Vector3.Distance(transform.position, m_dest) : 0f; } }
-        public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; } }
-        public Vector3 desiredVelocity { get { return m_hasPath && !m_stopped ? (m_dest - transform.position).normalized * speed : Vector3.zero; } }
-        public void Stop() { m_stopped = true; m_velocity = Vector3.zero; }
-        public void Resume() { m_stopped = false; }
-        public void ResetPath() { m_hasPath = false; m_velocity = Vector3.zero; }
-        public bool Warp(Vector3 p) { transform.position = p; m_hasPath = false; m_velocity = Vector3.zero; return true; }
+        public void Stop() { m_stopped = true; }
         internal override void EngineTick()
         {
-            if (!m_hasPath || m_stopped) { m_velocity = Vector3.zero; return; }
+            if (!m_hasPath || m_stopped) return;
             var pos = transform.position; var d = m_dest - pos; float dist = d.magnitude, step = speed * Time.deltaTime;
             if (dist <= Math.Max(step, stoppingDistance))
             {
                 if (updatePosition && dist <= step) transform.position = m_dest;
-                m_velocity = Vector3.zero; m_hasPath = false;
+                m_hasPath = false;
                 return;
             }
             var dir = d / dist;
-            m_velocity = dir * speed;
             if (updatePosition) transform.position = pos + dir * step;
             var flat = new Vector3(dir.x, 0, dir.z);
             if (updateRotation && flat.sqrMagnitude > 1e-8f)

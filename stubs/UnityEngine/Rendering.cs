@@ -4,20 +4,18 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Shadowmap = 3, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7, ARGB2101010 = 8, DefaultHDR = 9, ARGBFloat = 11, RGFloat = 12, RGHalf = 13, RFloat = 14, RHalf = 15, R8 = 16 }
+    public enum RenderTextureFormat { RGB565 = 4, Default = 7 }
 
     public partial class Camera : Behaviour
     {
         static readonly List<Camera> s_cameras = new List<Camera>();
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
-        public bool orthographic, useOcclusionCulling = true, hdr, allowHDR;
-        public int cullingMask = -1, eventMask = -1;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f;
+        public bool orthographic;
         public RenderTexture targetTexture;
         public Rect rect = new Rect(0, 0, 1, 1);
         float m_aspect = -1f;
 
         internal override void OnAttach() { if (!m_go.m_asset) s_cameras.Add(this); }
-        public static Camera current { get; internal set; }
         public static Camera main
         {
             get
@@ -27,7 +25,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera[] allCameras { get { s_cameras.RemoveAll(c => c.m_destroyed); return s_cameras.FindAll(c => c.isActiveAndEnabled).ToArray(); } }
 
         public int pixelWidth { get { return targetTexture != null ? targetTexture.width : (int)(Screen.width * rect.width); } }
         public int pixelHeight { get { return targetTexture != null ? targetTexture.height : (int)(Screen.height * rect.height); } }
@@ -79,7 +76,6 @@ namespace UnityEngine
         internal Material[] m_materials = new Material[0];
         [NonSerialized] bool m_instanced;
         internal override void AfterCopy() { m_materials = (Material[])m_materials.Clone(); }
-        public bool isVisible { get { return enabled && m_go != null && m_go.activeInHierarchy; } }
         public Material sharedMaterial
         {
             get { return m_materials.Length > 0 ? m_materials[0] : null; }
@@ -101,22 +97,12 @@ namespace UnityEngine
             for (int i = 0; i < m_materials.Length; i++)
                 if (!Object.IsNull(m_materials[i])) { var n = m_materials[i].name; m_materials[i] = new Material(m_materials[i]); m_materials[i].name = n + " (Instance)"; }
         }
-        public virtual Bounds bounds
-        {
-            get
-            {
-                var mf = GetComponent<MeshFilter>();
-                var lb = mf != null && mf.sharedMesh != null ? mf.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero);
-                return Physics.WorldBounds(transform, lb.center, lb.size);
-            }
-        }
     }
     public partial class MeshRenderer : Renderer { }
-    public partial class ParticleSystemRenderer : Renderer { public Mesh mesh; }
+    public partial class ParticleSystemRenderer : Renderer { }
     public partial class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh; public Transform rootBone;
-        public override Bounds bounds { get { var lb = sharedMesh != null ? sharedMesh.bounds : new Bounds(); return Physics.WorldBounds(transform, lb.center, lb.size); } }
+        public Mesh sharedMesh;
         public void BakeMesh(Mesh mesh) { if (mesh != null && sharedMesh != null) mesh.CopyFrom(sharedMesh); }
     }
     public partial class LineRenderer : Renderer
@@ -151,20 +137,14 @@ namespace UnityEngine
         public Material(Material source) { if (source != null) { shader = source.shader; m_queue = source.m_queue; name = source.name; m_props = new Dictionary<string, object>(source.m_props); } }
         internal override void AfterAssetClone() { m_props = new Dictionary<string, object>(m_props); }
         public int renderQueue { get { return m_queue >= 0 ? m_queue : 2000; } set { m_queue = value; } }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
         public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
         T Get<T>(string n, T def) { object v; return m_props.TryGetValue(n, out v) && v is T t ? t : def; }
-        public bool HasProperty(string n) { return true; }
         public void SetColor(string n, Color v) { m_props[n] = v; }
         public Color GetColor(string n) { return Get(n, Color.white); }
         public void SetFloat(string n, float v) { m_props[n] = v; }
-        public float GetFloat(string n) { return Get(n, 0f); }
-        public void SetInt(string n, int v) { m_props[n] = (float)v; }
-        public int GetInt(string n) { return (int)Get(n, 0f); }
         public void SetVector(string n, Vector4 v) { m_props[n] = v; }
-        public Vector4 GetVector(string n) { return Get(n, Vector4.zero); }
         public void SetTexture(string n, Texture v) { m_props[n] = v; }
         public Texture GetTexture(string n) { return Get<Texture>(n, null); }
         public void SetTextureOffset(string n, Vector2 v) { m_props[n + "#offset"] = v; }
@@ -181,34 +161,14 @@ namespace UnityEngine
     }
     public partial class Texture2D : Texture
     {
-        internal byte[] m_encoded;
         public Texture2D(int width, int height) { m_width = width; m_height = height; }
-        public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        // Encoded bytes are kept; a PNG's size is read from its header.
-        public bool LoadImage(byte[] data)
-        {
-            if (data == null || data.Length == 0) return false;
-            m_encoded = (byte[])data.Clone();
-            if (data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P')
-            { m_width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19]; m_height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23]; }
-            else { m_width = 8; m_height = 8; }
-            return true;
-        }
     }
     public partial class RenderTexture : Texture
     {
-        public int depth; public RenderTextureFormat format; public int antiAliasing = 1; public bool useMipMap, isPowerOfTwo;
-        bool m_created;
-        public static RenderTexture active { get; set; }
-        public RenderTexture(int width, int height, int depth) { m_width = width; m_height = height; this.depth = depth; format = RenderTextureFormat.Default; }
+        public RenderTextureFormat format;
+        public RenderTexture(int width, int height, int depth) { m_width = width; m_height = height; format = RenderTextureFormat.Default; }
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { this.format = format; }
-        public bool Create() { m_created = true; return true; }
-        public void Release() { m_created = false; }
-        public bool IsCreated() { return m_created; }
-        public static RenderTexture GetTemporary(int w, int h) { return GetTemporary(w, h, 0, RenderTextureFormat.Default); }
-        public static RenderTexture GetTemporary(int w, int h, int depth) { return GetTemporary(w, h, depth, RenderTextureFormat.Default); }
+        public bool Create() { return true; }
         public static RenderTexture GetTemporary(int w, int h, int depth, RenderTextureFormat format) { var r = new RenderTexture(w, h, depth, format) { name = "TempBuffer" }; r.Create(); return r; }
         public static void ReleaseTemporary(RenderTexture t) { if (!IsNull(t)) t.m_destroyed = true; }
     }
@@ -261,15 +221,9 @@ namespace UnityEngine
         internal override bool NeedsTick { get { return true; } }
         internal override void EngineActivate() { if (playOnAwake && !m_playing) Play(false); }
         internal override void EngineDeactivate() { m_playing = false; }
-        public bool isPlaying { get { return m_playing && !m_paused; } }
-        public bool isStopped { get { return !m_playing; } }
         IEnumerable<ParticleSystem> Targets(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
         public void Play() { Play(true); }
         public void Play(bool withChildren) { foreach (var p in Targets(withChildren)) { if (!p.m_paused) p.time = 0; p.m_playing = true; p.m_paused = false; } }
-        public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) { foreach (var p in Targets(withChildren)) { p.m_playing = false; p.m_paused = false; p.time = 0; } }
-        public void Clear() { }
-        public void Clear(bool withChildren) { }
         internal override void EngineTick()
         {
             if (!m_playing || m_paused) return;
