@@ -58,13 +58,6 @@ public static class NGUITools
 		Camera cam = UICamera.mainCamera;
 		return cam != null ? cam : Camera.main;
 	}
-
-	// UI units per screen pixel under go's UIRoot (1 without one).
-	public static float GetPixelSizeAdjustment(GameObject go)
-	{
-		UIRoot root = FindInParents<UIRoot>(go);
-		return root != null ? root.pixelSizeAdjustment : 1f;
-	}
 }
 
 public static class NGUIMath

@@ -133,30 +133,6 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
-
-	// Gets or adds a T on go and starts it forward, once, over duration seconds.
-	public static T Begin<T>(GameObject go, float duration) where T : UITweener
-	{
-		T comp = go.GetComponent<T>();
-		if (comp == null) comp = go.AddComponent<T>();
-		comp.mStarted = false;
-		comp.duration = duration;
-		comp.mFactor = 0f;
-		comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
-		comp.style = Style.Once;
-		comp.eventReceiver = null;
-		comp.callWhenFinished = null;
-		comp.enabled = true;
-		return comp;
-	}
-
-	// Ends a Begin with duration 0 at once.
-	protected void FinishIfInstant()
-	{
-		if (duration > 0f) return;
-		Sample(1f, true);
-		enabled = false;
-	}
 }
 
 // Alpha of the UIRect (widget or panel) on the target.
@@ -185,15 +161,6 @@ public class TweenColor : UITweener
 	public override void changeTransform(Transform target) { base.changeTransform(target); mWidget = null; }
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
-
-	public static TweenColor Begin(GameObject go, float duration, Color color)
-	{
-		TweenColor comp = Begin<TweenColor>(go, duration);
-		comp.from = comp.value;
-		comp.to = color;
-		comp.FinishIfInstant();
-		return comp;
-	}
 }
 
 // Local (or world) position of the target.
