@@ -1,6 +1,6 @@
 // The player: it does Unity's part for the game assembly. It sets the application folders, builds
 // the objects each scene holds (only those that nothing creates through getInstance()), loads the
-// first scene and runs frames until Application.Quit or --frames N, applying the input lines of
+// first scene and runs frames (until --frames N, if given), applying the input lines of
 // --input FILE before their frames; --tool AVATAR opens the designer's tool scene instead.
 using System;
 using System.Collections;
@@ -31,7 +31,7 @@ public static class Player
         Start(data, persistent, tool);
         if (input != null) Input(File.ReadAllText(input));
         Stopwatch clock = Stopwatch.StartNew();
-        for (int n = 0; (frames < 0 || n < frames) && !EngineLoop.QuitRequested; n++)
+        for (int n = 0; frames < 0 || n < frames; n++)
         {
             Step();
             // frames are paced to real time, as a device would show them

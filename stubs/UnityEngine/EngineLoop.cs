@@ -31,7 +31,6 @@ namespace UnityEngine
     {
         public static Action<int> SceneBuilder;
         public static string[] SceneNames;
-        public static bool QuitRequested { get; internal set; }
 
         internal static readonly List<GameObject> s_objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
@@ -211,7 +210,7 @@ namespace UnityEngine
             Input.ResetState();
             Debug.ResetState();
             GUI.clickedLabel = null;
-            QuitRequested = false; s_inFrame = false; s_inEof = false;
+            s_inFrame = false; s_inEof = false;
         }
     }
 
