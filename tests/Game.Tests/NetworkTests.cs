@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using Xunit;
 
 // Jobs 17 and 18: the network Lua state on its own thread (CMainwork → CNetworkMonitor), its messages
@@ -46,10 +45,7 @@ function Execute_eventDispatch(id, p) print('got ' .. id .. ' ' .. tostring(p)) 
     [Fact]
     public void ARefusedConnectAPacketSentBeforeTheConnectionAndTheServersCloseAreReported()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int closed = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int closed = Run.FreePort();
         int port;
         Process server = Server(out port);
         StartNet();

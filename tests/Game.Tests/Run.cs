@@ -62,16 +62,23 @@ static class Run
         }
         if (s_server == null)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            s_port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            s_port = FreePort();
             s_server = Process.Start(new ProcessStartInfo("python3", "-m http.server --bind 127.0.0.1 " + s_port + " --directory " + Server) { RedirectStandardOutput = true, RedirectStandardError = true });
             AppDomain.CurrentDomain.ProcessExit += (s, e) => s_server.Kill();
             string ini = Data + "/StreamingAssets/Settings.ini";
             File.WriteAllText(ini, File.ReadAllText(ini).Replace("http://127.0.0.1:8765/", "http://127.0.0.1:" + s_port + "/"));
             for (int i = 0; i < 100 && !Listening(); i++) Thread.Sleep(50);
         }
+    }
+
+    /// <summary>A loopback port that nothing listens on.</summary>
+    public static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
     }
 
     static bool Listening()

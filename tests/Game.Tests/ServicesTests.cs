@@ -35,10 +35,7 @@ public class ServicesTests
     {
         // The boot's check points go to a server of our own, which answers each with its id.
         Run.Clean();
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int port = Run.FreePort();
         List<string> points = new List<string>();
         TcpListener server = CheckPointServer(port, points);
         string ini = Run.Data + "/StreamingAssets/Settings.ini", shipped = File.ReadAllText(ini);
