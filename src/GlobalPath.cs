@@ -169,26 +169,24 @@ public class GlobalPath
 		apply_settings();
 	}
 
-	// Fills every path from the engine's folders; the section [paths] of the settings may move
-	// the roots (PATH_DATA, FILE_PATH, FILE_CACHE_PATH, PATH_LUA, PATH_ASSETBUNDLE, PATH_VOICE_CACHE;
-	// a relative value is taken from Application.dataPath) and set Extension.
+	// Fills every path from the engine's folders.
 	private static void apply_settings()
 	{
 		Network_Selection = Settings.getString("network_selections", "default_settings", "debug_network_settings");
-		Extension = Settings.getString("paths", "Extension", ".assetbundle");
+		Extension = ".assetbundle";
 
 		PATH_PERSISIONTENTDATA = Application.persistentDataPath;
 		PATH_STREAMINGASSETS = to_www_url(Application.streamingAssetsPath);
-		PATH_DATA = setting_path("PATH_DATA", Application.dataPath);
-		FILE_PATH = setting_path("FILE_PATH", PATH_PERSISIONTENTDATA);
-		FILE_CACHE_PATH = with_slash(setting_path("FILE_CACHE_PATH", FILE_PATH + "/cache"));
+		PATH_DATA = Application.dataPath;
+		FILE_PATH = PATH_PERSISIONTENTDATA;
+		FILE_CACHE_PATH = FILE_PATH + "/cache/";
 
-		PATH_LUA = with_slash(setting_path("PATH_LUA", Application.streamingAssetsPath + "/lua"));
+		PATH_LUA = Application.streamingAssetsPath + "/lua/";
 		PATH_LUA_SHARE = PATH_LUA + "share/";
 		PATH_LUA_COMMON = PATH_LUA + "common/";
 		PATH_LUA_DATA = PATH_LUA + "data/";
 
-		PATH_ASSETBUNDLE = setting_path("PATH_ASSETBUNDLE", FILE_PATH + "/assetbundle");
+		PATH_ASSETBUNDLE = FILE_PATH + "/assetbundle";
 		PATH_LUA_ASSETBUNDLE = PATH_ASSETBUNDLE + "/";
 		PATH_AVATAR = PATH_ASSETBUNDLE + "/" + TAG_AVATAR;
 		PATH_OBJECT = PATH_ASSETBUNDLE + "/" + TAG_OBJECT;
@@ -202,13 +200,7 @@ public class GlobalPath
 		PATH_CONFIGURE = PATH_ASSETBUNDLE + "/" + TAG_CONFIGURE;
 		PATH_ANIM = PATH_ASSETBUNDLE + "/" + TAG_ANIM;
 
-		PATH_VOICE_CACHE = setting_path("PATH_VOICE_CACHE", FILE_PATH + "/voice");
-	}
-
-	private static string setting_path(string key, string def)
-	{
-		string value = Settings.getString("paths", key, string.Empty);
-		return value.Length == 0 ? def : Path.Combine(Application.dataPath ?? string.Empty, value);
+		PATH_VOICE_CACHE = FILE_PATH + "/voice";
 	}
 
 	private static string with_slash(string path)
