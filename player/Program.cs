@@ -45,6 +45,7 @@ public static class Player
     /// avatar (applied by the next frame).</summary>
     public static void Start(string data, string persistent, string tool = null)
     {
+        System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);    // the engine's runtime has GBK
         Application.dataPath = Path.GetFullPath(data);
         Application.streamingAssetsPath = Application.dataPath + "/StreamingAssets";
         Application.persistentDataPath = Path.GetFullPath(persistent);

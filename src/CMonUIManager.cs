@@ -257,7 +257,6 @@ public class CMonUIManager : IUIEventTranslator
         // Save file path
         string allPath = Application.dataPath + "/"+strFileName+".lua";
         // Format string GBK
-        System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
         string strDataFilter = System.Text.Encoding.GetEncoding("GBK").GetString(System.Text.Encoding.Default.GetBytes(strValue));
         // Appends to the file instead of overwriting it, so calling again with the same name adds
         // more text.
