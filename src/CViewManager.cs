@@ -531,16 +531,15 @@ public class CViewManager : MonoBehaviour
         return true;
     }
 
-    // Use this for initialization
-    void Start()
-    {
-        m_view = Camera.main.transform;
-        m_viewCam = Camera.main;
-    }
-
     // Update is called once per frame
     void Update()
     {
+        // the camera goes with its scene: take the main camera of the scene now loaded
+        if (m_viewCam == null && Camera.main != null)
+        {
+            m_view = Camera.main.transform;
+            m_viewCam = Camera.main;
+        }
         udpateView();
     }
 

@@ -162,5 +162,16 @@ camera : Camera(tag=MainCamera)
         Run.Frames(10);
         Assert.Same(tree, view.Find("obj_tree").gameObject);
         Assert.Equal(false, Run.Lua("return pcall(CViewManager.setUpdateRate, CViewManager.getInstance(), 'x')")[0]);
+
+        // a second scene with its own camera: its props stream around that camera, the first scene's are pooled
+        Bundle("sce/sce_port", @"[sce_port]
+camera : Camera(tag=MainCamera), Transform(position=(300, 2, 0))
+. : SceneOcclusionGroup(m_lstViewObject=[{objectName=obj_crate; vp_position=(300, 0, -5); vp_scale=(1, 1, 1); vp_center=(300, 0, -5)}, {objectName=obj_tree; vp_position=(1, 0, -8); vp_scale=(1, 1, 1); vp_center=(1, 0, -8)}])");
+        Bundle("obj/obj_crate", "[obj_crate]\n.");
+        Run.Lua("ResourceMgr.loadLevelAsyn('sce_port', function() end)");
+        Run.Until(() => SceneManager.GetActiveScene().name == "sce_port");
+        Run.Frames(4);
+        Assert.NotNull(view.Find("obj_crate"));
+        Assert.Null(view.Find("obj_tree"));
     }
 }
