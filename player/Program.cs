@@ -85,7 +85,7 @@ public static class Player
         string rest = string.Join(" ", w, 2, w.Length - 2);
         switch (w[1])
         {
-            case "touch":     // one finger; the touch lines of a frame give its fingers, kept until the next such frame
+            case "touch":     // one finger; the touch lines of a frame give its fingers, kept (stationary) until the next such frame
                 if (w.Length == 2) return () => s_touches = s_touches ?? new List<Touch>();
                 Touch t = new Touch { fingerId = int.Parse(w[2]), position = new Vector2(Number(w[3]), Number(w[4])), phase = Enum.Parse<TouchPhase>(w[5], true) };
                 return () => (s_touches = s_touches ?? new List<Touch>()).Add(t);
@@ -97,6 +97,8 @@ public static class Player
                 KeyCode key = Enum.Parse<KeyCode>(w[2], true);
                 bool press = Down(w[3]);
                 return () => UnityEngine.Input.SetKey(key, press);
+            case "type":      // the device keyboard types the text into the field a tap selected
+                return () => { if (UIInput.selection != null) UIInput.selection.value += rest; };
             case "gui":
                 if (w.Length < 3) return null;
                 return () => GUI.clickedLabel = rest;
@@ -128,7 +130,19 @@ public static class Player
         s_touches = null;
         foreach (KeyValuePair<int, Action> line in s_input.FindAll(l => l.Key == Time.frameCount + 1))
             line.Value();
-        if (s_touches != null) UnityEngine.Input.SetTouches(s_touches.ToArray());
+        Touch[] last = UnityEngine.Input.touches;
+        if (s_touches == null)      // no touch lines: a kept finger stays where it was, an ended one is gone
+            s_touches = new List<Touch>(Array.ConvertAll(Array.FindAll(last, t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled),
+                t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary }));
+        for (int i = 0; i < s_touches.Count; i++)
+        {
+            // moved by this frame's position less the finger's position the frame before
+            Touch t = s_touches[i];
+            int before = Array.FindIndex(last, l => l.fingerId == t.fingerId);
+            if (before >= 0 && t.phase != TouchPhase.Began) t.deltaPosition = t.position - last[before].position;
+            s_touches[i] = t;
+        }
+        UnityEngine.Input.SetTouches(s_touches.ToArray());
         EngineLoop.Step();
     }
 

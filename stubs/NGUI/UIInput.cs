@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIInput (NGUI not available here; no keyboard: the value is set by code).
+// Stand-in for NGUI's UIInput (NGUI not available here; the player's keyboard types into the selected field).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,6 +8,7 @@ using UnityEngine;
 public class UIInput : UIWidgetContainer, IStaticLanguage
 {
 	public static UIInput current;
+	public static UIInput selection;    // the field a tap selected, which the device keyboard types into
 
 	public UILabel label;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -55,6 +56,8 @@ public class UIInput : UIWidgetContainer, IStaticLanguage
 	}
 
 	protected virtual void Awake() { Init(); }
+
+	protected virtual void OnClick() { selection = this; }
 
 	protected void UpdateLabel()
 	{

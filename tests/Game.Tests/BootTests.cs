@@ -162,6 +162,10 @@ public class BootTests
 
         Run.Boot(Script);
         Run.Until(() => MessageBox != null && MessageBox.activeSelf);
+        // one tap, held for a few frames, starts no check
+        Player.Input("1 touch 0 640 360 began\n6 touch 0 640 360 ended");
+        Run.Frames(20);
+        Assert.True(GameObject.Find("Boot").GetComponent<CVersionManager>().label_info.gameObject.activeSelf);
         DoubleTap();
         Run.Until(() => Run.Logged("init ran"));
         Assert.Equal("map", File.ReadAllText(Run.Persistent + "/map.txt"));
@@ -177,6 +181,6 @@ public class BootTests
 
     static void DoubleTap()
     {
-        Player.Input("1 touch 0 640 360 began\n2 touch\n3 touch 0 640 360 began\n4 touch");
+        Player.Input("1 touch 0 640 360 began\n2 touch 0 640 360 ended\n3 touch 0 640 360 began\n4 touch 0 640 360 ended");
     }
 }

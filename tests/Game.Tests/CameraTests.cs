@@ -72,15 +72,11 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
     {
         Run.Start(Script);
         Call("c = TCameraController.getInstance() c:setTargetLookAt(a, 0) c:set_DurAngle_Control(3)", new GameObject("target"));
-        // sectors of [-180, 0]: [-180,-120], [-120,-60], [-60,0]; a drag of -40 px turns 5 degrees a frame
-        for (int i = 0; i < 8; i++)
-        {
-            Input.SetTouches(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(-40, 0) });
-            Run.Frames(1);
-        }
-        Input.SetTouches();
-        Run.Frames(1);
-        Assert.Equal(new object[] { -95.0, "EVENT_CLAMP_ROT_CHANGED=2 EVENT_CLAMP_ROT_CHANGED=1" },
+        // sectors of [-180, 0]: [-180,-120], [-120,-60], [-60,0]; a finger dragged 40 px left a frame turns 5 degrees a frame
+        Player.Input("1 touch 0 640 360 began\n2 touch 0 600 360 moved\n3 touch 0 560 360 moved\n4 touch 0 520 360 moved\n5 touch 0 480 360 moved\n"
+            + "6 touch 0 440 360 moved\n7 touch 0 400 360 moved\n8 touch 0 360 360 moved\n9 touch 0 320 360 moved\n10 touch 0 320 360 ended");
+        Run.Frames(10);
+        Assert.Equal(new object[] { -100.0, "EVENT_CLAMP_ROT_CHANGED=2 EVENT_CLAMP_ROT_CHANGED=1" },
             Run.Lua("return c.angle_rot, table.concat(events, ' ')"));
     }
 

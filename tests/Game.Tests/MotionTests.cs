@@ -80,7 +80,7 @@ public class MotionTests
             stick:set_EventCall_JoyDown(function(p) joy[#joy + 1] = 'down ' .. p.x end)
             stick:set_EventCall_JoyPressMove(function(v) joy[#joy + 1] = v.x .. ' ' .. v.z end)
             stick:set_EventCall_JoyRelease(function() joy[#joy + 1] = 'up' end)");
-        Player.Input("1 touch 0 640 360 began\n2 touch 0 640 360 stationary\n16 touch 0 640 560 moved\n21 touch");
+        Player.Input("1 touch 0 640 360 began\n16 touch 0 640 560 moved\n21 touch 0 640 560 ended");
         Run.Frames(22);
         // the down hit and one repeat while held; the stick goes down, moves (away from the drag), and is let go
         Assert.Equal(new object[] { "ava_avtest 4.5,ava_avtest 4.5", null, "down 640;0 -1;up" },

@@ -26,9 +26,9 @@ end";
     public void AViewIsRefreshedAndItsClicksReachTheMainScript()
     {
         Run.Start(Script);
-        Bundle("ui_Login", ". : UIPanel, CMonViewBase, CRefreshView\nname : UILabel\nok : UIButton, BoxCollider\n");
-        Run.Lua(@"local go = ResourceMgr.load('ui_Login')
-            local view, rv = go:GetComponent('CMonViewBase'), go:GetComponent('CRefreshView')
+        Bundle("ui_Login", ". : UIPanel, CMonViewBase, CRefreshView\nname : UILabel\nok : UIButton, BoxCollider\nnick : UIInput, BoxCollider, Transform(localPosition=(0, 100, 0))\nnick/label : UILabel(refreshEvent=NICK)\n");
+        Run.Lua(@"local go = ResourceMgr.load('ui_Login') go.transform:SetParent(CMonUIManager.getInstance().m_goRoot.transform, false)
+            view, rv = go:GetComponent('CMonViewBase'), go:GetComponent('CRefreshView')
             view.cRefreshView = rv rv.strViewName = 'Login' CMonUIManager.AddViewBase('Login', view) view:init()
             name = go.transform:Find('name'):GetComponent('UILabel') rv:addEvent('NAME', name)
             rv:refresh('NAME', {'text', 'Bob'})
@@ -38,6 +38,10 @@ end";
         Player.Input("1 touch 0 640 360 began\n2 touch 0 640 360 ended\n3 touch");
         Run.Frames(3);
         Assert.True(Run.Logged("got LOGIN ok x 0"));
+        // a tap selects the text field above it and the keyboard's text reaches the view's data
+        Player.Input("1 touch 0 640 460 began\n2 touch 0 640 460 ended\n3 type Bob Lee");
+        Run.Frames(3);
+        Assert.Equal("Bob Lee", Run.Lua("return TableData.GetKeyValue(view.dataDic, 'NICK')")[0]);
 
         object[] r = Run.Lua(@"local ui = CMonUIManager.getInstance()
             ui:sendEvent('Login', 'BOTH_EV', nil, 'y', 3, 'BOTH') ui:sendEvent('Nobody', 'LOST', nil, 'y', 3, 'MAIN')
