@@ -94,8 +94,9 @@ end";
         CMessageBox.showLR("Sure?", "Yes", "No", "main", "BOX_YES", "BOX_NO");
         Run.Frames(2);
         Assert.Equal("Sure?", Box.transform.Find("info").GetComponent<UILabel>().text);
-        Box.transform.Find("btnL").SendMessage("OnClick");
-        Run.Frames(2);
+        // a tap on the left button, at UI (-120, -100) from the screen's centre
+        Player.Input("1 touch 0 520 260 began\n2 touch 0 520 260 ended\n3 touch");
+        Run.Frames(3);
         Assert.True(Run.Logged("got BOX_YES nil"));
         Assert.Null(Box);
 
@@ -103,7 +104,8 @@ end";
         Run.Lua("DebugConsole.LogError('boom', 2, 'CMainwork', 'backToStartView')");
         Run.Frames(2);
         Assert.Equal(GlobalLanguage.LAN_ERROR_Script_Exception, Box.transform.Find("info").GetComponent<UILabel>().text);
-        Box.transform.Find("btn").SendMessage("OnClick");
+        Player.Input("1 touch 0 640 260 began\n2 touch 0 640 260 ended\n3 touch");
+        Run.Frames(2);
         Assert.Null(CMainwork.getInstance());
         Run.Until(() => CMainwork.getInstance() != null && CLuaMain.getInstance().luaBase != null);
         CMessageBox.show("Again", "OK", "main", "AGAIN");
