@@ -1,7 +1,8 @@
 // Stand-in for NGUI's UIDragDropItem (NGUI not available here).
 using UnityEngine;
 
-// An item the pointer starts dragging (UICamera's OnDragStart).
+// An item the pointer drags (UICamera's OnDragStart/OnDrag/OnDragEnd): it follows the drag with its
+// collider off, and the drag's end releases it onto the object under the pointer.
 public class UIDragDropItem : MonoBehaviour
 {
 	// Project additions.
@@ -21,7 +22,22 @@ public class UIDragDropItem : MonoBehaviour
 		OnDragDropStart();
 	}
 
-	protected virtual void OnDragDropStart() { mTouchID = UICamera.currentTouchID; }
+	protected virtual void OnDragDropStart()
+	{
+		mTouchID = UICamera.currentTouchID;
+		Collider c = GetComponent<Collider>();
+		if (c != null) c.enabled = false;
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		if (mTouchID == UICamera.currentTouchID) transform.localPosition += (Vector3)delta;
+	}
+
+	void OnDragEnd()
+	{
+		if (mTouchID == UICamera.currentTouchID) OnDragDropRelease(UICamera.currentTouch.current);
+	}
 
 	protected virtual void OnDragDropRelease(GameObject surface) { }
 }

@@ -116,12 +116,17 @@ end";
     [Fact]
     public void PagesDragsLinksAndBarsReportToTheMainScript()
     {
+        // the network script shows what reaches it; the shipped one is back once it is read
+        string net = Run.Data + "/StreamingAssets/lua/network.lua";
+        File.WriteAllText(net, "function Execute_init() print('net ready') end\nfunction Execute_eventDispatch(id, p) print('net ' .. id .. ' ' .. tostring(p[1]) .. ' ' .. tostring(p[2])) end");
         Run.Start(Script);
-        Bundle("ui_Bag", ". : CMonViewBase, CRefreshView\npages : UIPanel, CDragPageView\npages/area : CDragPage, BoxCollider\nitem : CMonDragDropItem\nlink : UILabel, CMonClickLabel\nbar : UISlider\n");
-        Run.Lua("go = ResourceMgr.load('ui_Bag')");
+        Run.Until(() => Run.Logged("net ready"));
+        File.Copy(Path.Combine(Run.Root, "data/StreamingAssets/lua/network.lua"), net, true);
+        Bundle("ui_Bag", ". : CMonViewBase, CRefreshView\npages : UIPanel, CDragPageView\npages/area : CDragPage, BoxCollider\nlink : UILabel, CMonClickLabel\nbar : UISlider\n" +
+            "item : CMonDragDropItem(m_strEventID=DROP; eventData=sword), BoxCollider, Transform(localPosition=(-200, 0, 0))\nslot : CMonDragDropItem(m_strEventID=SLOT), BoxCollider, Transform(localPosition=(200, 0, 0))\n");
+        Run.Lua("go = ResourceMgr.load('ui_Bag') go.transform:SetParent(CMonUIManager.getInstance().m_goRoot.transform, false)");
         Run.Frames(1);
         Run.Lua(@"pages = go.transform:Find('pages'):GetComponent('CDragPageView') pages.strEventID = 'PAGE' pages.sendType = 'MAIN' pages:setPageSize(2)
-            item = go.transform:Find('item'):GetComponent('CMonDragDropItem') item.eventData = 'sword'
             link = go.transform:Find('link'):GetComponent('CMonClickLabel') link.strEventID = 'LINK' link.sendType = 'BOTH'
             link.lblTarget = link.gameObject:GetComponent('UILabel') link.lblTarget.text = '[url=hero]Hero[/url] x' link.lblTarget.width = 32 link.lblTarget.height = 16
             bar = go.transform:Find('bar'):GetComponent('UISlider') bar.value = 0
@@ -129,10 +134,14 @@ end";
         // a swipe to the left turns to page 2
         Player.Input("1 touch 0 640 360 began\n2 touch 0 590 360 moved\n3 touch 0 540 360 ended\n4 touch");
         Run.Frames(4);
-        // a drag starts a copy of the item for the script to dress
-        UICamera.currentTouch = new UICamera.MouseOrTouch();
-        Lua("return item").SendMessage("OnDragStart");
-        Assert.Equal("sword", UICamera.currentTouch.dragged.GetComponent<CMonDragDropItem>().eventData);
+        // a drag from the item starts a copy for the script to dress; the copy follows the finger and,
+        // dropped on the slot, tells the network script and goes
+        Player.Input("1 touch 0 440 360 began\n2 touch 0 640 400 moved\n3 touch 0 840 360 moved\n4 touch 0 840 360 ended\n5 touch");
+        Run.Frames(3);
+        Assert.Equal(new Vector3(200, 0, 0), GameObject.Find("CMonDragDropItem").transform.localPosition);
+        Run.Frames(2);
+        Assert.Null(GameObject.Find("CMonDragDropItem"));
+        Run.Until(() => Run.Logged("net DROP sword SLOT"));
         // a click on the link's text sends its url
         UICamera.lastHit = new RaycastHit();
         Lua("return link").SendMessage("OnClick");
