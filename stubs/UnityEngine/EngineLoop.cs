@@ -90,7 +90,7 @@ namespace UnityEngine
             {
                 s_inFrame = false; s_inEof = false;
                 Input.EndFrame();
-                GUI.clickedLabel = null;
+                GUI.EndFrame();
                 Time.Advance();
             }
         }
@@ -209,7 +209,7 @@ namespace UnityEngine
             Time.ResetState();
             Input.ResetState();
             Debug.ResetState();
-            GUI.clickedLabel = null;
+            GUI.ResetState();
             s_inFrame = false; s_inEof = false;
         }
     }

@@ -1,4 +1,8 @@
-// Stand-in for Unity's immediate-mode GUI: draws nothing; a button returns true on the frame GUI.clickedLabel names it (engine not available here).
+// Stand-in for Unity's immediate-mode GUI, the only screen here: a label's or box's text is printed when it appears or
+// changes; a button returns true on the frame GUI.clickedLabel names it (engine not available here).
+using System;
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft = 0 }
@@ -24,6 +28,12 @@ namespace UnityEngine
             if (clickedLabel == null || text != clickedLabel) return false;
             clickedLabel = null; changed = true; return true;
         }
+        // The texts drawn this frame and the frame before: one not drawn the frame before is printed to the console (as
+        // Debug's lines, but not through Debug.Log, whose callbacks keep the lines that labels show).
+        static HashSet<string> s_drawn = new HashSet<string>(), s_before = new HashSet<string>();
+        internal static void Show(string text) { if (!string.IsNullOrEmpty(text) && s_drawn.Add(text) && !s_before.Contains(text)) Console.Out.WriteLine("[GUI] " + text); }
+        internal static void EndFrame() { var b = s_before; s_before = s_drawn; s_drawn = b; s_drawn.Clear(); clickedLabel = null; }
+        internal static void ResetState() { s_drawn.Clear(); s_before.Clear(); clickedLabel = null; }
         static GUISkin s_skin;
         public static GUISkin skin { get { return s_skin ?? (s_skin = new GUISkin { name = "GameSkin" }); } set { s_skin = value; } }
         public static Color color { get; set; } = Color.white;
@@ -31,7 +41,7 @@ namespace UnityEngine
         public static bool changed { get; set; }
         public delegate void WindowFunction(int id);
 
-        public static void Label(Rect r, string text) { }
+        public static void Label(Rect r, string text) { Show(text); }
         public static void DragWindow() { }
     }
 
@@ -42,8 +52,8 @@ namespace UnityEngine
         public static GUILayoutOption MinWidth(float w) { return new GUILayoutOption(); }
         public static GUILayoutOption MinHeight(float h) { return new GUILayoutOption(); }
 
-        public static void Label(string text, params GUILayoutOption[] o) { }
-        public static void Box(string text, params GUILayoutOption[] o) { }
+        public static void Label(string text, params GUILayoutOption[] o) { GUI.Show(text); }
+        public static void Box(string text, params GUILayoutOption[] o) { GUI.Show(text); }
         public static bool Button(string text, params GUILayoutOption[] o) { return GUI.Clicked(text); }
         public static string TextField(string text, params GUILayoutOption[] o) { return text; }
         public static string TextArea(string text, params GUILayoutOption[] o) { return text; }
