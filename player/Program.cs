@@ -1,7 +1,8 @@
 // The player: it does Unity's part for the game assembly. It sets the application folders, builds
-// the objects each scene holds (only those that nothing creates through getInstance()), loads the
-// first scene and runs frames (until --frames N, if given), applying the input lines of
-// --input FILE before their frames; --tool AVATAR opens the designer's tool scene instead.
+// the objects each scene holds (only those that nothing creates through getInstance(), and those
+// whose Awake takes the scene's instance), loads the first scene and runs frames (until --frames N,
+// if given), applying the input lines of --input FILE before their frames; --tool AVATAR opens the
+// designer's tool scene instead.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -195,6 +196,7 @@ public static class Player
             new GameObject("CMainwork").AddComponent<CMainwork>();
             new GameObject("SDKEnter").AddComponent<SDKEnter>();
             new GameObject("CMessageBox").AddComponent<CMessageBox>();
+            new GameObject("DebugConsole").AddComponent<DebugConsole>();
         }
     }
 

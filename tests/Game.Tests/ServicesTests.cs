@@ -111,9 +111,20 @@ public class ServicesTests
     public void TheDebugConsoleKeepsCAndLuaLogsShowsThemAndWritesItsFileOnPause()
     {
         Run.Start(Script);
-        Run.Lua("DebugConsole.setActive(true) DebugConsole.getInstance() GlobalConfigure.set_value('NET_LOG_IP', '127.0.0.1')");
-        Run.Frames(1);
-        Player.Input("1 gui Console");
+        Run.Lua("GlobalConfigure.set_value('NET_LOG_IP', '127.0.0.1')");
+        // SHOW_LOG=0: the scene's console is off until each corner is held over 4 s (left top, right bottom,
+        // left bottom, right top), each pressed within 2 s of the last
+        Assert.False(DebugConsole.IsActive);
+        foreach (string corner in new[] { "100 600", "1180 100", "100 100", "1180 600" })
+        {
+            Player.Input("1 touch 0 " + corner + " began\n2 touch 0 " + corner + " stationary\n");
+            Run.Frames(2);
+            Thread.Sleep(4200);
+            Player.Input("2 touch 0 " + corner + " ended");
+            Run.Frames(2);
+        }
+        Assert.True(DebugConsole.IsActive);
+        Player.Input("1 touch\n1 gui Console");
         Run.Frames(2);
         Assert.True(DebugConsole.IsHide);
         Assert.True(Run.Logged("got DEBUG_DISPLAY_CONSOLE true"));
