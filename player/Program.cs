@@ -2,7 +2,7 @@
 // the objects each scene holds (only those that nothing creates through getInstance(), and those
 // whose Awake takes the scene's instance), loads the first scene and runs frames (until --frames N,
 // if given), applying the input lines of --input FILE before their frames; --tool AVATAR opens the
-// designer's tool scene instead.
+// designer's tool scene (data/Resources/tool.prefab) instead.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -200,28 +200,15 @@ public static class Player
         }
     }
 
-    // The designer's tool scene: the boot's paths, the avatar preview with the avatar that the resource
-    // manager loads by name (a bundle, or the default avatar), the position readout with its map corners,
-    // and a camera.
+    // The designer's tool scene: the boot's paths, the scene's objects from data/Resources/tool.prefab (the avatar
+    // preview, the position readout with its target and map corners, a camera), and the preview's avatar, which
+    // the resource manager loads by name (a bundle, or the default avatar).
     static void BuildTool()
     {
         for (IEnumerator paths = GlobalPath.init_global_path(); paths.MoveNext();)
             while (!((WWW)paths.Current).isDone) Thread.Sleep(1);
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
-        GameObject tool = new GameObject("AvatarEditor");
-        tool.SetActive(false);
-        tool.AddComponent<Tool_AvatarEditor>().mainAvatar = CResourceManager.getInstance().loadAvatar(s_tool).GetComponent<CAvatar>();
-        tool.SetActive(true);
-        Tool_GetPosition position = new GameObject("GetPosition").AddComponent<Tool_GetPosition>();
-        foreach (Vector3 corner in new[] { new Vector3(-50, 0, -40), new Vector3(60, 0, -40), new Vector3(60, 0, 30), new Vector3(-50, 0, 30) })
-        {
-            GameObject c = new GameObject("corner");
-            c.transform.parent = position.transform;
-            c.transform.position = corner;
-            position.listConer.Add(c);
-        }
+        GameObject.Instantiate(Resources.Load<GameObject>("tool"));
+        EditorToolAvatarAction.getInstance().mainAvatar = CResourceManager.getInstance().loadAvatar(s_tool).GetComponent<CAvatar>();
     }
 
     static T Child<T>(GameObject parent, string name) where T : Component
