@@ -1,5 +1,5 @@
-// Stand-in for Unity's immediate-mode GUI, the only screen here: a label's or box's text is printed when it appears or
-// changes; a button returns true on the frame GUI.clickedLabel names it (engine not available here).
+// Stand-in for Unity's immediate-mode GUI, the only screen here: a label's, box's or text field's text is printed when it
+// appears or changes; a button returns true on the frame GUI.clickedLabel names it (engine not available here).
 using System;
 using System.Collections.Generic;
 
@@ -55,8 +55,8 @@ namespace UnityEngine
         public static void Label(string text, params GUILayoutOption[] o) { GUI.Show(text); }
         public static void Box(string text, params GUILayoutOption[] o) { GUI.Show(text); }
         public static bool Button(string text, params GUILayoutOption[] o) { return GUI.Clicked(text); }
-        public static string TextField(string text, params GUILayoutOption[] o) { return text; }
-        public static string TextArea(string text, params GUILayoutOption[] o) { return text; }
+        public static string TextField(string text, params GUILayoutOption[] o) { GUI.Show(text); return text; }
+        public static string TextArea(string text, params GUILayoutOption[] o) { GUI.Show(text); return text; }
         public static float HorizontalSlider(float value, float left, float right, params GUILayoutOption[] o) { return value; }
         public static void Space(float pixels) { }
         public static void BeginHorizontal(params GUILayoutOption[] o) { }

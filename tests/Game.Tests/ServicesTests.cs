@@ -117,14 +117,14 @@ public class ServicesTests
         Assert.False(DebugConsole.IsActive);
         foreach (string corner in new[] { "100 600", "1180 100", "100 100", "1180 600" })
         {
-            Player.Input("1 touch 0 " + corner + " began\n2 touch 0 " + corner + " stationary\n");
-            Run.Frames(2);
+            Player.Input("1 touch 0 " + corner + " began");
+            Run.Frames(1);
             Thread.Sleep(4200);
             Player.Input("2 touch 0 " + corner + " ended");
             Run.Frames(2);
         }
         Assert.True(DebugConsole.IsActive);
-        Player.Input("1 touch\n1 gui Console");
+        Player.Input("1 gui Console");
         Run.Frames(2);
         Assert.True(DebugConsole.IsHide);
         Assert.True(Run.Logged("got DEBUG_DISPLAY_CONSOLE true"));
