@@ -227,7 +227,7 @@ public class LuaScriptMgr
     public static void Push(IntPtr L, string s) { LuaDLL.lua_pushstring(L, s); }
     public static void Push(IntPtr L, Vector2 v) { Tr(L).push(L, v); }
     public static void Push(IntPtr L, Vector3 v) { Tr(L).push(L, v); }
-    public static void Push(IntPtr L, Enum e) { Tr(L).push(L, e); }
+    public static void Push(IntPtr L, Enum e) { Tr(L).PushObject(L, e); }   // as the boxed enum, which the wraps' enum overloads read back
     public static void Push(IntPtr L, UnityEngine.Object o) { Tr(L).PushObject(L, o); }
     public static void Push(IntPtr L, object o) { Tr(L).push(L, o); }
 

@@ -38,6 +38,12 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
         target.transform.position = new Vector3(1, 0, 2);
         Transform cam = Camera.main.transform;
         Call("c = TCameraController.getInstance() c:setTargetLookAt(a)", target);
+        // an enum read from the camera passes back into its enum overload
+        Run.Lua("t0 = c.controlType c:set_ControlType('CLAMP_ROT') t1 = c.controlType c:set_ControlType(t0)");
+        Assert.Equal(TCameraController.ControlType.NORMAL, TCameraController.getInstance().controlType);
+        Run.Lua("c:set_ControlType(t1)");
+        Assert.Equal(TCameraController.ControlType.CLAMP_ROT, TCameraController.getInstance().controlType);
+        Run.Lua("c:set_ControlType(t0)");
         Run.Frames(1);
         // pitch -45 and yaw 180 at distance 9: above and behind the target, looking at it
         Near(new Vector3(1, 6.364f, -4.364f), cam.position);
