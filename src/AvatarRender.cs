@@ -384,6 +384,7 @@ public class AvatarRender
         m_Renders = null;
         m_ParticleSystems = null;
         m_Model = null;
+        m_currentSize = 1.0f;
     }
     #endregion
 }
