@@ -487,14 +487,15 @@ public class CAssetBundleManager : MonoBehaviour
             {
                 CheckDependenBundles(bundle_name);
 
-                AssetBundle ab = www.assetBundle;
+                AssetBundle pooled = loadAssetBundleFormBuffer(bundle_name, isStatic);
+                AssetBundle ab = pooled != null ? pooled : www.assetBundle;
                 if (ab != null)
                 {
-                    if (isStatic)
+                    if (pooled == null && isStatic)
                     {
                         m_dicBundleStaticPool.Add(bundle_name, ab);
                     }
-                    else
+                    else if (pooled == null)
                     {
                         m_dicBundleBufferPool.Add(bundle_name, ab);
                         m_dicGCTick.Add(bundle_name, new GCPriority(1));
