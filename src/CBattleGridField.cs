@@ -194,7 +194,10 @@ public class CBattleGridField : MonoBehaviour
         Gizmos.color = color;
         Gizmos.DrawWireSphere(trans.position, 0.25f);
         Gizmos.color = Color.blue;
-        GUI.Label(new Rect(0,0,100,100),"llllll");
+        if (GUIUtility.guiDepth > 0)
+        {
+            GUI.Label(new Rect(0,0,100,100),"llllll");
+        }
         Gizmos.DrawLine(trans.position, trans.position + trans.forward);
     }
 

@@ -79,8 +79,10 @@ namespace UnityEngine
                     if (!c.m_destroyed && c.m_go.activeInHierarchy && (!(c is Behaviour b) || b.enabled)) c.EngineTick();
                 foreach (var mb in s_behaviours.ToArray())
                     if (mb.m_started && Runs(mb)) Messages.Call(mb, "LateUpdate");
+                GUIUtility.guiDepth = 1;
                 foreach (var mb in s_behaviours.ToArray())
                     if (mb.m_started && Runs(mb)) Messages.Call(mb, "OnGUI");
+                GUIUtility.guiDepth = 0;
                 s_inEof = true;
                 RunCoroutines(true);
                 s_inEof = false;

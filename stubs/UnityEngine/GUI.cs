@@ -45,6 +45,12 @@ namespace UnityEngine
         public static void DragWindow() { }
     }
 
+    public partial class GUIUtility
+    {
+        // Above 0 only while the loop calls OnGUI, where GUI calls may be made.
+        public static int guiDepth { get; internal set; }
+    }
+
     public partial class GUILayout
     {
         public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
