@@ -60,6 +60,7 @@ public class CDragPageView : MonoBehaviour , IUpdateControl{
 	public void setPageSize(int pageSize){
 		pages = pageSize;
 		curIndex = 1;
+		isPlay = false;
 		isHomePage = true;
 		if( pages == 1 ){
 			isPageFoot = true;	
