@@ -306,6 +306,8 @@ public class CLuaEfxMgr
             // The effect is created with delay 1.0, then parented and given unit local scale so it
             // keeps the parent's scale.
             xfx_controller = CEfxManager.getInstance().createEfx(efx_key, 1.0f);
+            if (xfx_controller == null)
+                return null;
             xfx_controller.transform.parent = root.transform;
             xfx_controller.transform.localScale = Vector3.one;
 
