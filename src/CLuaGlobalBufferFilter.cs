@@ -441,9 +441,8 @@ public class CLuaGlobalBufferFilter
                     byte[] data;
                     cb.read(out data,8);
 
-                    // Unlike the other cases, this pushes the hex text of the bytes with dashes
-                    // (for example "01-00-..."), not a decimal value.
-                    LuaDLL.lua_pushstring(L, BitConverter.ToString(data));
+                    // Like the other cases, this pushes the value as a Lua number.
+                    LuaDLL.lua_pushnumber(L, BitConverter.ToUInt64(data, 0));
                 }
                 break;
             // An unknown tag pushes the string "0", not the number 0.
