@@ -84,12 +84,11 @@ public class CLuaTransform
 				if (uObject.GetType() == typeof(GameObject))
 					return ((GameObject)uObject).transform;
 
-				if (uObject.GetType() == typeof(Transform))
+				if (uObject is Transform)
 					return (Transform)uObject;
 
-				// Only the direct base type is checked, so a class that derives from a
-				// MonoBehaviour subclass is rejected.
-				if (uObject.GetType().BaseType == typeof(MonoBehaviour))
+				// Any class deriving from MonoBehaviour, directly or indirectly, is accepted.
+				if (uObject is MonoBehaviour)
 					return ((MonoBehaviour)uObject).transform;
 
 				DebugConsole.LogError("CLuaTransform.getTransform():   invalid userdata type !! ");
