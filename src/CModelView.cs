@@ -188,7 +188,7 @@ public class CModelView : MonoBehaviour , IUpdateControl {
 		if( collider == null )
 			collider = gameObject.AddComponent<BoxCollider>();
 		if( collider != null ){
-			collider.center = get_center();
+			collider.center = transform.InverseTransformPoint(get_center());
 			collider.size = get_size();
 		}
 	}
