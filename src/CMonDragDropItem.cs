@@ -118,14 +118,20 @@ public class CMonDragDropItem : UIDragDropItem , IUpdateControl
 			CMessageTranslator.getInstance().passToNet(m_strEventID,strData);
 		}
 
-		if( model != null ){
-			model.transform.parent = null;
-			CResourceManager.getInstance().recoverObject(model);
-		}
-		model = null;
+		if( dropModel ){
+			if( model != null ){
+				model.transform.parent = null;
+				CResourceManager.getInstance().recoverObject(model);
+			}
+			model = null;
 
-		// The dragged object is always destroyed on release, whether or not an event was sent.
-		NGUITools.Destroy(gameObject);
+			// A dragged copy is always destroyed on release, whether or not an event was sent.
+			NGUITools.Destroy(gameObject);
+		}else{
+			// An item dragging itself is kept, and its hidden children are shown again.
+			resetDragHide();
+			base.OnDragDropRelease(surface);
+		}
 	}
 
 	/// <summary>

@@ -39,5 +39,11 @@ public class UIDragDropItem : MonoBehaviour
 		if (mTouchID == UICamera.currentTouchID) OnDragDropRelease(UICamera.currentTouch.current);
 	}
 
-	protected virtual void OnDragDropRelease(GameObject surface) { }
+	// The item is dropped where it is: its collider is on again and another touch may drag it.
+	protected virtual void OnDragDropRelease(GameObject surface)
+	{
+		mTouchID = int.MinValue;
+		Collider c = GetComponent<Collider>();
+		if (c != null) c.enabled = true;
+	}
 }
