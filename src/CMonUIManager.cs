@@ -256,12 +256,10 @@ public class CMonUIManager : IUIEventTranslator
     {
         // Save file path
         string allPath = Application.dataPath + "/"+strFileName+".lua";
-        // Format string GBK
-        string strDataFilter = System.Text.Encoding.GetEncoding("GBK").GetString(System.Text.Encoding.Default.GetBytes(strValue));
         // Appends to the file instead of overwriting it, so calling again with the same name adds
-        // more text.
+        // more text. The writer encodes the string as GBK.
         StreamWriter sw = new StreamWriter(allPath, true, System.Text.Encoding.GetEncoding("GBK"));
-        sw.Write(strDataFilter);
+        sw.Write(strValue);
         sw.Flush();
         sw.Close();
     }
