@@ -130,17 +130,18 @@ public class CNavigationPath : MonoBehaviour
             {
                 m_isReach = true;
                 m_agent.Stop();
-                if (m_callback != null)
-                {
-                    // The callback runs before the fields are cleared, so it may call
-                    // setDestination, but the object is still deactivated afterwards.
-                    m_callback(m_param);
-
-                    m_callback = null;
-                    m_param = null;
-                }
+                EVENT_ELEMENT callback = m_callback;
+                object param = m_param;
+                m_callback = null;
+                m_param = null;
                 m_agent.Stop();
                 this.gameObject.SetActive(false);
+                if (callback != null)
+                {
+                    // The callback runs after the fields are cleared and the object is
+                    // deactivated, so it may call setDestination to start another move.
+                    callback(param);
+                }
             }
         }
     }

@@ -106,6 +106,8 @@ namespace UnityEngine
         public Vector3 destination { get { return m_destSet ? m_dest : transform.position; } set { SetDestination(value); } }
         public bool SetDestination(Vector3 target) { m_dest = target; m_hasPath = m_destSet = true; return true; }
         public void Stop() { m_stopped = true; }
+        // A disabled agent leaves its path and its stop behind: enabled again, it follows the next destination.
+        internal override void OnEngineDisable() { m_hasPath = m_stopped = false; }
         internal override void EngineTick()
         {
             if (!m_hasPath || m_stopped) return;
