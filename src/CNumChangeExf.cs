@@ -82,6 +82,13 @@ public class CNumChangeExf : MonoBehaviour,IUpdateControl
             m_addValue -= tmp;
             updateLabel();
         }
+        else if (m_addValue < 0)
+        {
+            int tmp = Mathf.Max(m_addValue, m_cdValue);
+            m_startValue += tmp;
+            m_addValue -= tmp;
+            updateLabel();
+        }
         else if (m_addValue == 0)
         {
             playState = PLAY_STATE.FINISH;
@@ -162,10 +169,10 @@ public class CNumChangeExf : MonoBehaviour,IUpdateControl
             m_startValue = startValue;
             m_addValue = addValue;
 
-            // The step count is time/duration, truncated. For example, time 2 and duration 0.2
+            // The step count is time/duration, truncated, and at least 1. For example, time 2 and duration 0.2
             // give 10 steps. Adding 95 then gives 95/10 = 9 per step, which is integer division,
             // raised to minCdVaule if smaller.
-            int times = (int)(time / duration);
+            int times = Mathf.Max(1, (int)(time / duration));
             m_cdValue = Mathf.CeilToInt(m_addValue / times);
 
             if (m_addValue < 0)
