@@ -41,8 +41,8 @@ public class CScreenLimit {
 		/// <param name="rect">Rect.在OPENGL坐标范围中</param>
 		public static bool InRange(Vector3 point, Rect sRect)
         {
-            // The top bound is sRect.height, not y+height, and point.y is not flipped here.
-            if (point.x > sRect.x && point.x < sRect.x + sRect.width && point.y > sRect.y && point.y < sRect.height)// OPENGL CORDS
+            // The top bound is y+height, and point.y is not flipped here.
+            if (point.x > sRect.x && point.x < sRect.x + sRect.width && point.y > sRect.y && point.y < sRect.y + sRect.height)// OPENGL CORDS
             {
                 return true;
             }
