@@ -205,8 +205,7 @@ public class CHttpHelper
 	public static void SendInformationPoint(string id, string value, string info)
 	{
 		ensurePump();
-		CheckPointMgr.getInstance().sendCheckPoint("0", Uri.EscapeDataString(id ?? string.Empty), string.Empty,
-			Uri.EscapeDataString(value ?? string.Empty), Uri.EscapeDataString(info ?? string.Empty));
+		CheckPointMgr.getInstance().sendCheckPoint("0", id ?? string.Empty, string.Empty, value, info);
 	}
 
 	// A check point setting from Settings [app settings]

@@ -181,13 +181,18 @@ public class CheckPointMgr : IDisposable
             DebugConsole.LogWarn("CheckPointMgr.sendCheckPoint() URL_HEAD Is NULL");
             return;
         }
-        // Values go into the query string as given, without escaping.
+        // Values are escaped before they go into the query string.
         string url = string.Format("{0}&{1}&playerid={2}&funcid={3}&imei={4}&funcvalue={5}&crash={6}",
             URL_PREFIX, HTTP_REQ_PARAM,
-            PlayerID, CheckPointID,
-            DeviceId, FuncValue, crash_info);
+            escapeParam(PlayerID), escapeParam(CheckPointID),
+            escapeParam(DeviceId), escapeParam(FuncValue), escapeParam(crash_info));
 
         sendCheckPoint(PlayerID, CheckPointID, url);
+    }
+
+    private static string escapeParam(string value)
+    {
+        return string.IsNullOrEmpty(value) ? String.Empty : Uri.EscapeDataString(value);
     }
     public void sendCheckPoint(string pid, string id, string url)
     {
