@@ -1002,10 +1002,16 @@ public class DebugConsole : MonoBehaviour
 
 	private void openSettingFile()
 	{
-		// Both downloads append to the current text and finish in no fixed order, and nothing is
-		// cleared first, so pressing the button again piles up duplicate copies.
-		OpenStringInPackage(GlobalPath.PATH_STREAMINGASSETS + "/settings.ini");
-		OpenStringInPackage(GlobalPath.PATH_STREAMINGASSETS + "/vendor_settings.ini");
+		// The text is cleared first, then both files are loaded one after the other, so each
+		// press starts again from the package copies.
+		m_strSettingFile = string.Empty;
+		StartCoroutine(iOpenSettingFile());
+	}
+
+	private IEnumerator iOpenSettingFile()
+	{
+		yield return StartCoroutine(iOpenStringInPackage(GlobalPath.PATH_STREAMINGASSETS + "/settings.ini"));
+		yield return StartCoroutine(iOpenStringInPackage(GlobalPath.PATH_STREAMINGASSETS + "/vendor_settings.ini"));
 	}
 
 	void draw_settingfile_board()
