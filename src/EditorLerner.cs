@@ -212,7 +212,7 @@ public class CDeploymentGrid : MonoBehaviour, IUIEvent, IUpdateControl
         ftrans.parent = m_lstNode[to].transform;
         ftrans.position = m_lstNode[to].transform.position;
 
-        if (m_lstNode[to].transform.childCount > 0)
+        if (m_lstNode[to].transform.childCount > 1)
         {
             Transform totrans = m_lstNode[to].transform.GetChild(0);
             totrans.parent = m_lstNode[from].transform;
