@@ -536,8 +536,8 @@ public class EditorToolAvatarAction : MonoBehaviour, IMsgTranslator {
 
     /// <summary>
     /// Launches one parabolic projectile per active target from the attacker's mark point. On
-    /// arrival, the hit effect and hitShake play for that target. loadEfx must succeed, or fx is
-    /// null and this throws.
+    /// arrival, the hit effect and hitShake play for that target. If the projectile effect cannot
+    /// be loaded, the arrival runs at once.
     /// </summary>
     void dip(float duration, string efx_ball, string efx_hit, string posparam, float rad, string markpoint = "mark_firepoint")
     {
@@ -554,6 +554,11 @@ public class EditorToolAvatarAction : MonoBehaviour, IMsgTranslator {
                 };
 
                 FXController fx = loadEfx(efx_ball);
+                if (fx == null)
+                {
+                    action_end(null);
+                    continue;
+                }
                 // An empty markpoint falls back to the default fire point. The reassignment
                 // carries into the later iterations, with the same result.
                 if (markpoint == string.Empty)
@@ -635,6 +640,11 @@ public class EditorToolAvatarAction : MonoBehaviour, IMsgTranslator {
                 hitShake(target);
 
                 FXController fx = loadEfx(arg2);
+                if (fx == null)
+                {
+                    action_end(null);
+                    continue;
+                }
                 fx.transform.position = curTarget.getFocusPoint();
                 CMotion.getInstance().addPositionMotion(fx.transform, curTarget.getFocusPoint(), arg1, arg5, action_end);
             }
@@ -966,6 +976,11 @@ public class EditorToolAvatarAction : MonoBehaviour, IMsgTranslator {
                 };
 
                 FXController fx = loadEfx(arg2);
+                if (fx == null)
+                {
+                    action_end(null);
+                    return;
+                }
                 if (this.bonce_index - 1 == 0)
                 {
                     fx.transform.position = this.mainAvatar.avatarMarkPoint.getMarkPointPosition("mark_firepoint");
