@@ -76,8 +76,15 @@ public class Efx_TramsPosition : BaseEffect
 
     protected override void onEffectEnd()
     {
-        // The end value is always set as local position, even when spaceWorld is true.
-        m_transform.localPosition = to;
+        // The end value is set in the same space the effect moves in.
+        if (spaceWorld)
+        {
+            m_transform.position = to;
+        }
+        else
+        {
+            m_transform.localPosition = to;
+        }
     }
 
     protected override void onEffectPlay()
