@@ -39,7 +39,7 @@ public class Helper
                 return string.Empty;
             }
 
-            FileStream fs = new FileStream(fileName, System.IO.FileMode.Open);
+            FileStream fs = new FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
 
             MD5 csp = new MD5CryptoServiceProvider();
 
