@@ -40,9 +40,9 @@ public class IMGE_Base : MonoBehaviour
     {
         // Disable if we don't support image effects
         Shader sd = Shader.Find(shaderName);
-        // Shader.Find gives null for an unknown name, so a wrong shaderName fails here, not with a
-        // disable.
-        if (!sd.isSupported)
+        // Shader.Find gives null for an unknown name, so a wrong shaderName also disables the
+        // effect.
+        if (sd == null || !sd.isSupported)
         {
             enabled = false;
             return;
@@ -78,6 +78,12 @@ public class IMGE_Base : MonoBehaviour
             if (m_Material == null)
             {
                 initMaterial();
+                if (m_Material == null)
+                {
+                    enabled = false;
+                    m_isActive = false;
+                    return;
+                }
             }
 
             enabled = true;
