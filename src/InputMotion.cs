@@ -126,9 +126,12 @@ public class InputMotion{
 
         // Shares timer and flag with DeviceInputDoubleDown, so calling both in one frame advances
         // the timer twice.
-        if (TouchInputDown() && !ifClicked)
+        bool touchDown = TouchInputDown();
+        if (touchDown && !ifClicked)
         {
             ifClicked = true;
+            time_buffer = 0.0f;
+            return false;
         }
 
         if (ifClicked)
@@ -137,12 +140,14 @@ public class InputMotion{
             if (time_buffer > deadzoom_double_buffer)
             {
                 time_buffer = 0.0f;
+                ifClicked = false;
                 return false;
             }
 
-            else if (TouchInput())
+            else if (touchDown)
             {
                 time_buffer = 0.0f; 
+                ifClicked = false;
                 return true;
             }
         }
