@@ -25,7 +25,10 @@ public class ObjectList
         if ( obj != null )
         {
             m_obj_list.Remove (obj);
-            Object.DestroyImmediate( obj );
+            if ( isdestory )
+            {
+                Object.DestroyImmediate( obj );
+            }
         }
     }
 
