@@ -45,6 +45,10 @@ public class RenderTools {
     public static void setShaderLOD(string shaderName, int Lod)
     {
         Shader shader = Shader.Find(shaderName);
+        if (shader == null)
+        {
+            return;
+        }
         // Caps the shader LOD for every material that uses this shader.
         shader.maximumLOD = Lod;//最大LOD    
     }
