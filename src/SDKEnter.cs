@@ -108,16 +108,22 @@ public class SDKEnter:MonoBehaviour{
 			{
 				lock(mListDelegateCall)
 				{
-					for(int i = 0 ; i < mListDelegateCall.Count ; i++)
+					try
 					{
-						if(mListDelegateCall[i] != null)
-							mListDelegateCall[i]();
+						for(int i = 0 ; i < mListDelegateCall.Count ; i++)
+						{
+							if(mListDelegateCall[i] != null)
+								mListDelegateCall[i]();
+						}
+
+						// Callbacks added during the loop by this same thread still run in this pass,
+						// because the count is read again each time round, and are then cleared along
+						// with the rest.
 					}
-					
-					// Callbacks added during the loop by this same thread still run in this pass,
-					// because the count is read again each time round, and are then cleared along
-					// with the rest.
-					mListDelegateCall.Clear();
+					finally
+					{
+						mListDelegateCall.Clear();
+					}
 				}
            	}
 	}
