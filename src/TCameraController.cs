@@ -413,6 +413,8 @@ public class TCameraController : MonoBehaviour
         }
         else
         {
+            _pre_distance = Mathf.Clamp(fdistance, mindistance, maxdistance);
+            _vel_distance = 0f;
             _smooth_dis = fsmooth;
             _isReach_dis = false;
         }
@@ -511,6 +513,17 @@ public class TCameraController : MonoBehaviour
         if (!lockInput)
         {
             handleInput();
+        }
+
+        if (!_isReach_dis)
+        {
+            distance = Mathf.SmoothDamp(distance, _pre_distance, ref _vel_distance, _smooth_dis);
+            if (Mathf.Abs(distance - _pre_distance) < 0.01f)
+            {
+                distance = _pre_distance;
+                _isReach_dis = true;
+            }
+            angle_raw = Mathf.Clamp(distance / maxdistance * limtMinRaw, limtMinRaw, limtMaxRaw);
         }
 
         if (motionType == MotionType.TARGETLOOKAT)
