@@ -37,9 +37,9 @@ public class CRefreshGrid : MonoBehaviour, IRefresh, IUpdateControl
         object[] go = new object[2];
         go[0] = arrData[2];
         go[1] = arrData[3];
-        // Index 0 is rejected along with out-of-range values, so slot 0 of m_lstObject never
-        // receives a refresh; valid positions run from 1 to Count-1.
-        if (index <= 0 || m_lstObject.Count <= index)
+        // Negative and out-of-range values are rejected; valid positions of m_lstObject
+        // run from 0 to Count-1.
+        if (index < 0 || m_lstObject.Count <= index)
         {
             DebugConsole.Log("格子位置不正确pos：" + index);
             return;
