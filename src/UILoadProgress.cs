@@ -19,7 +19,7 @@ public class UILoadProgress : MonoBehaviour {
 		if(slider!=null){
 			slider.value=0;
 		}
-		this.gameObject.SetActive(false);
+		this.gameObject.SetActive(state);
 	}
 
 	void Update () {
