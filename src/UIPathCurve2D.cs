@@ -55,10 +55,10 @@ public class UIPathCurve2D : MonoBehaviour, IUpdateControl
 
     public void smoothEvaluate(float target, float duration)
     {
-        // Zero duration jumps at once and leaves any running transition active, which keeps moving
-        // on the next frame.
+        // Zero duration jumps at once and ends any running transition.
         if (duration == 0)
         {
+            mIsReach = true;
             Evaluate(target);
             return;
         }
