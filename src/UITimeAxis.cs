@@ -67,8 +67,8 @@ struct  InterValueNode   {
 		float delt = 0;
 		if(m_PongPong)  {
 			// In ping-pong mode the value goes from source to target and back over one duration;
-			// delt only reaches 1 at the halfway point, so the node may end there or later,
-			// depending on the frame.
+			// delt reaches 1 at the halfway point, and the node ends once the full duration
+			// has passed.
 			delt = Mathf.Sin(Mathf.PI * m_buf_timer / m_duration);
 		}
 		else  {
@@ -82,7 +82,7 @@ struct  InterValueNode   {
 		}
         
 		// The callback is dropped once done so it is called no more than once past the end.
-		if(delt >= 1f)  {
+		if(m_buf_timer >= m_duration)  {
 			m_isOver = true;
 			m_callback = null;
 		}
