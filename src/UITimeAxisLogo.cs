@@ -133,6 +133,10 @@ public class UITimeAxisLogo : MonoBehaviour {
 			m_buf_duration = 0;
             
 			m_isReach = true;
+
+			m_currentHeight = 0;
+
+			m_isBound = false;
 		}
 		else  {
 			m_currentValue = Mathf.Clamp01(m_currentValue);
