@@ -49,7 +49,7 @@ public class UIProgressBarWrap {
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
 		// Casting to UnityEngine.Object uses Unity's overloaded ==, so a destroyed bar is treated
 		// like null here as well as a real null.
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			// A table at index 1 means the script indexed the class table, for example
 			// UIProgressBar.onDragFinished. A nonstatic member is then reported as unknown. Any
@@ -70,7 +70,7 @@ public class UIProgressBarWrap {
 	private static int get_thumb(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name thumb");
@@ -86,7 +86,7 @@ public class UIProgressBarWrap {
 	private static int get_numberOfSteps(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name numberOfSteps");
@@ -102,7 +102,7 @@ public class UIProgressBarWrap {
 	private static int get_onChange(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name onChange");
@@ -118,7 +118,7 @@ public class UIProgressBarWrap {
 	private static int get_strEventID(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name strEventID");
@@ -134,7 +134,7 @@ public class UIProgressBarWrap {
 	private static int get_sendType(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name sendType");
@@ -150,7 +150,7 @@ public class UIProgressBarWrap {
 	private static int get_cachedTransform(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name cachedTransform");
@@ -166,7 +166,7 @@ public class UIProgressBarWrap {
 	private static int get_cachedCamera(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name cachedCamera");
@@ -182,7 +182,7 @@ public class UIProgressBarWrap {
 	private static int get_foregroundWidget(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name foregroundWidget");
@@ -198,7 +198,7 @@ public class UIProgressBarWrap {
 	private static int get_backgroundWidget(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name backgroundWidget");
@@ -214,7 +214,7 @@ public class UIProgressBarWrap {
 	private static int get_fillDirection(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name fillDirection");
@@ -230,7 +230,7 @@ public class UIProgressBarWrap {
 	private static int get_value(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name value");
@@ -246,7 +246,7 @@ public class UIProgressBarWrap {
 	private static int get_alpha(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name alpha");
@@ -269,7 +269,7 @@ public class UIProgressBarWrap {
 	private static int set_onDragFinished(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name onDragFinished");
@@ -299,7 +299,7 @@ public class UIProgressBarWrap {
 	private static int set_thumb(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name thumb");
@@ -315,7 +315,7 @@ public class UIProgressBarWrap {
 	private static int set_numberOfSteps(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name numberOfSteps");
@@ -332,7 +332,7 @@ public class UIProgressBarWrap {
 	private static int set_onChange(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name onChange");
@@ -350,7 +350,7 @@ public class UIProgressBarWrap {
 	private static int set_strEventID(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name strEventID");
@@ -366,7 +366,7 @@ public class UIProgressBarWrap {
 	private static int set_sendType(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name sendType");
@@ -384,7 +384,7 @@ public class UIProgressBarWrap {
 	private static int set_foregroundWidget(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name foregroundWidget");
@@ -400,7 +400,7 @@ public class UIProgressBarWrap {
 	private static int set_backgroundWidget(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name backgroundWidget");
@@ -416,7 +416,7 @@ public class UIProgressBarWrap {
 	private static int set_smoothValue(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name smoothValue");
@@ -433,7 +433,7 @@ public class UIProgressBarWrap {
 	private static int set_fillDirection(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name fillDirection");
@@ -451,7 +451,7 @@ public class UIProgressBarWrap {
 	private static int set_value(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name value");
@@ -467,7 +467,7 @@ public class UIProgressBarWrap {
 	private static int set_alpha(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		if ((UnityEngine.Object)progressBar == (UnityEngine.Object)null) {
+		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			if (luaType == LuaInterface.LuaTypes.LUA_TTABLE) {
 				LuaInterface.LuaDLL.luaL_error(L, "unknown member name alpha");
