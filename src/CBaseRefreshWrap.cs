@@ -62,15 +62,13 @@ public class CBaseRefreshWrap
 		// CBaseRefresh.
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		CBaseRefresh cBaseRefresh = (CBaseRefresh)luaObject;
-		bool flag = cBaseRefresh == null;
-		if (flag)
+		if (cBaseRefresh == null)
 		{
 			// A table here means a missing member was read on a plain Lua table. Any other type
 			// means nil was indexed. Both branches raise, so the dereference below runs only with
 			// a live object.
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
-			bool flag2 = luaTypes == LuaTypes.LUA_TTABLE;
-			if (flag2)
+			if (luaTypes == LuaTypes.LUA_TTABLE)
 			{
 				LuaDLL.luaL_error(L, "unknown member name strFileName");
 			}
@@ -88,12 +86,10 @@ public class CBaseRefreshWrap
 	{
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		CBaseRefresh cBaseRefresh = (CBaseRefresh)luaObject;
-		bool flag = cBaseRefresh == null;
-		if (flag)
+		if (cBaseRefresh == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
-			bool flag2 = luaTypes == LuaTypes.LUA_TTABLE;
-			if (flag2)
+			if (luaTypes == LuaTypes.LUA_TTABLE)
 			{
 				LuaDLL.luaL_error(L, "unknown member name strViewName");
 			}
@@ -111,12 +107,10 @@ public class CBaseRefreshWrap
 	{
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		CBaseRefresh cBaseRefresh = (CBaseRefresh)luaObject;
-		bool flag = cBaseRefresh == null;
-		if (flag)
+		if (cBaseRefresh == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
-			bool flag2 = luaTypes == LuaTypes.LUA_TTABLE;
-			if (flag2)
+			if (luaTypes == LuaTypes.LUA_TTABLE)
 			{
 				LuaDLL.luaL_error(L, "unknown member name lstHasEvent");
 			}
@@ -135,12 +129,10 @@ public class CBaseRefreshWrap
 		// This is the __newindex path: slot 1 is the object, slot 2 the key and slot 3 the value.
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		CBaseRefresh cBaseRefresh = (CBaseRefresh)luaObject;
-		bool flag = cBaseRefresh == null;
-		if (flag)
+		if (cBaseRefresh == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
-			bool flag2 = luaTypes == LuaTypes.LUA_TTABLE;
-			if (flag2)
+			if (luaTypes == LuaTypes.LUA_TTABLE)
 			{
 				LuaDLL.luaL_error(L, "unknown member name strFileName");
 			}
@@ -158,12 +150,10 @@ public class CBaseRefreshWrap
 	{
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		CBaseRefresh cBaseRefresh = (CBaseRefresh)luaObject;
-		bool flag = cBaseRefresh == null;
-		if (flag)
+		if (cBaseRefresh == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
-			bool flag2 = luaTypes == LuaTypes.LUA_TTABLE;
-			if (flag2)
+			if (luaTypes == LuaTypes.LUA_TTABLE)
 			{
 				LuaDLL.luaL_error(L, "unknown member name strViewName");
 			}
@@ -181,12 +171,10 @@ public class CBaseRefreshWrap
 	{
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		CBaseRefresh cBaseRefresh = (CBaseRefresh)luaObject;
-		bool flag = cBaseRefresh == null;
-		if (flag)
+		if (cBaseRefresh == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
-			bool flag2 = luaTypes == LuaTypes.LUA_TTABLE;
-			if (flag2)
+			if (luaTypes == LuaTypes.LUA_TTABLE)
 			{
 				LuaDLL.luaL_error(L, "unknown member name lstHasEvent");
 			}
@@ -308,8 +296,7 @@ public class CBaseRefreshWrap
 		// destroyed objects as null, so two non-Unity values compare equal.
 		UnityEngine.Object x = LuaScriptMgr.GetLuaObject(L, 1) as UnityEngine.Object;
 		UnityEngine.Object y = LuaScriptMgr.GetLuaObject(L, 2) as UnityEngine.Object;
-		bool flag = x == y;
-		LuaScriptMgr.Push(L, flag);
+		LuaScriptMgr.Push(L, x == y);
 		return 1;
 	}
 }

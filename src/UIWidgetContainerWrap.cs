@@ -59,8 +59,7 @@ public class UIWidgetContainerWrap
 		if (uIWidgetContainer == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
-			bool flag = luaTypes == LuaTypes.LUA_TTABLE;
-			if (flag)
+			if (luaTypes == LuaTypes.LUA_TTABLE)
 			{
 				// luaL_error raises a Lua error and does not return, so the push below is never
 				// reached with a null container. A table here means the member was looked up on
@@ -84,8 +83,7 @@ public class UIWidgetContainerWrap
 		if (uIWidgetContainer == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
-			bool flag = luaTypes == LuaTypes.LUA_TTABLE;
-			if (flag)
+			if (luaTypes == LuaTypes.LUA_TTABLE)
 			{
 				LuaDLL.luaL_error(L, "unknown member name className");
 			}
@@ -106,8 +104,7 @@ public class UIWidgetContainerWrap
 		if (uIWidgetContainer == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
-			bool flag = luaTypes == LuaTypes.LUA_TTABLE;
-			if (flag)
+			if (luaTypes == LuaTypes.LUA_TTABLE)
 			{
 				LuaDLL.luaL_error(L, "unknown member name refreshEvent");
 			}
@@ -130,8 +127,7 @@ public class UIWidgetContainerWrap
 		if (uIWidgetContainer == null)
 		{
 			LuaTypes luaTypes = LuaDLL.lua_type(L, 1);
-			bool flag = luaTypes == LuaTypes.LUA_TTABLE;
-			if (flag)
+			if (luaTypes == LuaTypes.LUA_TTABLE)
 			{
 				LuaDLL.luaL_error(L, "unknown member name className");
 			}
