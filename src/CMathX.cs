@@ -66,7 +66,7 @@ public class CMathX
     public static Vector3 GetUIPos(Camera camera, Vector3 position)
     {
         Vector3 sp = camera.WorldToScreenPoint(position);
-        float scale = (float)NGUITools.ScreenHeightScale;
+        float scale = NGUITools.ScreenHeightScale;
         return new Vector3((sp.x - Screen.width * 0.5f) * scale, (sp.y - Screen.height * 0.5f) * scale, 0);
     }
 
