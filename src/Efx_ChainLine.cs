@@ -75,12 +75,12 @@ public class Efx_ChainLine : BaseEffect
     private float calc_point_set()
     {
         float currentRate = 0f;
-        float t_f = 0f;
-        float t_f1 = 0f;
-        float t_f2 = 0f;
-        float t_f5 = 0f;
-        float t_f6 = 0f;
-        float t_f7 = 0f;
+        float bulgeX = 0f;
+        float bulgeY = 0f;
+        float bulgeZ = 0f;
+        float lineX = 0f;
+        float lineY = 0f;
+        float lineZ = 0f;
 
         float dis = 0f;
 
@@ -90,19 +90,19 @@ public class Efx_ChainLine : BaseEffect
 
             // The sine bulge is zero at both ends and full at the middle, e.g. rate 0.5 adds the
             // whole vec_radian.
-            t_f = Mathf.Sin(Mathf.PI * currentRate) * this.vec_radian.x;
+            bulgeX = Mathf.Sin(Mathf.PI * currentRate) * this.vec_radian.x;
 
-            t_f1 = Mathf.Sin(Mathf.PI * currentRate) * this.vec_radian.y;
+            bulgeY = Mathf.Sin(Mathf.PI * currentRate) * this.vec_radian.y;
 
-            t_f2 = Mathf.Sin(Mathf.PI * currentRate) * this.vec_radian.z;
+            bulgeZ = Mathf.Sin(Mathf.PI * currentRate) * this.vec_radian.z;
 
-            t_f5 = Mathf.Lerp(this.tran_form.position.x + this.form_ofs.x, this.tran_to.position.x + this.to_ofs.x, currentRate);
+            lineX = Mathf.Lerp(this.tran_form.position.x + this.form_ofs.x, this.tran_to.position.x + this.to_ofs.x, currentRate);
             
-            t_f6 = Mathf.Lerp(this.tran_form.position.y + this.form_ofs.y, this.tran_to.position.y + this.to_ofs.y, currentRate);
+            lineY = Mathf.Lerp(this.tran_form.position.y + this.form_ofs.y, this.tran_to.position.y + this.to_ofs.y, currentRate);
 
-            t_f7 = Mathf.Lerp(this.tran_form.position.z + this.form_ofs.z, this.tran_to.position.z + this.to_ofs.z, currentRate);
+            lineZ = Mathf.Lerp(this.tran_form.position.z + this.form_ofs.z, this.tran_to.position.z + this.to_ofs.z, currentRate);
 
-            this.point_set[i] = new Vector3(t_f5 + t_f, t_f6 + t_f1, t_f7 + t_f2);           
+            this.point_set[i] = new Vector3(lineX + bulgeX, lineY + bulgeY, lineZ + bulgeZ);           
 
             if (i > 0)
             {
