@@ -8,6 +8,9 @@ using UnityEngine;
 public class AvatarRender
 {
     // 特殊纹理处理
+    /// <summary>
+    /// Starts false; scripts read and write it under the same name, m_isMultTexture.
+    /// </summary>
     public bool m_isMultTexture = false;
 
     public string name_model = string.Empty;
