@@ -123,14 +123,17 @@ end";
         Run.Until(() => Run.Logged("net ready"));
         File.Copy(Path.Combine(Run.Root, "data/StreamingAssets/lua/network.lua"), net, true);
         Bundle("ui_Bag", ". : CMonViewBase, CRefreshView\npages : UIPanel, CDragPageView\npages/area : CDragPage, BoxCollider\nlink : UILabel, CMonClickLabel\nbar : UISlider\n" +
-            "item : CMonDragDropItem(m_strEventID=DROP; eventData=sword), BoxCollider, Transform(localPosition=(-200, 0, 0))\nslot : CMonDragDropItem(m_strEventID=SLOT), BoxCollider, Transform(localPosition=(200, 0, 0))\n");
+            "item : CMonDragDropItem(m_strEventID=DROP; eventData=sword), BoxCollider, Transform(localPosition=(-200, 0, 0))\nslot : CMonDragDropItem(m_strEventID=SLOT), BoxCollider, Transform(localPosition=(200, 0, 0))\n" +
+            "move : CMonDragDropItem(m_strEventID=MOVE; eventData=shield; dropModel=false), BoxCollider, Transform(localPosition=(-200, -150, 0))\nmove/icon : CDragHide\n" +
+            "count : CNumChangeExf(startNumLbl=@count/n; eventID=COUNTED; sendType=MAIN)\ncount/n : UILabel\n");
         Run.Lua("go = ResourceMgr.load('ui_Bag') go.transform:SetParent(CMonUIManager.getInstance().m_goRoot.transform, false)");
         Run.Frames(1);
         Run.Lua(@"pages = go.transform:Find('pages'):GetComponent('CDragPageView') pages.strEventID = 'PAGE' pages.sendType = 'MAIN' pages:setPageSize(2)
             link = go.transform:Find('link'):GetComponent('CMonClickLabel') link.strEventID = 'LINK' link.sendType = 'BOTH'
             link.lblTarget = link.gameObject:GetComponent('UILabel') link.lblTarget.text = '[url=hero]Hero[/url] x' link.lblTarget.width = 32 link.lblTarget.height = 16
             bar = go.transform:Find('bar'):GetComponent('UISlider') bar.value = 0
-            bar:smoothToVaule(0.2, 0.5, function(b) print('bar at ' .. b.value) end)");
+            bar:smoothToVaule(0.2, 0.5, function(b) print('bar at ' .. b.value) end)
+            go.transform:Find('count'):GetComponent('CNumChangeExf'):startCount(10, -3)");
         // a swipe to the left turns to page 2
         Player.Input("1 touch 0 640 360 began\n2 touch 0 590 360 moved\n3 touch 0 540 360 ended\n4 touch");
         Run.Frames(4);
@@ -142,6 +145,11 @@ end";
         Run.Frames(2);
         Assert.Null(GameObject.Find("CMonDragDropItem"));
         Run.Until(() => Run.Logged("net DROP sword SLOT"));
+        // an item that drags itself is kept when dropped, and its child hidden during the drag shows again
+        Player.Input("1 touch 0 440 210 began\n2 touch 0 640 290 moved\n3 touch 0 840 360 moved\n4 touch 0 840 360 ended\n5 touch");
+        Run.Frames(5);
+        Run.Until(() => Run.Logged("net MOVE shield SLOT"));
+        Assert.NotNull(GameObject.Find("UI Root/ui_Bag/move/icon"));
         // a click on the link's text sends its url
         UICamera.lastHit = new RaycastHit();
         Lua("return link").SendMessage("OnClick");
@@ -150,6 +158,9 @@ end";
         Assert.True(Run.Logged("got DRAG_DROP_MODEL CMonDragDropItem"));
         Assert.True(Run.Logged("got LINK hero"));
         Assert.True(Run.Logged("bar at 0.5"));
+        // with no total time set, a negative add counts down in one step and then reports
+        Assert.Equal("7", GameObject.Find("UI Root/ui_Bag/count/n").GetComponent<UILabel>().text);
+        Assert.True(Run.Logged("got COUNTED "));
     }
 
     [Fact]
