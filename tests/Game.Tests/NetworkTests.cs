@@ -80,7 +80,10 @@ function Execute_eventDispatch(id, path)
     local h = VoiceFile.fileToBytes(path)
     VoiceFile.BytesToFile(h, dir .. '/out.amr')
     VoiceFile.BytesToFile(h + 1000, dir .. '/none.amr')
-    send_thread_msg('VOICE', CLuaGlobalBufferFilter.get_buffer_size(h) .. ' ' .. tostring(VoiceFile.checkFileExists(dir .. '/out.amr')))
+    -- a number past 32 bits goes into a bytes buffer and comes back as the same number
+    local n = CLuaGlobalBufferFilter.createBytesBuffer(9)
+    CLuaGlobalBufferFilter.writenumber(n, 2^40 + 5)
+    send_thread_msg('VOICE', CLuaGlobalBufferFilter.get_buffer_size(h) .. ' ' .. tostring(VoiceFile.checkFileExists(dir .. '/out.amr')) .. ' ' .. CLuaGlobalBufferFilter.readnumber(n))
 end");
         try
         {
@@ -88,7 +91,7 @@ end");
             byte[] voice = { 0, 1, 2, 255, 0, 128 };
             File.WriteAllBytes(Run.Persistent + "/in.amr", voice);
             Run.Lua("send_thread_msg('voice', '" + Run.Persistent + "/in.amr')");
-            Run.Until(() => Run.Logged("got VOICE 6 true"));
+            Run.Until(() => Run.Logged("got VOICE 6 true 1099511627781"));
             Assert.Equal(voice, File.ReadAllBytes(GlobalPath.PATH_VOICE_CACHE + "/out.amr"));
             Assert.True(Run.Logged("Voice Data is Missing"));
             Assert.False(File.Exists(GlobalPath.PATH_VOICE_CACHE + "/none.amr"));
