@@ -90,12 +90,14 @@ word/label : UILabel");
         Boot();
         object[] r = Run.Lua(@"
             ResourceMgr.loadAssetBundleAsyn('obj_tree', function(b) tree = b end)
+            ResourceMgr.loadAssetBundleAsyn('obj_tree', function(b) tree2 = b end)
             local efx = ResourceMgr.loadAssetBundle('efx_hit')
             local hit = ResourceMgr.load('efx_hit')
             return efx.name, hit.transform:Find('call') ~= nil");
         Assert.Equal(new object[] { "efx.assetbundle", true }, r);
-        Run.Until(() => Run.Lua("return tree")[0] != null);
-        Assert.Equal(true, Run.Lua("return tree:Contains('obj_tree')")[0]);
+        // the same bundle asked for twice before it arrives: both callbacks get it
+        Run.Until(() => Run.Lua("return tree and tree2")[0] != null);
+        Assert.Equal(new object[] { true, true }, Run.Lua("return tree:Contains('obj_tree'), tree2 == tree"));
 
         Run.Lua(@"
             local rocks = {}
