@@ -42,7 +42,11 @@ public class MotionTests
             Run.Lua(@"local nav = CNavigationPath.getInstance()
                 nav:setSpeed(3)
                 reached = 0
-                nav:setDestination({x = 0, y = 0, z = 0}, {x = 0, y = 0, z = 2}, 0.01, function() reached = reached + 1 end)
+                nav:setDestination({x = 0, y = 0, z = 0}, {x = 0, y = 0, z = 2}, 0.01, function()
+                    reached = reached + 1
+                    -- a move chained from the arrival callback runs and calls back too
+                    nav:setNavDestination({x = 0, y = 0, z = 2.5}, 0.01, function() reached = reached + 1 end)
+                end)
                 CLAvatar.Motion_trackToNavigation(av)
                 CPlayerStep.getInstance():setAvatar(av)
                 CLTimer.addTimer(0.01, function() CPlayerStep.getInstance():onUpdate() end, false, 0)");
@@ -50,7 +54,7 @@ public class MotionTests
             Assert.Equal(true, Run.Lua("local z = CLAvatar.getPosPoint(av).z return z > 0.5 and z < 1.5")[0]);
             Run.Frames(20);
             // reached within 0.1 (the offset is a squared distance)
-            Assert.Equal(new object[] { 1.0, true }, Run.Lua("return reached, CLAvatar.getPosPoint(av).z > 1.89"));
+            Assert.Equal(new object[] { 2.0, true }, Run.Lua("return reached, CLAvatar.getPosPoint(av).z > 2.39"));
 
             // once the tracking is left, a run reports its steps in twos, then the stop
             Run.Lua("CLAvatar.Motion_setStay(av) CLAvatar.Motion_setRunSpeed(av, 3) CLAvatar.Motion_setMoveTo(av, {x = 0, y = 0, z = 5})");
