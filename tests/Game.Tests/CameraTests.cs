@@ -71,6 +71,11 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
         Call("TCameraController.getInstance():setTargetLookAt(a, 0)", target);
         Run.Frames(1);
         Near(new Vector3(0, 6.364f, -6.364f), Camera.main.transform.position);
+
+        // a smoothed zoom gets to the asked distance, clamped to the minimum
+        Run.Lua("c = TCameraController.getInstance() c:setDistance(1, 0.1)");
+        Run.Frames(30);
+        Assert.Equal(2.0, Run.Lua("return c.distance")[0]);
     }
 
     [Fact]
