@@ -86,7 +86,7 @@ avatar/head");
     public void LuaRunsTurnsAndResetsTheMotionOnly()
     {
         Run.Start(Script);
-        CAvatar av = Hero();
+        Hero();
         Run.Lua(@"arrived = 0
             CLAvatar.Animation_play(av, 'idle')
             CLAvatar.Motion_setRunSpeed(av, 10)

@@ -108,7 +108,7 @@ public class ScreenTests
         color.duration = 0.5f;
         Efx_TimeScale slow = efx.AddComponent<Efx_TimeScale>();
         slow.scaleCure = AnimationCurve.Linear(0, 0.5f, 1, 0.5f);
-        Efx_ScreenShake shake = efx.AddComponent<Efx_ScreenShake>();
+        efx.AddComponent<Efx_ScreenShake>();
         FXController fx = efx.AddComponent<FXController>();
         fx.duration = 1f;
         efx.SetActive(true);
