@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 10: Lua CLAvatar and the avatar wraps.
+// Lua CLAvatar and the avatar wraps.
 public class AvatarTests
 {
     internal const string Script = @"

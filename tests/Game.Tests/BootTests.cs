@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 1-3: the boot from scene 0 against the update server: version gate, patches, part packs,
+// The boot from scene 0 against the update server: version gate, patches, part packs,
 // the legacy version check.
 public class BootTests
 {

@@ -3,7 +3,7 @@ using LuaInterface;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12 and 14: the camera rig and its clips and shake, and the battle formations and fields, from Lua.
+// The camera rig and its clips and shake, and the battle formations and fields, from Lua.
 public class CameraTests
 {
     public const string Script = @"

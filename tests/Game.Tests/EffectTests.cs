@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 9: EfxMgr plays effects from the placeholder effect bundle: tracks run for the effect's duration, the
+// EfxMgr plays effects from the placeholder effect bundle: tracks run for the effect's duration, the
 // callback fires, the controller goes back to the pool; delayed effects and floating text.
 public class EffectTests
 {

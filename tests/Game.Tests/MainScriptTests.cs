@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 4: the player starts scene 1, CMainwork runs the main script, and events reach its dispatch.
+// The player starts scene 1, CMainwork runs the main script, and events reach its dispatch.
 public class MainScriptTests
 {
     public const string Script = @"

@@ -4,7 +4,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Job 11: tweens, the navigation path, step reports, ray hits and the joystick, driven from Lua and the input state.
+// Tweens, the navigation path, step reports, ray hits and the joystick, driven from Lua and the input state.
 public class MotionTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.IO;
 using System.Net;
 using Xunit;
 
-// Jobs 17 and 18: the network Lua state on its own thread (CMainwork → CNetworkMonitor), its messages
+// The network Lua state on its own thread (CMainwork → CNetworkMonitor), its messages
 // with the main state, against the game-server stand-in (stubs/GameServer); voice files in that state.
 public class NetworkTests
 {

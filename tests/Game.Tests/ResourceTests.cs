@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 8 and 16: ResourceMgr loads objects, bundles and scenes from placeholder bundles, with defaults, pooling
+// ResourceMgr loads objects, bundles and scenes from placeholder bundles, with defaults, pooling
 // and trimming; CViewManager streams the props of a SceneOcclusionGroup around the camera.
 public class ResourceTests
 {

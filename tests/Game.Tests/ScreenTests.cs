@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 13: the screen mask, slow motion, the image effects and the effect tracks that drive them.
+// The screen mask, slow motion, the image effects and the effect tracks that drive them.
 public class ScreenTests
 {
     // frames in which the value is strictly between its two resting values, once it has left `from`

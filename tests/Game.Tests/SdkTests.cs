@@ -1,7 +1,7 @@
 using System.Threading;
 using Xunit;
 
-// Job 20: the SDK bridge (scene 1's SDKEnter) answers false with no SDK here; queued calls run on the main thread.
+// The SDK bridge (scene 1's SDKEnter) answers false with no SDK here; queued calls run on the main thread.
 public class SdkTests
 {
     [Fact]

@@ -8,7 +8,7 @@ using System.Web;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5, 21-23: the service classes from Lua through the wraps, HTTP and check points against the
+// The service classes from Lua through the wraps, HTTP and check points against the
 // loopback server, the debug console, and engine collections read and written from Lua.
 public class ServicesTests
 {

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 19: sounds by name from placeholder wav bundles (persistent assetbundle/wav), from Lua and from effects.
+// Sounds by name from placeholder wav bundles (persistent assetbundle/wav), from Lua and from effects.
 public class SoundTests
 {
     static void StartWithSound()

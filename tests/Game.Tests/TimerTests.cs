@@ -5,7 +5,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 6: Lua timers fire as frames pass; stop, start and remove work; the clock functions answer,
+// Lua timers fire as frames pass; stop, start and remove work; the clock functions answer,
 // also in another time zone; slow motion from CLTimer.
 public class TimerTests
 {

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Job 24: the designer's tool scene from the player (--tool), driven by input lines.
+// The designer's tool scene from the player (--tool), driven by input lines.
 public class ToolTests
 {
     static object Field(object o, string name)

@@ -2,7 +2,7 @@ using LuaInterface;
 using UnityEngine;
 using Xunit;
 
-// Job 7: Lua reads and sets positions, angles, scale and parent, and finds a child by path.
+// Lua reads and sets positions, angles, scale and parent, and finds a child by path.
 public class TransformTests
 {
     [Fact]

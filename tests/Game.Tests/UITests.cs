@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 15: views from placeholder bundles, refresh by event, pooled grids, the message box, paging,
+// Views from placeholder bundles, refresh by event, pooled grids, the message box, paging,
 // drag and drop, links, bars, atlases and tooltips, with their events reaching the main script.
 public class UITests
 {
