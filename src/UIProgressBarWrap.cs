@@ -47,8 +47,8 @@ public class UIProgressBarWrap {
 	private static int get_onDragFinished(System.IntPtr L) {
 		object luaObject = LuaScriptMgr.GetLuaObject(L, 1);
 		UIProgressBar progressBar = (UIProgressBar)luaObject;
-		// Casting to UnityEngine.Object uses Unity's overloaded ==, so a destroyed bar is treated
-		// like null here as well as a real null.
+		// UnityEngine.Object's overloaded == treats a destroyed bar like null here as well as a
+		// real null.
 		if (progressBar == null) {
 			LuaInterface.LuaTypes luaType = LuaInterface.LuaDLL.lua_type(L, 1);
 			// A table at index 1 means the script indexed the class table, for example
