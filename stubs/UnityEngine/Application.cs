@@ -176,8 +176,8 @@ namespace UnityEngine.SceneManagement
                 }
                 else if (!s_additive.Contains(p.index)) s_additive.Add(p.index);
                 AssetBundle sceneBundle;
-                if (s_bundleScenes.TryGetValue(p.index, out sceneBundle) && sceneBundle.LoadAsset(scene.name, typeof(GameObject)) != null)
-                    Object.Instantiate(sceneBundle.LoadAsset(scene.name, typeof(GameObject)));
+                Object content = s_bundleScenes.TryGetValue(p.index, out sceneBundle) ? sceneBundle.LoadAsset(scene.name, typeof(GameObject)) : null;
+                if (content != null) Object.Instantiate(content);
                 var builder = EngineLoop.SceneBuilder;
                 if (builder != null)
                 {

@@ -221,7 +221,7 @@ namespace UnityEngine
         // The stand-in's frame step (one EngineLoop.Step): fixedDeltaTime, 1/30 s unless set.
         static float FrameStep { get { return fixedDeltaTime; } }
         internal static int s_frameCount;
-        static float s_time, s_unscaled, s_timeScale = 1f;
+        static float s_time, s_timeScale = 1f;
         static readonly System.Diagnostics.Stopwatch s_watch = System.Diagnostics.Stopwatch.StartNew();
         public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0, value); } }
         public static float deltaTime { get { return FrameStep * s_timeScale; } }
@@ -230,7 +230,7 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 1f / 30f;
         public static int frameCount { get { return s_frameCount; } }
         public static float realtimeSinceStartup { get { return (float)s_watch.Elapsed.TotalSeconds; } }
-        internal static void Advance() { s_time += deltaTime; s_unscaled += FrameStep; }
-        internal static void ResetState() { s_frameCount = 0; s_time = 0; s_unscaled = 0; s_timeScale = 1; fixedDeltaTime = 1f / 30f; }
+        internal static void Advance() { s_time += deltaTime; }
+        internal static void ResetState() { s_frameCount = 0; s_time = 0; s_timeScale = 1; fixedDeltaTime = 1f / 30f; }
     }
 }
