@@ -12,17 +12,12 @@ function Execute_eventDispatch(id, p)
     if id == 'ANIMA_EVENT' then events[#events + 1] = p.eventType .. ':' .. p.param .. ':' .. CLAvatar.getName(p.entity) end
 end";
 
-    internal static void Bundle(string folder, string name, string text)
-    {
-        Directory.CreateDirectory(Run.Persistent + "/assetbundle/" + folder);
-        File.WriteAllText(Run.Persistent + "/assetbundle/" + folder + "/" + name + ".assetbundle", text);
-    }
 
     // Lua global av: an avatar loaded from a placeholder bundle: its model's clips (art is missing) and its
     // animation nodes idle and hero_run (looping) and hero_slash, whose hit event is at half its length.
     internal static CAvatar Hero(bool model = true)
     {
-        Bundle("ava", "ava_avtest", @"[ava_avtest]
+        Run.Bundle("ava/ava_avtest", @"[ava_avtest]
 . : CAvatar(animationMotion={lstAniamtion=[{name=idle; clipName=idle; wrapMode=Loop}, {name=hero_run; clipName=run; wrapMode=Loop}, {name=hero_slash; clipName=hero_slash; m_animParam=""0.5;1""; m_lstClipEvent=[{m_strName=hit; m_strEventID=Anim_Hit; m_fRateTrigger=0.5; m_strParamSet=""efx_slash;2""}]}]})
 avatar : Animation(clips=[idle:0.3, run:0.3, hero_slash:0.3]), SkinnedMeshRenderer
 avatar/head");
@@ -112,8 +107,8 @@ avatar/head");
     {
         Run.Start(Script);
         CAvatar av = Hero();
-        Bundle(".", "avtestbuff", "[avtestbuff]\n. : ParticleSystem\n");
-        Bundle("tex", "tex_hero", "[tex_hero]\n. : TexturePackage(lstTexture=[hero_red, hero_blue])\n");
+        Run.Bundle("avtestbuff", "[avtestbuff]\n. : ParticleSystem\n");
+        Run.Bundle("tex/tex_hero", "[tex_hero]\n. : TexturePackage(lstTexture=[hero_red, hero_blue])\n");
         object[] r = Run.Lua(@"local head = CTransform.getChild(av.model, 'head')
             CTransform.setlPos(head, {x = 0, y = 1, z = 0})
             av.avatarMarkPoint:addMarkPoint(head.gameObject, 'head')

@@ -23,12 +23,6 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
         Assert.True((expected - v).magnitude < 0.01f, "expected " + expected + ", got " + v);
     }
 
-    static void Bundle(string path, string text)
-    {
-        path = GlobalPath.PATH_ASSETBUNDLE + "/" + path + GlobalPath.Extension;
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllText(path, text);
-    }
 
     [Fact]
     public void TheCameraFollowsATargetAndGlidesToAPoseWithACallback()
@@ -95,7 +89,7 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
     public void ACameraClipTakesTheCameraAwayThenBringsItBackAndCallsBack()
     {
         Run.Start(Script);
-        Bundle("anim/anim_camera", "[anim_camera]\n. : Animation(clips=[cam_a:0.5])\n");
+        Run.Bundle("anim/anim_camera", "[anim_camera]\n. : Animation(clips=[cam_a:0.5])\n");
         GameObject target = new GameObject("target");
         Transform cam = Camera.main.transform;
         Call("c = TCameraController.getInstance() m = CCameraMotion.getInstance() c:setTargetLookAt(a, 0)", target);
@@ -163,7 +157,7 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
     {
         Run.Start(Script);
         // the field a designer made in the prefab: a front grid of two nodes and a back grid turned round
-        Bundle("bf_test", @"[bf_test]
+        Run.Bundle("bf_test", @"[bf_test]
 . : CBattleGridField(gridFields=[{grid=@front; gridNodes=[@front/ng1, @front/ng2]}, {grid=@back; gridNodes=[@back/ng1]}])
 front : Transform(localPosition=(0, 0, 2))
 front/ng1 : Transform(localPosition=(-1, 0, 0))

@@ -74,7 +74,7 @@ public class MotionTests
     {
         Run.Start(AvatarTests.Script);
         AvatarTests.Hero();
-        AvatarTests.Bundle("ui", "ui_avtestjoy", "[ui_avtestjoy]\n. : CJoySystem\n");
+        Run.Bundle("ui/ui_avtestjoy", "[ui_avtestjoy]\n. : CJoySystem\n");
         Run.Lua(@"CLAvatar.Motion_setPosition(av, {x = 0, y = 0, z = 5})
             hits, joy = {}, {}
             local rc = CRayCastManager.getInstance()

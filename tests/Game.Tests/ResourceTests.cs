@@ -15,11 +15,11 @@ public class ResourceTests
         CAssetBundleManager.getInstance().release();
         CResourcePool.getInstance().release();
         Run.Start(MainScriptTests.Script);
-        Bundle("obj/obj_tree", "[obj_tree]\n. : BoxCollider\nleaf : MeshRenderer");
-        Bundle("obj/obj_rock", "[obj_rock]\n.");
-        Bundle("ava/ava_hero", "[ava_hero]\n. : CAvatar\navatar : Animation");
-        Bundle("sce/sce_battle", "[sce_battle]");
-        Bundle("efx/efx", @"[efx_hit]
+        Run.Bundle("obj/obj_tree", "[obj_tree]\n. : BoxCollider\nleaf : MeshRenderer");
+        Run.Bundle("obj/obj_rock", "[obj_rock]\n.");
+        Run.Bundle("ava/ava_hero", "[ava_hero]\n. : CAvatar\navatar : Animation");
+        Run.Bundle("sce/sce_battle", "[sce_battle]");
+        Run.Bundle("efx/efx", @"[efx_hit]
 . : FXController(duration=0.5)
 call : Efx_EventCall(eventID=EFX_HIT; param=boom; delay=0.2)
 [efx_word]
@@ -28,12 +28,6 @@ word : Efx_UIFloatWord(NameEffect=floatword)
 word/label : UILabel");
     }
 
-    static void Bundle(string path, string text)
-    {
-        string file = Run.Persistent + "/assetbundle/" + path + ".assetbundle";
-        Directory.CreateDirectory(Path.GetDirectoryName(file));
-        File.WriteAllText(file, text);
-    }
 
     [Fact]
     public void LuaLoadsFromBundlesGetsDefaultsForMissingAssetsAndReusesPooledObjects()
@@ -139,10 +133,10 @@ word/label : UILabel");
         Boot();
         // the scene's own camera and its baked prop list: a tree in the rectangle around the camera, a rock ahead
         // in the view cone, a box far away
-        Bundle("sce/sce_props", @"[sce_props]
+        Run.Bundle("sce/sce_props", @"[sce_props]
 camera : Camera(tag=MainCamera)
 . : SceneOcclusionGroup(m_lstViewObject=[{objectName=obj_tree; vp_position=(1, 0, -8); vp_scale=(0.5, 0.5, 0.5); vp_center=(1, 0, -8)}, {objectName=obj_rock; vp_position=(0, 0, 30); vp_scale=(1, 1, 1); vp_center=(0, 0, 30); vp_down=(-0.5, 0, 30.5)}, {objectName=obj_box; vp_position=(0, 0, 200); vp_scale=(1, 1, 1); vp_center=(0, 0, 200)}])");
-        Bundle("obj/obj_box", "[obj_box]\n.");
+        Run.Bundle("obj/obj_box", "[obj_box]\n.");
         Run.Lua("ResourceMgr.loadLevelAsyn('sce_props', function() end)");
         Run.Until(() => SceneManager.GetActiveScene().name == "sce_props");
         Assert.Equal("camera", Camera.main.name);
@@ -166,10 +160,10 @@ camera : Camera(tag=MainCamera)
         Assert.Equal(false, Run.Lua("return pcall(CViewManager.setUpdateRate, CViewManager.getInstance(), 'x')")[0]);
 
         // a second scene with its own camera: its props stream around that camera, the first scene's are pooled
-        Bundle("sce/sce_port", @"[sce_port]
+        Run.Bundle("sce/sce_port", @"[sce_port]
 camera : Camera(tag=MainCamera), Transform(position=(300, 2, 0))
 . : SceneOcclusionGroup(m_lstViewObject=[{objectName=obj_crate; vp_position=(300, 0, -5); vp_scale=(1, 1, 1); vp_center=(300, 0, -5)}, {objectName=obj_tree; vp_position=(1, 0, -8); vp_scale=(1, 1, 1); vp_center=(1, 0, -8)}])");
-        Bundle("obj/obj_crate", "[obj_crate]\n.");
+        Run.Bundle("obj/obj_crate", "[obj_crate]\n.");
         Run.Lua("ResourceMgr.loadLevelAsyn('sce_port', function() end)");
         Run.Until(() => SceneManager.GetActiveScene().name == "sce_port");
         Run.Frames(4);

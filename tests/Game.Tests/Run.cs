@@ -153,6 +153,14 @@ static class Run
         return Log.Exists(l => l.Contains(text));
     }
 
+    // A placeholder asset bundle <persistent>/assetbundle/<path>.assetbundle.
+    public static void Bundle(string path, string text)
+    {
+        string file = Persistent + "/assetbundle/" + path + ".assetbundle";
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        File.WriteAllText(file, text);
+    }
+
     static void Copy(string from, string to)
     {
         Directory.CreateDirectory(to);

@@ -16,8 +16,7 @@ end";
     // A placeholder bundle in the UI folder, where ResourceMgr.load('ui_...') and getAtlas look.
     static void Bundle(string name, string lines)
     {
-        Directory.CreateDirectory(GlobalPath.PATH_UI);
-        File.WriteAllText(GlobalPath.PATH_UI + "/" + name + GlobalPath.Extension, "[" + name + "]\n" + lines);
+        Run.Bundle(GlobalPath.TAG_UI + "/" + name, "[" + name + "]\n" + lines);
     }
 
     static GameObject Lua(string chunk) { return ((Component)Run.Lua(chunk)[0]).gameObject; }
