@@ -39,6 +39,11 @@ public class AvatarMarkPoint
             for (int i = 0; i < lstWidgets.Count; ++i)
             {
                 reSizeWidgetParticle(lstWidgets[i], source, size);
+                // Points on the model grow with it, but the root is the avatar itself, which a
+                // resize leaves alone: its widgets take the new factor here, so that removal can
+                // divide by the current one.
+                if (name == "root" && lstWidgets[i] && point != null && lstWidgets[i].transform.parent == point.transform)
+                    lstWidgets[i].transform.localScale = lstWidgets[i].transform.localScale / source * size;
             }
         }
 
