@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -100,7 +101,7 @@ public class CCameraMotion : MonoBehaviour
 
         if (tParam != null && tParam.Length >= 3)
         {
-            setShakeMotion(float.Parse(tParam[0]), float.Parse(tParam[1]), float.Parse(tParam[2]));
+            setShakeMotion(float.Parse(tParam[0], CultureInfo.InvariantCulture), float.Parse(tParam[1], CultureInfo.InvariantCulture), float.Parse(tParam[2], CultureInfo.InvariantCulture));
         }
     }
 
@@ -281,15 +282,14 @@ public class CCameraMotion : MonoBehaviour
     void camAniamtionRecovery(object e)
     {
         TCameraController.getInstance().smooth = this.source_smooth;
-        // Input is unlocked here only when a look-at target was recorded; with none it stays
-        // locked after recovery.
         if (this.m_source_target != null)
         {
             TCameraController.getInstance().setTargetLookAt(this.m_source_target);
-            TCameraController.getInstance().setLockInput(false);
 
             this.m_source_target = null;
         }
+        // Input is unlocked after recovery whether or not a look-at target was recorded.
+        TCameraController.getInstance().setLockInput(false);
 
         if (this.callback != null)
         {
