@@ -71,7 +71,8 @@ class CDataRead
 		case "char":
 			if (objValue == null)
 				UnityEngine.Debug.Log(objValue);
-			oValue = objValue.ToString();
+			else
+				oValue = objValue.ToString();
 			break;
 		default:
 			oValue = null;
