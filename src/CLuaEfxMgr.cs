@@ -103,9 +103,9 @@ public class CLuaEfxMgr
         FXController fxc = CLuaCLRCommon.get_net_object(L, 1) as FXController;
         if (fxc != null)
         {
-            // The key is read from slot 1, the same slot that just held the FXController userdata,
-            // so get_lua_string gives "efx_null" here.
-            string key = CLuaCLRCommon.get_lua_string(L, 1, "efx_null");
+            // Slot 1 holds the FXController, so the key is its name, the name the effect pool
+            // matches.
+            string key = fxc.name;
             Vector3 pos = CLuaCLRCommon.get_table_vector3(L, 2);
             Vector3 angle = CLuaCLRCommon.get_table_vector3(L, 3);
             CEfxManager.getInstance().addToExcuteList(key, pos, angle);
