@@ -413,13 +413,17 @@ public class CNetworkMonitor
                             CSocket socket = ((_socket_struct)m_lstSockets[i]).socket;
                             if (socket.checkHeartbeat(heartbeat_rate) && socket.state == 2)
                             {
-                                sendTo(socket, heartbeat_protocol, new byte[0]);
-                                int send = socket.Send(socket.writebuffer.Buffer, 0, socket.writebuffer.getSize(),
-                                    SocketFlags.None);
-
-                                // The whole write buffer is cleared after the heartbeat send,
-                                // whatever the count of bytes sent.
-                                socket.writebuffer.clear();
+                                currentsock = socket;
+                                // Locked like the send above; only the bytes sent are popped, so
+                                // queued messages stay buffered.
+                                lock (socket)
+                                {
+                                    sendTo(socket, heartbeat_protocol, new byte[0]);
+                                    int send = socket.Send(socket.writebuffer.Buffer, 0, socket.writebuffer.getSize(),
+                                        SocketFlags.None);
+                                    if (send > 0)
+                                        socket.writebuffer.popBytes(send);
+                                }
                             }
                         }
 
@@ -703,15 +707,15 @@ public class CNetworkMonitor
         try
         {
             bool IsConnect = socket.ConnectOnBlock(connectip, nPort);
-            // On a false result the socket is still added, and the thread closes it and reports a
-            // second time.
+            // On a false result the socket is still added and the thread closes it; the failure is
+            // reported here only, so the struct's callback is cleared.
             if (!IsConnect)
             {
                 DebugConsole.LogError("socket error:" + socket.ErrMessage);
                 if (callback != null)
                 {
                     callback(new ConnectState("fail", strIP, nPort, SOCKET_ERRORCODE.CONNECT_FAILED));
-                    callback = null;
+                    socketStruct.callback = null;
                 }
             }
         }
