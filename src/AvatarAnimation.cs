@@ -251,9 +251,9 @@ public class AvatarAnimation
             int a = _tag.LastIndexOf('_');
 
             _tag = _tag.Substring(a + 1);
-            // Add throws if two names share the same tag; only duplicate full names are skipped
-            // above.
-            m_dicTagAnimation.Add(_tag, lstAniamtion[i]);
+            // As with full names, the first node with a given tag wins.
+            if (!m_dicTagAnimation.ContainsKey(_tag))
+                m_dicTagAnimation.Add(_tag, lstAniamtion[i]);
         }
     }
 
@@ -606,8 +606,11 @@ public class AvatarAnimation
                 if (this.m_bIsPause)
                 {
                     this.m_bIsPause = false;
-                    // Resuming calls Play, which restarts the clip from the state's current time.
-                    m_Animation.Play(this.CurrentAnimation.clipName);
+                    // Resuming enables the state again, so the clip goes on from the time it was
+                    // paused at; real-time driving goes on with it.
+                    AnimationState tStat = m_Animation[this.CurrentAnimation.clipName];
+                    if (tStat != null)
+                        tStat.enabled = true;
                 }
             }
         }
@@ -624,11 +627,11 @@ public class AvatarAnimation
            if (!m_curAnimation.IsOver)
            {
                 this.m_bIsPause = true;
-                // Stop halts every state on the component, and the real-time driver is cleared
-                // too.
-                this.m_Animation.Stop();
-
-                poxyAnimationStop(m_Animation, m_curAnimation.clipName);
+                // Disabling the state halts the clip where it stands (Stop would rewind it), and
+                // the real-time driver waits while paused.
+                AnimationState tStat = this.m_Animation[m_curAnimation.clipName];
+                if (tStat != null)
+                    tStat.enabled = false;
            }
 
         }
@@ -835,7 +838,7 @@ public class AvatarAnimation
 
     private void updatePoxyAnimation()
     {
-        if (mPoxy_isPlaying)
+        if (mPoxy_isPlaying && !m_bIsPause)
         {
             mPoxy_progressTime += CTimer.RealDelta;
             // Progress is real elapsed time over clip length, so length 2 after 0.5 s real time
