@@ -768,8 +768,8 @@ public class CMonGrid : MonoBehaviour, IRefresh, IUIEvent, IUpdateControl
 
     /// <summary>
     /// This moves the grid so the occupied block is centred on centerPlace. For example, 5 columns
-    /// of 100 wide with spacing 10 shift x by -275. The y term is subtracted, even though rows may
-    /// grow downward.
+    /// of 100 wide with spacing 10 shift x by -275. Each shift goes against the way the items
+    /// extend, so rows growing downward move the grid up.
     /// </summary>
     public void center()
     {
@@ -777,8 +777,8 @@ public class CMonGrid : MonoBehaviour, IRefresh, IUIEvent, IUpdateControl
         {
             Vector2 v2 = getNowRowAndColumn();
 
-            float one_x = (float)(centerPlace.x - 0.5 * v2.x * (spaceRow + m_nItemWidth));
-            float two_x = (float)(centerPlace.y - 0.5 * v2.y * (spaceColumn + m_nItemHeight));
+            float one_x = (float)(centerPlace.x + (xExtendAdd ? -0.5 : 0.5) * v2.x * (spaceRow + m_nItemWidth * m_nScale));
+            float two_x = (float)(centerPlace.y + (yExtendAdd ? -0.5 : 0.5) * v2.y * (spaceColumn + m_nItemHeight * m_nScale));
 
             gameObject.transform.localPosition = new Vector3(one_x, two_x, gameObject.transform.localPosition.z);
         }
@@ -795,13 +795,13 @@ public class CMonGrid : MonoBehaviour, IRefresh, IUIEvent, IUpdateControl
         {
             Vector2 v2 = getNowRowAndColumn();
 
-            int width = (int)(v2.x * (spaceRow + m_nItemWidth) - spaceRow + 2 * backDistance.x);
-            int height = (int)(v2.y * (spaceColumn + m_nItemHeight) - spaceColumn + 2 * backDistance.y);
+            int width = (int)(v2.x * (spaceRow + m_nItemWidth * m_nScale) - spaceRow + 2 * backDistance.x);
+            int height = (int)(v2.y * (spaceColumn + m_nItemHeight * m_nScale) - spaceColumn + 2 * backDistance.y);
             widgetBack.width = width;
             widgetBack.height = height;
 
-            float one_x = (float)(gameObject.transform.localPosition.x - backDistance.x - 0.5 * m_nItemWidth);
-            float two_y = (float)(gameObject.transform.localPosition.y + backDistance.y + 0.5 * m_nItemHeight);
+            float one_x = (float)(gameObject.transform.localPosition.x - backDistance.x - 0.5 * m_nItemWidth * m_nScale);
+            float two_y = (float)(gameObject.transform.localPosition.y + backDistance.y + 0.5 * m_nItemHeight * m_nScale);
 
             widgetBack.gameObject.transform.localPosition = new Vector3(one_x, two_y, widgetBack.gameObject.transform.localPosition.z);
         }
@@ -922,6 +922,8 @@ public class CMonGrid : MonoBehaviour, IRefresh, IUIEvent, IUpdateControl
         {
             parentScrollView = parentPanel.GetComponent<UIScrollView>();
         }
+        if (parentScrollView == null)
+            return;
         if (parentScrollView.movement == UIScrollView.Movement.Vertical) //竖直方向滚动
         {
             if (m_vec4PanelShowSize.w < m_lstItems[index].transform.localPosition.y || m_vec4PanelShowSize.z > m_lstItems[index].transform.localPosition.y)
