@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -90,7 +91,7 @@ public class CTimeScale : MonoBehaviour
 
         if (tParam != null && tParam.Length >= 3)
         {
-            setScaleMotion(float.Parse(tParam[0]), float.Parse(tParam[1]), float.Parse(tParam[2]));
+            setScaleMotion(float.Parse(tParam[0], CultureInfo.InvariantCulture), float.Parse(tParam[1], CultureInfo.InvariantCulture), float.Parse(tParam[2], CultureInfo.InvariantCulture));
         }
     }
 
