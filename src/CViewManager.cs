@@ -558,7 +558,7 @@ public class CViewManager : MonoBehaviour
         viewObject.vp_scale = Obj.transform.localScale;
         viewObject.vp_euler = Obj.transform.eulerAngles;
 
-        viewObject.vp_down = viewObject.vp_up = viewObject.vp_right = viewObject.vp_left = filter[0].transform.localToWorldMatrix.MultiplyVector(filter[0].sharedMesh.vertices[0]);
+        viewObject.vp_down = viewObject.vp_up = viewObject.vp_right = viewObject.vp_left = filter[0].transform.localToWorldMatrix.MultiplyPoint3x4(filter[0].sharedMesh.vertices[0]) - Obj.transform.position;
 
         for (int i = 0; i < filter.Length; i++)
         {
@@ -573,9 +573,9 @@ public class CViewManager : MonoBehaviour
 
             for (int j = 0; j < nVertexCount; j++)
             {
-                // MultiplyVector applies rotation and scale but no translation; the object's
-                // position is added after the loop instead.
-                var vLocalPoint = localToWorld.MultiplyVector(nVertexes[j]);
+                // Relative to the object's position, which is added after the loop; a child mesh
+                // keeps its own offset from the root.
+                var vLocalPoint = localToWorld.MultiplyPoint3x4(nVertexes[j]) - Obj.transform.position;
 
                 if (viewObject.vp_left.x > vLocalPoint.x)
                 {
