@@ -48,11 +48,15 @@ avatar/head");
         Run.Until(() => anim.IsPlaying("hero_slash"), 3);
         Run.Until(() => anim.IsPlaying("idle"), 3);
 
-        // pause and continue act on the node's clip, and so does a speed change
-        Run.Lua("CLAvatar.Animation_play(av, 'hero_slash', false) CLAvatar.Animation_pause(av)");
+        // pause and continue act on the node's clip, which goes on from where it was paused, and so does a speed change
+        Run.Lua("CLAvatar.Animation_play(av, 'hero_slash', false)");
+        Run.Frames(2);
+        float paused = anim["hero_slash"].time;
+        Run.Lua("CLAvatar.Animation_pause(av)");
         Assert.False(anim.IsPlaying("hero_slash"));
         Run.Lua("CLAvatar.Animation_continue(av) av.animationMotion:setAnimationSpeed('slash', 2)");
         Assert.True(anim.IsPlaying("hero_slash"));
+        Assert.True(paused > 0 && anim["hero_slash"].time == paused);
         Assert.Equal(2f, anim["hero_slash"].speed);
         Run.Until(() => !(bool)Lua("return CLAvatar.Animation_checkIfPlay(av, 'slash')"), 3);
         Assert.Equal(2.0, Lua("return #events")); // the queued slash, not the silent one
@@ -68,7 +72,9 @@ avatar/head");
         Run.Lua("CLAvatar.createModel(av)");
         Run.Until(() => (double)Lua("return done") == 1, 3);
 
-        Run.Lua(@"av.animationMotion:addAnimationNode('hero_ghost').clipName = 'ghost'
+        // a node whose tag an earlier node has already is mapped by its name only, and the mapping goes on
+        Run.Lua(@"av.animationMotion:addAnimationNode('boss_idle')
+            av.animationMotion:addAnimationNode('hero_ghost').clipName = 'ghost'
             CLAvatar.Animation_resetMapping(av)
             CLAvatar.Animation_play(av, 'idle')
             missing = 0
@@ -128,10 +134,14 @@ avatar/head");
         Assert.Equal("hero_blue", skin.material.GetTexture("_MainTex").name);
         Assert.Equal(1f, ((CapsuleCollider)av.avatarCapsule.capsuleController).radius);
 
-        Run.Lua("CLAvatar.MarkPoint_removeWidget(av, 'avtestbuff', 'head')");
+        // resized after they were hung, widgets on a model point and on the avatar's root go back to the pool at unit size
+        Run.Lua("CLAvatar.MarkPoint_addWidget(av, 'avtestbuff', 'root') CLAvatar.reSizeAvatar(av, 4)");
+        GameObject onRoot = av.transform.Find("avtestbuff").gameObject;
+        Run.Lua("CLAvatar.MarkPoint_removeWidget(av, 'avtestbuff', 'head') CLAvatar.MarkPoint_removeWidget(av, 'avtestbuff', 'root')");
         Assert.False(buff.activeSelf);
         Assert.Null(av.model.transform.Find("head/avtestbuff"));
         Assert.Equal(1f, buff.GetComponent<ParticleSystem>().startSize);
+        Assert.Equal(new[] { Vector3.one, Vector3.one }, new[] { buff.transform.localScale, onRoot.transform.localScale });
 
         Assert.Equal(false, Lua("return (pcall(function() av.moveMotion:setDriveType('bogus') end))"));
     }

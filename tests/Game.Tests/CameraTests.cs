@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using LuaInterface;
 using UnityEngine;
 using Xunit;
@@ -100,8 +102,11 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
         Run.Frames(3);
         Near(new Vector3(10, 2, 0), cam.position);
         Near(new Vector3(-1, 0, 0), cam.forward);
-        // a shake during the clip moves the camera by the shake offset, once
-        Run.Lua("m:setShakeMotion('0.2;0.02;0.02')");
+        // a shake during the clip moves the camera by the shake offset, once; its text reads the same in any locale
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try { Run.Lua("m:setShakeMotion('0.2;0.02;0.02')"); }
+        finally { Thread.CurrentThread.CurrentCulture = culture; }
         Run.Frames(2);
         Assert.Equal(0.16f, Mathf.Abs(cam.position.y - 2), 3);
         Run.Frames(60);
@@ -118,6 +123,13 @@ function Execute_eventDispatch(id, p) events[#events + 1] = id .. '=' .. tostrin
         Run.Frames(30);
         Assert.Equal(2.0, Run.Lua("return done")[0]);
         Near(new Vector3(10, 2, 0), cam.position);
+
+        // with no look-at target, the camera takes input again once it has recovered
+        Run.Lua("c:setFree() c.lockRot = false m:playCameraAnimation('cam_a', {x = 10, y = 2, z = 0}, {x = 0, y = 90, z = 0}, 0.2) rot = c.angle_rot");
+        Run.Frames(40);
+        Player.Input("1 touch 0 640 360 began\n2 touch 0 600 360 moved\n3 touch 0 560 360 moved\n4 touch 0 560 360 ended");
+        Run.Frames(4);
+        Assert.Equal(false, Run.Lua("return c.angle_rot == rot")[0]);
 
         Assert.Equal(false, Run.Lua("m:playCameraAnimation('nope', {x = 0, y = 0, z = 0}, {x = 0, y = 0, z = 0}, 0.2) return m.IsAnimation")[0]);
         Assert.Contains("invalid arguments", (string)Run.Lua("return select(2, pcall(m.playCameraAnimation, m, 'cam_a'))")[0]);

@@ -27,6 +27,11 @@ public class EffectTests
         Assert.Equal(new object[] { 1.0, false, true, 1.0, false }, r);
         Run.Frames(20);
         Assert.Equal(1.0, Run.Lua("return done")[0]);
+
+        // a controller queued for the execute list plays its own effect again, where it is asked
+        Run.Lua("EfxMgr.addToExcuteList(fx, {x = 7, y = 0, z = 0}, {x = 0, y = 0, z = 0})");
+        Run.Frames(12);
+        Assert.Equal(new object[] { 7.0, true }, Run.Lua("return fx.transform.localPosition.x, fx.gameObject.activeSelf"));
     }
 
     [Fact]

@@ -54,6 +54,8 @@ function Execute_eventDispatch(id, p) print('got ' .. id .. ' ' .. tostring(p)) 
         // sent with the connect, it waits for the connection; 2000 bytes take the long header and several reads
         Run.Lua("send_thread_msg('connect', '" + Host + ":" + port + "') send_thread_msg('send', '7:' .. string.rep('a', 2000))");
         Run.Until(() => Run.Logged("got NET_PROTOCOL 7:" + new string('a', 2000)));
+        // the refused connect was reported once
+        Assert.Equal(new[] { "got NET_STATE fail", "got NET_STATE success" }, Run.Log.FindAll(l => l.StartsWith("got NET_STATE")));
         server.Kill();
         Run.Until(() => Run.Logged("got NET_STATE close connection"));
     }

@@ -169,5 +169,16 @@ camera : Camera(tag=MainCamera), Transform(position=(300, 2, 0))
         Run.Frames(4);
         Assert.NotNull(view.Find("obj_crate"));
         Assert.Null(view.Find("obj_tree"));
+
+        // a baked footprint keeps the offset of a mesh on a child of the prop
+        GameObject props = new GameObject("props"), prop = new GameObject("prop"), part = new GameObject("part");
+        prop.transform.parent = props.transform;
+        prop.transform.position = new Vector3(10, 0, 0);
+        part.transform.parent = prop.transform;
+        part.transform.localPosition = new Vector3(5, 0, 0);
+        part.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { new Vector3(-1, 0, -1), new Vector3(1, 0, 1) } };
+        CViewManager.GenerateViewObjectList(props.transform);
+        BaseViewObject node = props.GetComponent<SceneOcclusionGroup>().m_lstViewObject[0];
+        Assert.Equal(new[] { new Vector3(14, 0, -1), new Vector3(16, 0, 1) }, new[] { node.vp_left, node.vp_right });
     }
 }

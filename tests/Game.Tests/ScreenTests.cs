@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -58,8 +60,11 @@ public class ScreenTests
     public void SlowMotionEasesInHoldsAndEasesBackToTheBaseScale()
     {
         Run.Start(CameraTests.Script);
-        // ease in 0.3 s, hold 0.5 s, ease out 0.3 s, on unscaled time
-        Run.Lua("t = CTimeScale.getInstance() t:setScaleMotion('0.2;0.5;0.3')");
+        // ease in 0.3 s, hold 0.5 s, ease out 0.3 s, on unscaled time; the text reads the same in any locale
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try { Run.Lua("t = CTimeScale.getInstance() t:setScaleMotion('0.2;0.5;0.3')"); }
+        finally { Thread.CurrentThread.CurrentCulture = culture; }
         List<float> seen = new List<float>();
         for (int i = 0; i < 40; i++) { Run.Frames(1); seen.Add(Time.timeScale); }
         Assert.Equal(0.2f, seen[12], 4);

@@ -180,5 +180,6 @@ public class ServicesTests
         Assert.Equal(new Vector3(1, 2, 3), Cell(typeof(Vector3), "1,2,3"));
         Assert.Equal(LogType.Warning, Cell(typeof(LogType), "warning"));
         Assert.Equal(false, Cell(typeof(bool), "1"));
+        Assert.Null(Cell(typeof(string), null));
     }
 }

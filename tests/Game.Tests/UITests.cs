@@ -54,7 +54,8 @@ end";
     public void AGridPlacesPoolsRefreshesAndRenumbersItsItems()
     {
         Run.Start(Script);
-        Bundle("ui_List", ". : CMonViewBase, CRefreshView\ngrid : CMonGrid\nback : UISprite\n");
+        // the grid's panel has no scroll view
+        Bundle("ui_List", ". : UIPanel, CMonViewBase, CRefreshView\ngrid : CMonGrid(parentPanel=@.)\nback : UISprite\n");
         Bundle("ui_Row", ". : UIWidget, CRefreshItem, CRefreshView\nname : UILabel\nbtn : UIButton\n");
         object[] r = Run.Lua(@"local go = ResourceMgr.load('ui_List')
             local view, rv = go:GetComponent('CMonViewBase'), go:GetComponent('CRefreshView')
@@ -71,8 +72,8 @@ end";
             rv:refresh('ROWS', {'ROW', 2, 'text', 'two'})
             local p, c = grid.lstItems[2].transform.localPosition, grid.transform.localPosition
             return p.x, p.y, grid.widgetBack.width, grid.widgetBack.height, c.x, c.y, grid.lstItems[1].transform:Find('name'):GetComponent('UILabel').text");
-        // two columns 110 apart and two rows 130 apart: the background and the centring follow
-        Assert.Equal(new object[] { 0.0, -130.0, 210.0, 230.0, -110.0, -130.0, "two" }, r);
+        // two columns 110 apart and two rows 130 apart, growing down: the background and the centring follow
+        Assert.Equal(new object[] { 0.0, -130.0, 210.0, 230.0, -110.0, 130.0, "two" }, r);
 
         // the first item goes back to the pool: the others move up and report their new place
         Run.Lua("grid:delItemIndex(0)");
@@ -82,6 +83,9 @@ end";
         // five items in columns of two: three columns wide, two rows high
         r = Run.Lua("grid.m_eExtendType = 1 grid:addToCount(5) grid:updateAllItemPlace() return grid.widgetBack.width, grid.widgetBack.height, grid.lstItems[4].transform.localPosition.x");
         Assert.Equal(new object[] { 320.0, 230.0, 220.0 }, r);
+        // at half scale the background and the centring take the items' drawn size
+        r = Run.Lua("grid.scale = 0.5 grid:updateAllItemPlace() local c = grid.transform.localPosition return grid.widgetBack.width, grid.widgetBack.height, grid.lstItems[4].transform.localPosition.x, c.x, c.y");
+        Assert.Equal(new object[] { 170.0, 130.0, 120.0, -90.0, 80.0 }, r);
     }
 
     static GameObject Box { get { return GameObject.Find("UI Root/ui_MessageBox(Clone)"); } }
