@@ -558,7 +558,8 @@ public class CViewManager : MonoBehaviour
         viewObject.vp_scale = Obj.transform.localScale;
         viewObject.vp_euler = Obj.transform.eulerAngles;
 
-        viewObject.vp_down = viewObject.vp_up = viewObject.vp_right = viewObject.vp_left = filter[0].transform.localToWorldMatrix.MultiplyPoint3x4(filter[0].sharedMesh.vertices[0]) - Obj.transform.position;
+        Vector3 origin = Obj.transform.position;
+        viewObject.vp_down = viewObject.vp_up = viewObject.vp_right = viewObject.vp_left = filter[0].transform.localToWorldMatrix.MultiplyPoint3x4(filter[0].sharedMesh.vertices[0]) - origin;
 
         for (int i = 0; i < filter.Length; i++)
         {
@@ -575,7 +576,7 @@ public class CViewManager : MonoBehaviour
             {
                 // Relative to the object's position, which is added after the loop; a child mesh
                 // keeps its own offset from the root.
-                var vLocalPoint = localToWorld.MultiplyPoint3x4(nVertexes[j]) - Obj.transform.position;
+                var vLocalPoint = localToWorld.MultiplyPoint3x4(nVertexes[j]) - origin;
 
                 if (viewObject.vp_left.x > vLocalPoint.x)
                 {
