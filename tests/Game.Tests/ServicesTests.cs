@@ -57,13 +57,20 @@ public class ServicesTests
 
         string log = Run.Persistent + "/process.log";
         Run.Until(() => File.Exists(log) && File.ReadAllText(log).Contains("lua=1"));
+        // Confirmed points are not sent again: the server hears nothing for two resend rounds. A point
+        // is sent each round until its answer is handled, so a slow round may bring it twice before that.
         System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-        Run.Until(() => clock.ElapsedMilliseconds > 1200);     // two resend rounds: confirmed points are not sent again
+        int heard = -1;
+        Run.Until(() =>
+        {
+            lock (points)
+                if (points.Count != heard) { heard = points.Count; clock.Restart(); }
+            return clock.ElapsedMilliseconds > 1200;
+        });
         lock (points)
         {
             Assert.Contains("?game=1&platform=0&playerid=0&funcid=lua&imei=&funcvalue=v%201&crash=info", points);
             Assert.Contains(points, q => q.Contains("funcid=3.2&"));
-            Assert.Equal(points.Count, new HashSet<string>(points).Count);
             foreach (string q in points)
                 Assert.Contains(HttpUtility.ParseQueryString(q)["funcid"] + "=1\n", File.ReadAllText(log));
         }
@@ -76,7 +83,7 @@ public class ServicesTests
         server = CheckPointServer(port, points);
         Run.Until(() => File.ReadAllText(log).Contains("later=1"));
         server.Stop();
-        Assert.Single(points, q => q.Contains("funcid=later&"));
+        lock (points) Assert.Contains(points, q => q.Contains("funcid=later&"));
     }
 
     // Answers each check point with its id (funcid), which confirms it; keeps each query. A plain
